@@ -1,0 +1,309 @@
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+
+using CYNOVIO.Data;
+using CYNOVIO.Controls;
+using CYNOVIO.Application;
+using CYNOVIO.ComponentDefs;
+
+namespace CYNOVIO.Application
+{
+	/// <summary>
+	/// Implements the navigation controller for the ICTB.
+	/// </summary>
+	[ComVisible(true)]
+		public class NavigationController
+		{
+			#region Member variables
+			/// <summary>
+			/// The currently displayed step.
+			/// </summary>
+			protected ProcessStep m_eCurrentStep = ProcessStep.UNDEFINED;
+			/// <summary>
+			/// The panel containing the IfcNavbarControl.
+			/// </summary>
+			protected CYNOVIO_Panel m_oNavPanel = null;
+			#endregion
+
+			#region Interface
+
+			/// <summary>
+			/// The panel containing the IfcNavbarControl.
+			/// </summary>
+			public CYNOVIO_Panel NavPanel
+			{
+				get
+				{
+					return m_oNavPanel;
+				}
+				set
+				{
+					if (m_oNavPanel != null)
+					{
+						m_oNavPanel.Controls.Clear();
+					}
+					m_oNavPanel = value;
+				}
+			}
+
+			/// <summary>
+			/// Returns the Visibility of the navigation panel.
+			/// </summary>
+			public bool Visible
+			{
+				get
+				{
+					return m_oNavPanel.Visible;
+				}
+			}
+
+			/// <summary>
+			/// Returns the IfcNavbarControl, if one is present.
+			/// </summary>
+			public IfcNavBarControl NavBarControl
+			{
+				get
+				{
+					IfcNavBarControl oNavBarControl = null;
+					if (m_oNavPanel != null && m_oNavPanel.Controls != null && m_oNavPanel.Controls.Count > 0)
+					{
+						// Only the first child of the panel is taken as the nav bar; any other
+						// control placed first makes this return null.
+						oNavBarControl = m_oNavPanel.Controls[0] as IfcNavBarControl;
+					}
+					return oNavBarControl;
+				}
+			}
+
+			/// <summary>
+			/// Returns the current step.
+			/// </summary>
+			public ProcessStep CurrentStep
+			{
+				get
+				{
+					return m_eCurrentStep;
+				}
+			}
+
+			/// <summary>
+			/// Returns the current tab, or 0 if no tab is selected.
+			/// </summary>
+			public TabIDType CurrentTab
+			{
+				get
+				{
+					return gb.DC.CurrentTab;
+				}
+			}
+
+			/// <summary>
+			/// Returns whether the navigation panel is enabled or not.
+			/// </summary>
+			public bool Enabled
+			{
+				get
+				{
+					return m_oNavPanel.Enabled;
+				}
+				set
+				{
+					m_oNavPanel.Enabled = value;
+					if (value)
+					{
+						UpdateProcessStepStates();
+					}
+					else
+					{
+						// Resetting the step makes the next TrySwitchTo run even for the step that
+						// was shown before disabling.
+						m_eCurrentStep = ProcessStep.UNDEFINED;
+					}
+				}
+			}
+
+			/// <summary>
+			/// Initialises the NavigationController object.
+			/// </summary>
+			public NavigationController(CYNOVIO_Panel oNavPanel)
+			{
+				NavPanel = oNavPanel;
+			}
+
+			/// <summary>
+			/// Switches the process step view to a new step, keeping the current tab.
+			/// </summary>
+			/// <param name="eNewStep">The step to switch to.</param>
+			/// <returns>True if successful, false otherwise.</returns>
+			public bool TrySwitchTo(ProcessStep eNewStep)
+			{
+				// Tab 0 means "no preference": only a change of step triggers a switch.
+				return TrySwitchTo(eNewStep, 0);
+			}
+
+			/// <summary>
+			/// Switches the process step view to a new step and a new tab.
+			/// </summary>
+			/// <param name="eNewStep">The step to switch to.</param>
+			/// <param name="eNewTab">The  tab to switch to.</param>
+			/// <returns>True if successful, false otherwise.</returns>
+			public bool TrySwitchTo(ProcessStep eNewStep, TabIDType eNewTab)
+			{
+				bool bResult = false;
+				// A switch happens when the step changes, or when a specific tab other than the
+				// current one is asked for.
+				if (eNewStep != CurrentStep || (eNewTab != 0 && eNewTab != CurrentTab))
+				{
+					// When the step is unchanged, DetailViewController returns true without
+					// switching the tab, so only the step state here is updated.
+					if (gb.DC.SwitchProcessStepViewTo(eNewStep, eNewTab))
+					{
+						m_eCurrentStep = eNewStep;
+						bResult = true;
+						if (NavBarControl != null)
+						{
+							NavBarControl.SetActiveProcessStep(eNewStep);
+						}
+						if(WELVAVEX.Configuration.Config.Applic.AutoChangeHelp)
+						{
+							// Uses the tab now shown, which may differ from eNewTab when the view
+							// picks its own tab.
+							gb.HC.ShowTabHelp(gb.DC.CurrentTab);
+						}
+					}
+				}
+				else
+				{
+					bResult = true;
+				}
+				return bResult;
+			}
+
+			/// <summary>
+			/// Updates the statusses of all process steps.
+			/// </summary>
+			public void UpdateProcessStepStates()
+			{
+				// Nothing is updated while disabled; enabling the panel runs this again.
+				if (m_oNavPanel.Enabled)
+				{
+					IfcNavBarControl oNavBarControl = NavBarControl;
+					Period oCP = ( gb.MainProject != null ? gb.MainProject.CurrentPeriod : null );
+					if (oNavBarControl != null)
+					{
+						if(oCP != null)
+						{
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP1, ( _IsStepFinished(oCP, ProcessStep.STEP1) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP2, ( _IsStepFinished(oCP, ProcessStep.STEP2) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP3, ( _IsStepFinished(oCP, ProcessStep.STEP3) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP4, ( _IsStepFinished(oCP, ProcessStep.STEP4) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP5, ( _IsStepFinished(oCP, ProcessStep.STEP5) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP6, ( _IsStepFinished(oCP, ProcessStep.STEP6) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP7, ( _IsStepFinished(oCP, ProcessStep.STEP7) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP8, ( _IsStepFinished(oCP, ProcessStep.STEP8) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+						}
+						else
+						{
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP1, WorkingStatusType.Undone );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP2, WorkingStatusType.Undone );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP3, WorkingStatusType.Undone );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP4, WorkingStatusType.Undone );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP5, WorkingStatusType.Undone );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP6, WorkingStatusType.Undone );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP7, WorkingStatusType.Undone );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP8, WorkingStatusType.Undone );
+						}
+					}
+				}
+			}
+			#endregion
+
+			#region Internal functions
+
+			/// <summary>
+			/// Checks whether a given process step has beeen finished, based on the finished flags.
+			/// </summary>
+			/// <param name="oCP">The current period.</param>
+			/// <param name="eStep">The process step to check.</param>
+			/// <returns>True if finshed, false otherwise.</returns>
+			private bool _IsStepFinished(Period oCP, ProcessStep eStep)
+			{
+				bool bResult = false;
+				// The expert-mode settings are read on each call, so a settings change counts at
+				// the next status refresh.
+				bool bShowPotentialChart = WELVAVEX.Configuration.Config.ExpertMode.ShowPotentialChart;
+				bool bShowActionAssignment = WELVAVEX.Configuration.Config.ExpertMode.ShowActionAssignmentTab;
+
+				switch (eStep)
+				{
+					// A step counts as done only when every listed tab of the current period is
+					// marked finished; a tab added to a step must be added here too.
+					case ProcessStep.STEP1:
+						if (oCP.IsTabFinished((ulong)TabIDType.S1) && oCP.IsTabFinished((ulong)TabIDType.S1_INSTITUTION) && oCP.IsTabFinished((ulong)TabIDType.S1_WP))
+						{
+							bResult = true;
+						}
+						break;
+					case ProcessStep.STEP2:
+						if (oCP.IsTabFinished((ulong)TabIDType.S2_CCM) && oCP.IsTabFinished((ulong)TabIDType.S2_ESCAPES) && oCP.IsTabFinished((ulong)TabIDType.S2_PROPORTIONS))
+						{
+							bResult = true;
+						}
+						break;
+					case ProcessStep.STEP3:
+						if (oCP.IsTabFinished((ulong)TabIDType.S3))
+						{
+							bResult = true;
+						}
+						break;
+					case ProcessStep.STEP4:
+						if (oCP.IsTabFinished((ulong)TabIDType.S4_TEXT) && oCP.IsTabFinished((ulong)TabIDType.S4_SUMMARY))
+						{
+							bResult = true;
+						}
+						break;
+					case ProcessStep.STEP5:
+						if (oCP.IsTabFinished((ulong)TabIDType.S5_T) && oCP.IsTabFinished((ulong)TabIDType.S5_TREND))
+						{
+							bResult = true;
+						}
+						break;
+					case ProcessStep.STEP6:
+						if (
+								oCP.IsTabFinished((ulong)TabIDType.S6_ASSESSMENT_LEVELS)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_ASSESSMENT_GOALS)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_ASSESSMENT_WAYS)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_CRITICALITY_GRID)
+								&& (oCP.IsTabFinished((ulong)TabIDType.S6_POTENTIAL_CHART) || !bShowPotentialChart)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CHAIN1)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CHAIN2)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CHAIN3)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CHAIN4)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CRIT)
+								&& oCP.IsTabFinished((ulong)TabIDType.S6_EVALUATION)
+							)
+						{
+							bResult = true;
+						}
+						break;
+					case ProcessStep.STEP7:
+						// The action plan is needed only when the action assignment tab is shown;
+						// the scenario tab is always needed.
+						if ((oCP.IsTabFinished((ulong)TabIDType.S7_ACTIONPLAN) || !bShowActionAssignment) && (oCP.IsTabFinished((ulong)TabIDType.S7_SCENARIO)))
+						{
+							bResult = true;
+						}
+						break;
+					case ProcessStep.STEP8:
+						if (oCP.IsTabFinished((ulong)TabIDType.S8_PROCESSES_DISPLAY) && oCP.IsTabFinished((ulong)TabIDType.S8_PROCESSES_SIPOC) && oCP.IsTabFinished((ulong)TabIDType.S8_PROCESSES_VISU) && oCP.IsTabFinished((ulong)TabIDType.S8_SOLUTION) && oCP.IsTabFinished((ulong)TabIDType.S8_COST) && oCP.IsTabFinished((ulong)TabIDType.S8_IMPROVEMENT) && oCP.IsTabFinished((ulong)TabIDType.S8_SUMMARY))
+						{
+							bResult = true;
+						}
+						break;
+				}
+
+				return bResult;
+			}
+			#endregion
+		}
+}
