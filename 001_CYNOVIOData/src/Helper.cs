@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Threading;
+using System.Xml.Serialization;
 
 
 namespace CYNOVIO.Data
@@ -30,7 +31,7 @@ namespace CYNOVIO.Data
 		}
 
 		/// <summary>
-		/// Only members carrying a StructureToXml attribute are written. Both public and non-public
+		/// Only members carrying a StructureToXml or XmlAttribute/XmlElement marker are written. Both public and non-public
 		/// instance fields are included, but only public properties.
 		/// </summary>
 		public static XmlElement ObjectToXml(object oSource, XmlDocument oDoc, string sElementName)
@@ -122,15 +123,15 @@ namespace CYNOVIO.Data
 				string sAttrXmlName = null;
 				foreach (object olSubAttr in aCustomAttributes)
 				{
-					if (olSubAttr.GetType() == typeof(StructureToXmlAttribute))
+					if (olSubAttr.GetType() == typeof(StructureToXmlAttribute) || olSubAttr is XmlAttributeAttribute)
 					{
 						enSerType = SerialisationType.ATTRIBUTE;
-						sAttrXmlName = (olSubAttr as StructureToXmlAttribute).AttributeName;
+						sAttrXmlName = (olSubAttr as StructureToXmlAttribute)?.AttributeName ?? (olSubAttr as XmlAttributeAttribute).AttributeName;
 					}
-					else if (olSubAttr.GetType() == typeof(StructureToXmlElementAttribute))
+					else if (olSubAttr.GetType() == typeof(StructureToXmlElementAttribute) || olSubAttr is XmlElementAttribute)
 					{
 						enSerType = SerialisationType.ELEMENT;
-						sAttrXmlName = (olSubAttr as StructureToXmlElementAttribute).ElementName;
+						sAttrXmlName = (olSubAttr as StructureToXmlElementAttribute)?.ElementName ?? (olSubAttr as XmlElementAttribute).ElementName;
 					}
 				}
 				if (enSerType != SerialisationType.SUPPRESSED)
@@ -503,15 +504,15 @@ namespace CYNOVIO.Data
 			{
 				foreach (object olSubAttr in aCustomAttributes)
 				{
-					if (olSubAttr.GetType() == typeof(StructureToXmlAttribute))
+					if (olSubAttr.GetType() == typeof(StructureToXmlAttribute) || olSubAttr is XmlAttributeAttribute)
 					{
 						reSerType = SerialisationType.ATTRIBUTE;
-						rsXmlName = (olSubAttr as StructureToXmlAttribute).AttributeName;
+						rsXmlName = (olSubAttr as StructureToXmlAttribute)?.AttributeName ?? (olSubAttr as XmlAttributeAttribute).AttributeName;
 					}
-					else if (olSubAttr.GetType() == typeof(StructureToXmlElementAttribute))
+					else if (olSubAttr.GetType() == typeof(StructureToXmlElementAttribute) || olSubAttr is XmlElementAttribute)
 					{
 						reSerType = SerialisationType.ELEMENT;
-						rsXmlName = (olSubAttr as StructureToXmlElementAttribute).ElementName;
+						rsXmlName = (olSubAttr as StructureToXmlElementAttribute)?.ElementName ?? (olSubAttr as XmlElementAttribute).ElementName;
 					}
 				}
 			}

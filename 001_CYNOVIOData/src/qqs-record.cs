@@ -142,7 +142,7 @@ namespace CYNOVIO.Data
     public int QualityToBe = DH.INVALID_INT;
     [xe("ql-as-is")]
     public int QualityAsIs = DH.INVALID_INT;
-    [xe("")]
+    [xe("ql-justification")]
     public FString QualityJustification;
     public QQSRating QualityRating
     {
@@ -179,7 +179,7 @@ namespace CYNOVIO.Data
     public int QuantityToBe = DH.INVALID_INT;
     [xe("qn-as-is")]
     public int QuantityAsIs = DH.INVALID_INT;
-    [xe("")]
+    [xe("qn-justification")]
     public FString QuantityJustification;
     public QQSRating QuantityRating
     {
@@ -216,7 +216,7 @@ namespace CYNOVIO.Data
     public int SystematicsToBe = DH.INVALID_INT;
     [xe("sy-as-is")]
     public int SystematicsAsIs = DH.INVALID_INT;
-    [xe("")]
+    [xe("sy-justification")]
     public FString SystematicsJustification;
     public QQSRating SystematicsRating
     {

@@ -438,7 +438,7 @@ namespace CYNOVIO.IMEX
                             }
                             // A factor of undefined type is dropped together with all of its
                             // extensions and assessments.
-                            if (oFactor.Type != FactorType.FCTTYPE_UNDEFINED)
+                            if (oFactor.Type != FactorType.UNKNOWN)
                             {
                             
                                 // The factor is added to the project before its extensions are
@@ -497,7 +497,7 @@ namespace CYNOVIO.IMEX
                                         }   // foreach (XmlNode xndFE in ndFactorEx)
                                     }   // if (ndFactorEx != null && ndFactorEx.Count > 0)
                                 }   // if (ndFactorExs != null)
-                            }   // if (oFactor.Type != FactorType.FCTTYPE_UNDEFINED)
+                            }   // if (oFactor.Type != FactorType.UNKNOWN)
                         }   // if(ndFactor != null)
                     }   // foreach (XmlNode ndFactor2 in oFactors)
                 }   // if (oFactors != null && oFactors.Count > 0)
