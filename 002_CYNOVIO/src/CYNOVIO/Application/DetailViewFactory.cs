@@ -76,36 +76,36 @@ namespace CYNOVIO.Application
                 // other.
                 switch (eStep)
                 {
-                    case ProcessStep.StepSelection:
+                    case ProcessStep.STEP1:
 
                         //Project Structure
                         oView.AddTab(LocalizedStrings.Step1QuestionsTabCaption, TabIDType.Project, true, typeof(DVQuestions3), new Object[] { "P140", "y%25", "y%25", "y%25", "y%25" });
 
                         //Problem Perimeter
-                        oView.AddTab(LocalizedStrings.Step1FactorTwoTabCaption, TabIDType.Problem, true, typeof(DVFactorList), new Object[] { FactorType.Problem });
-                        oView.AddTab(LocalizedStrings.Step1FactorFourTabCaption, TabIDType.Solution, true, typeof(DVFactorList), new Object[] { FactorType.Solution });
+                        oView.AddTab(LocalizedStrings.Step1FactorTwoTabCaption, TabIDType.Problem, true, typeof(DVFactorList), new Object[] { FactorType.GP });
+                        oView.AddTab(LocalizedStrings.Step1FactorFourTabCaption, TabIDType.Solution, true, typeof(DVFactorList), new Object[] { FactorType.GE });
                         break;
 
-                    case ProcessStep.StepObjectives:
+                    case ProcessStep.STEP2:
 
                         //Area of protection
-                        oView.AddTab(LocalizedStrings.Step2FactorEightTabCaption, TabIDType.AreaOfProtection, true, typeof(DVFactorList), new Object[] { FactorType.AreaOfProtection });
+                        oView.AddTab(LocalizedStrings.Step2FactorEightTabCaption, TabIDType.AreaOfProtection, true, typeof(DVFactorList), new Object[] { FactorType.HK });
 
                         //Risk sources
-                        oView.AddTab(LocalizedStrings.Step2FactorSixteenTabCaption, TabIDType.RiskSources, true, typeof(DVFactorList), new Object[] { FactorType.RiskSource });
-                        oView.AddTab(LocalizedStrings.Step2FactorThirtyTwoTabCaption, TabIDType.Externals, true, typeof(DVFactorList), new Object[] { FactorType.External });
+                        oView.AddTab(LocalizedStrings.Step2FactorSixteenTabCaption, TabIDType.RiskSources, true, typeof(DVFactorList), new Object[] { FactorType.SK });
+                        oView.AddTab(LocalizedStrings.Step2FactorThirtyTwoTabCaption, TabIDType.Externals, true, typeof(DVFactorList), new Object[] { FactorType.BK });
                         // This is the only tab added with the third argument false. It covers the
                         // same three factor types as the three tabs above it, combined.
-                        oView.AddTab(LocalizedStrings.Step2CombinedFactorsTabCaption, TabIDType.WHAT, false, typeof(DVFactorList), new Object[] { FactorType.AreaOfProtection, FactorType.RiskSource, FactorType.External });
+                        oView.AddTab(LocalizedStrings.Step2CombinedFactorsTabCaption, TabIDType.WHAT, false, typeof(DVFactorList), new Object[] { FactorType.HK, FactorType.SK, FactorType.BK });
                         break;
 
-                    case ProcessStep.StepQQS:
+                    case ProcessStep.STEP3:
 
                         //QQS
                         oView.AddTab(LocalizedStrings.Step3QqsListTabCaption, TabIDType.QQSList, true, typeof(DVQQSList), new Object[] { });
                         break;
 
-                    case ProcessStep.StepIndicators:
+                    case ProcessStep.STEP4:
 
                         //Indicator assignment
                         oView.AddTab(LocalizedStrings.Step4IndicatorAssignmentTabCaption, TabIDType.IndicatorAssignment, true, typeof(DVIndicatorAssignment), new Object[] { });
@@ -114,7 +114,7 @@ namespace CYNOVIO.Application
                         oView.AddTab(LocalizedStrings.IndicatorListTabCaption, TabIDType.IndicatorList, true, typeof(DVIndicatorList), new Object[] { });
                         break;
 
-                    case ProcessStep.StepDestructionMatrix:
+                    case ProcessStep.STEP5:
 
                         //Impact matrix
                         oView.AddTab(LocalizedStrings.ImpactMatrixTabCaption, TabIDType.ImpactMatrix, true, typeof(DVImpactMatrix), new Object[] { });
@@ -123,7 +123,7 @@ namespace CYNOVIO.Application
                         oView.AddTab(LocalizedStrings.DelayMatrixTabCaption, TabIDType.DelayMatrix, true, typeof(DVDelayMatrix), new Object[] { });
                         break;
 
-                    case ProcessStep.StepReporting:
+                    case ProcessStep.STEP6:
 
                         //List
                         oView.AddTab(LocalizedStrings.AnalysisQqsListTabCaption, TabIDType.AnalysisList, true, typeof(DVAnalysisQQSList), new Object[] { });
@@ -165,7 +165,7 @@ namespace CYNOVIO.Application
                         oView.AddTab(LocalizedStrings.AnalysisOtherReportsTabCaption, TabIDType.AnalysisOtherReports, true, typeof(DVAnalysisOtherReports), new Object[] { });
                         break;
 
-                    case ProcessStep.StepDefinition:
+                    case ProcessStep.STEP7:
 
                         //Action assignment
                         if (Config.ExpertMode.ShowActionAssignmentTab)
@@ -179,7 +179,7 @@ namespace CYNOVIO.Application
                         oView.AddTab(LocalizedStrings.IndicatorListTabCaption, TabIDType.ActionList, true, typeof(DVActionList), new Object[] { });
                         break;
 
-                    case ProcessStep.StepAdministration:
+                    case ProcessStep.STEP8:
 
                         //Definition
                         oView.AddTab(LocalizedStrings.Step8Questions1TabCaption, TabIDType.Definition, true, typeof(DVQuestions3), new Object[] { "P130", "wP54", "w%80", "w%20" });

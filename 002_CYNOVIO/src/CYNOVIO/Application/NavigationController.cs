@@ -193,25 +193,25 @@ namespace CYNOVIO.Application
 					{
 						if(oCP != null)
 						{
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP1, ( _IsStepFinished(oCP, ProcessStep.STEP1) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP2, ( _IsStepFinished(oCP, ProcessStep.STEP2) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP3, ( _IsStepFinished(oCP, ProcessStep.STEP3) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP4, ( _IsStepFinished(oCP, ProcessStep.STEP4) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP5, ( _IsStepFinished(oCP, ProcessStep.STEP5) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP6, ( _IsStepFinished(oCP, ProcessStep.STEP6) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP7, ( _IsStepFinished(oCP, ProcessStep.STEP7) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP8, ( _IsStepFinished(oCP, ProcessStep.STEP8) ? WorkingStatusType.Done : WorkingStatusType.Undone ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP1, ( _IsStepFinished(oCP, ProcessStep.STEP1) ? WorkingStatusType.FINISHED : WorkingStatusType.UNFINISHED ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP2, ( _IsStepFinished(oCP, ProcessStep.STEP2) ? WorkingStatusType.FINISHED : WorkingStatusType.UNFINISHED ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP3, ( _IsStepFinished(oCP, ProcessStep.STEP3) ? WorkingStatusType.FINISHED : WorkingStatusType.UNFINISHED ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP4, ( _IsStepFinished(oCP, ProcessStep.STEP4) ? WorkingStatusType.FINISHED : WorkingStatusType.UNFINISHED ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP5, ( _IsStepFinished(oCP, ProcessStep.STEP5) ? WorkingStatusType.FINISHED : WorkingStatusType.UNFINISHED ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP6, ( _IsStepFinished(oCP, ProcessStep.STEP6) ? WorkingStatusType.FINISHED : WorkingStatusType.UNFINISHED ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP7, ( _IsStepFinished(oCP, ProcessStep.STEP7) ? WorkingStatusType.FINISHED : WorkingStatusType.UNFINISHED ) );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP8, ( _IsStepFinished(oCP, ProcessStep.STEP8) ? WorkingStatusType.FINISHED : WorkingStatusType.UNFINISHED ) );
 						}
 						else
 						{
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP1, WorkingStatusType.Undone );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP2, WorkingStatusType.Undone );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP3, WorkingStatusType.Undone );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP4, WorkingStatusType.Undone );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP5, WorkingStatusType.Undone );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP6, WorkingStatusType.Undone );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP7, WorkingStatusType.Undone );
-							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP8, WorkingStatusType.Undone );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP1, WorkingStatusType.UNFINISHED );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP2, WorkingStatusType.UNFINISHED );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP3, WorkingStatusType.UNFINISHED );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP4, WorkingStatusType.UNFINISHED );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP5, WorkingStatusType.UNFINISHED );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP6, WorkingStatusType.UNFINISHED );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP7, WorkingStatusType.UNFINISHED );
+							oNavBarControl.SetProcessStepStatus(ProcessStep.STEP8, WorkingStatusType.UNFINISHED );
 						}
 					}
 				}
@@ -239,48 +239,48 @@ namespace CYNOVIO.Application
 					// A step counts as done only when every listed tab of the current period is
 					// marked finished; a tab added to a step must be added here too.
 					case ProcessStep.STEP1:
-						if (oCP.IsTabFinished((ulong)TabIDType.S1) && oCP.IsTabFinished((ulong)TabIDType.S1_INSTITUTION) && oCP.IsTabFinished((ulong)TabIDType.S1_WP))
+						if (oCP.IsTabFinished((ulong)TabIDType.Project) && oCP.IsTabFinished((ulong)TabIDType.Problem) && oCP.IsTabFinished((ulong)TabIDType.Solution))
 						{
 							bResult = true;
 						}
 						break;
 					case ProcessStep.STEP2:
-						if (oCP.IsTabFinished((ulong)TabIDType.S2_CCM) && oCP.IsTabFinished((ulong)TabIDType.S2_ESCAPES) && oCP.IsTabFinished((ulong)TabIDType.S2_PROPORTIONS))
+						if (oCP.IsTabFinished((ulong)TabIDType.AreaOfProtection) && oCP.IsTabFinished((ulong)TabIDType.RiskSources) && oCP.IsTabFinished((ulong)TabIDType.Externals))
 						{
 							bResult = true;
 						}
 						break;
 					case ProcessStep.STEP3:
-						if (oCP.IsTabFinished((ulong)TabIDType.S3))
+						if (oCP.IsTabFinished((ulong)TabIDType.QQSList))
 						{
 							bResult = true;
 						}
 						break;
 					case ProcessStep.STEP4:
-						if (oCP.IsTabFinished((ulong)TabIDType.S4_TEXT) && oCP.IsTabFinished((ulong)TabIDType.S4_SUMMARY))
+						if (oCP.IsTabFinished((ulong)TabIDType.IndicatorAssignment) && oCP.IsTabFinished((ulong)TabIDType.IndicatorList))
 						{
 							bResult = true;
 						}
 						break;
 					case ProcessStep.STEP5:
-						if (oCP.IsTabFinished((ulong)TabIDType.S5_T) && oCP.IsTabFinished((ulong)TabIDType.S5_TREND))
+						if (oCP.IsTabFinished((ulong)TabIDType.ImpactMatrix) && oCP.IsTabFinished((ulong)TabIDType.DelayMatrix))
 						{
 							bResult = true;
 						}
 						break;
 					case ProcessStep.STEP6:
 						if (
-								oCP.IsTabFinished((ulong)TabIDType.S6_ASSESSMENT_LEVELS)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_ASSESSMENT_GOALS)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_ASSESSMENT_WAYS)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_CRITICALITY_GRID)
-								&& (oCP.IsTabFinished((ulong)TabIDType.S6_POTENTIAL_CHART) || !bShowPotentialChart)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CHAIN1)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CHAIN2)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CHAIN3)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CHAIN4)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_VA_CRIT)
-								&& oCP.IsTabFinished((ulong)TabIDType.S6_EVALUATION)
+								oCP.IsTabFinished((ulong)TabIDType.AnalysisList)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisQQSPortfolio)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisQQSBar)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisQQSProfile)
+								&& (oCP.IsTabFinished((ulong)TabIDType.AnalysisQQSPotential) || !bShowPotentialChart)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisTimeline)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisImpactList)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisSensitivity)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisImpactNet)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisPotentialPortfolio)
+								&& oCP.IsTabFinished((ulong)TabIDType.AnalysisOtherReports)
 							)
 						{
 							bResult = true;
@@ -289,13 +289,13 @@ namespace CYNOVIO.Application
 					case ProcessStep.STEP7:
 						// The action plan is needed only when the action assignment tab is shown;
 						// the scenario tab is always needed.
-						if ((oCP.IsTabFinished((ulong)TabIDType.S7_ACTIONPLAN) || !bShowActionAssignment) && (oCP.IsTabFinished((ulong)TabIDType.S7_SCENARIO)))
+						if ((oCP.IsTabFinished((ulong)TabIDType.ActionAssignment) || !bShowActionAssignment) && (oCP.IsTabFinished((ulong)TabIDType.ActionList)))
 						{
 							bResult = true;
 						}
 						break;
 					case ProcessStep.STEP8:
-						if (oCP.IsTabFinished((ulong)TabIDType.S8_PROCESSES_DISPLAY) && oCP.IsTabFinished((ulong)TabIDType.S8_PROCESSES_SIPOC) && oCP.IsTabFinished((ulong)TabIDType.S8_PROCESSES_VISU) && oCP.IsTabFinished((ulong)TabIDType.S8_SOLUTION) && oCP.IsTabFinished((ulong)TabIDType.S8_COST) && oCP.IsTabFinished((ulong)TabIDType.S8_IMPROVEMENT) && oCP.IsTabFinished((ulong)TabIDType.S8_SUMMARY))
+						if (oCP.IsTabFinished((ulong)TabIDType.Definition) && oCP.IsTabFinished((ulong)TabIDType.AreaOfResponsibility) && oCP.IsTabFinished((ulong)TabIDType.Revision) && oCP.IsTabFinished((ulong)TabIDType.ControlConsequence) && oCP.IsTabFinished((ulong)TabIDType.MaximumConsequence) && oCP.IsTabFinished((ulong)TabIDType.Documentation) && oCP.IsTabFinished((ulong)TabIDType.Library))
 						{
 							bResult = true;
 						}

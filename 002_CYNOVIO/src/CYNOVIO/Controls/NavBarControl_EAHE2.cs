@@ -84,14 +84,14 @@ namespace CYNOVIO.Controls
 			// Every public method looks up this table by step without a check. A step that was not
 			// added here, such as UNDEF, yields null from the lookup and throws when dereferenced.
 			m_aStatusInfos = new Hashtable();
-			m_aStatusInfos.Add(ProcessStep.FRAME, new PSStatus());
-			m_aStatusInfos.Add(ProcessStep.ICDEF, new PSStatus());
-			m_aStatusInfos.Add(ProcessStep.QQS, new PSStatus());
-			m_aStatusInfos.Add(ProcessStep.IND, new PSStatus());
-			m_aStatusInfos.Add(ProcessStep.IMP, new PSStatus());
-			m_aStatusInfos.Add(ProcessStep.ANA, new PSStatus());
-			m_aStatusInfos.Add(ProcessStep.ACN, new PSStatus());
-			m_aStatusInfos.Add(ProcessStep.CREA, new PSStatus());
+			m_aStatusInfos.Add(ProcessStep.STEP1, new PSStatus());
+			m_aStatusInfos.Add(ProcessStep.STEP2, new PSStatus());
+			m_aStatusInfos.Add(ProcessStep.STEP3, new PSStatus());
+			m_aStatusInfos.Add(ProcessStep.STEP4, new PSStatus());
+			m_aStatusInfos.Add(ProcessStep.STEP5, new PSStatus());
+			m_aStatusInfos.Add(ProcessStep.STEP6, new PSStatus());
+			m_aStatusInfos.Add(ProcessStep.STEP7, new PSStatus());
+			m_aStatusInfos.Add(ProcessStep.STEP8, new PSStatus());
 
 			// The fonts are created after InitializeViews. They must exist before the first
 			// SetActiveProcessStep call, which assigns them to the labels.
@@ -105,42 +105,42 @@ namespace CYNOVIO.Controls
 			// flags alone, then the Active flags are rebuilt, and only then does the switch put
 			// the active icon on the chosen step. Swapping the reset and the switch would
 			// overwrite the active icon.
-			if(ProcessStep.UNDEF != eStep)
+			if(ProcessStep.UNDEFINED != eStep)
 			{	// 显示既定部分步骤的活动图标.
 				// Active is ignored here, so a step that was active before loses its active icon.
 				// For example, Finished true and Enabled false gives o_iconDisabled_fin, and
 				// Finished false and Enabled true gives o_iconNormal_n.
-				o_pictureBox_FRAME.Image = (m_aStatusInfos[ProcessStep.FRAME] as PSStatus).Finished ?
-					(m_aStatusInfos[ProcessStep.FRAME] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
-					(m_aStatusInfos[ProcessStep.FRAME] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
+				o_pictureBox_FRAME.Image = (m_aStatusInfos[ProcessStep.STEP1] as PSStatus).Finished ?
+					(m_aStatusInfos[ProcessStep.STEP1] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
+					(m_aStatusInfos[ProcessStep.STEP1] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 
-				o_pictureBox_ICDEF.Image = (m_aStatusInfos[ProcessStep.ICDEF] as PSStatus).Finished ?
-					(m_aStatusInfos[ProcessStep.ICDEF] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
-					(m_aStatusInfos[ProcessStep.ICDEF] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
+				o_pictureBox_ICDEF.Image = (m_aStatusInfos[ProcessStep.STEP2] as PSStatus).Finished ?
+					(m_aStatusInfos[ProcessStep.STEP2] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
+					(m_aStatusInfos[ProcessStep.STEP2] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 
-				o_pictureBox_QQS.Image = (m_aStatusInfos[ProcessStep.QQS] as PSStatus).Finished ?
-					(m_aStatusInfos[ProcessStep.QQS] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
-					(m_aStatusInfos[ProcessStep.QQS] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
+				o_pictureBox_QQS.Image = (m_aStatusInfos[ProcessStep.STEP3] as PSStatus).Finished ?
+					(m_aStatusInfos[ProcessStep.STEP3] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
+					(m_aStatusInfos[ProcessStep.STEP3] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 				
-				o_pictureBox_IND.Image = (m_aStatusInfos[ProcessStep.IND] as PSStatus).Finished ?
-					(m_aStatusInfos[ProcessStep.IND] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
-					(m_aStatusInfos[ProcessStep.IND] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
+				o_pictureBox_IND.Image = (m_aStatusInfos[ProcessStep.STEP4] as PSStatus).Finished ?
+					(m_aStatusInfos[ProcessStep.STEP4] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
+					(m_aStatusInfos[ProcessStep.STEP4] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 
-				o_pictureBox_IMP.Image = (m_aStatusInfos[ProcessStep.IMP] as PSStatus).Finished ?
-					(m_aStatusInfos[ProcessStep.IMP] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
-					(m_aStatusInfos[ProcessStep.IMP] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
+				o_pictureBox_IMP.Image = (m_aStatusInfos[ProcessStep.STEP5] as PSStatus).Finished ?
+					(m_aStatusInfos[ProcessStep.STEP5] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
+					(m_aStatusInfos[ProcessStep.STEP5] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 
-				o_pictureBox_ANA.Image = (m_aStatusInfos[ProcessStep.ANA] as PSStatus).Finished ?
-					(m_aStatusInfos[ProcessStep.ANA] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
-					(m_aStatusInfos[ProcessStep.ANA] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
+				o_pictureBox_ANA.Image = (m_aStatusInfos[ProcessStep.STEP6] as PSStatus).Finished ?
+					(m_aStatusInfos[ProcessStep.STEP6] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
+					(m_aStatusInfos[ProcessStep.STEP6] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 
-				o_pictureBox_ACN.Image = (m_aStatusInfos[ProcessStep.ACN] as PSStatus).Finished ?
-					(m_aStatusInfos[ProcessStep.ACN] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
-					(m_aStatusInfos[ProcessStep.ACN] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
+				o_pictureBox_ACN.Image = (m_aStatusInfos[ProcessStep.STEP7] as PSStatus).Finished ?
+					(m_aStatusInfos[ProcessStep.STEP7] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
+					(m_aStatusInfos[ProcessStep.STEP7] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 
-				o_pictureBox_CREA.Image = (m_aStatusInfos[ProcessStep.CREA] as PSStatus).Finished ?
-					(m_aStatusInfos[ProcessStep.CREA] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
-					(m_aStatusInfos[ProcessStep.CREA] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
+				o_pictureBox_CREA.Image = (m_aStatusInfos[ProcessStep.STEP8] as PSStatus).Finished ?
+					(m_aStatusInfos[ProcessStep.STEP8] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
+					(m_aStatusInfos[ProcessStep.STEP8] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 
 				o_label_FRAME.Font = m_oFontNormal;
 				o_label_ICDEF.Font = m_oFontNormal;
@@ -165,42 +165,42 @@ namespace CYNOVIO.Controls
 				// would already have thrown on the Active lookup above.
 				switch(eStep)
 				{
-					case ProcessStep.FRAME :
+					case ProcessStep.STEP1 :
 						o_pictureBox_FRAME.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 							o_iconActive_fin : o_iconActive_n;
 						o_label_FRAME.Font = m_oFontBold;
 						break;
-					case ProcessStep.ICDEF :
+					case ProcessStep.STEP2 :
 						o_pictureBox_ICDEF.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 							o_iconActive_fin : o_iconActive_n;
 						o_label_ICDEF.Font = m_oFontBold;
 						break;
-					case ProcessStep.QQS :
+					case ProcessStep.STEP3 :
 						o_pictureBox_QQS.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 							o_iconActive_fin : o_iconActive_n;
 						o_label_QQS.Font = m_oFontBold;
 						break;
-					case ProcessStep.IND :
+					case ProcessStep.STEP4 :
 						o_pictureBox_IND.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 							o_iconActive_fin : o_iconActive_n;
 						o_label_IND.Font = m_oFontBold;
 						break;
-					case ProcessStep.IMP :
+					case ProcessStep.STEP5 :
 						o_pictureBox_IMP.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 							o_iconActive_fin : o_iconActive_n;
 						o_label_IMP.Font = m_oFontBold;
 						break;
-					case ProcessStep.ANA :
+					case ProcessStep.STEP6 :
 						o_pictureBox_ANA.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 							o_iconActive_fin : o_iconActive_n;
 						o_label_ANA.Font = m_oFontBold;
 						break;
-					case ProcessStep.ACN :
+					case ProcessStep.STEP7 :
 						o_pictureBox_ACN.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 							o_iconActive_fin : o_iconActive_n;
 						o_label_ACN.Font = m_oFontBold;
 						break;
-					case ProcessStep.CREA :
+					case ProcessStep.STEP8 :
 						o_pictureBox_CREA.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 							o_iconActive_fin : o_iconActive_n;
 						o_label_CREA.Font = m_oFontBold;
@@ -626,7 +626,7 @@ namespace CYNOVIO.Controls
 			}
 			switch(eStep)
 			{
-				case ProcessStep.FRAME :
+				case ProcessStep.STEP1 :
 					// Priority is Active, then Enabled, then disabled. Finished only picks between
 					// the _fin and _n families. For example, Finished, not active and enabled
 					// gives o_iconNormal_fin.
@@ -636,49 +636,49 @@ namespace CYNOVIO.Controls
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_n : 
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 					break;
-				case ProcessStep.ICDEF :
+				case ProcessStep.STEP2 :
 					o_pictureBox_ICDEF.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_fin :
 						(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_n : 
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 					break;
-				case ProcessStep.QQS :
+				case ProcessStep.STEP3 :
 					o_pictureBox_QQS.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_fin :
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_n : 
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 					break;
-				case ProcessStep.IND :
+				case ProcessStep.STEP4 :
 					o_pictureBox_IND.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_fin :
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_n : 
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 					break;
-				case ProcessStep.IMP :
+				case ProcessStep.STEP5 :
 					o_pictureBox_IMP.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_fin :
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_n : 
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 					break;
-				case ProcessStep.ANA :
+				case ProcessStep.STEP6 :
 					o_pictureBox_ANA.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_fin :
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_n : 
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 					break;
-				case ProcessStep.ACN :
+				case ProcessStep.STEP7 :
 					o_pictureBox_ACN.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_fin :
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_n : 
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_n : o_iconDisabled_n;
 					break;
-				case ProcessStep.CREA :
+				case ProcessStep.STEP8 :
 					o_pictureBox_CREA.Image = (m_aStatusInfos[eStep] as PSStatus).Finished ?
 						(m_aStatusInfos[eStep] as PSStatus).Active ? o_iconActive_fin :
 							(m_aStatusInfos[eStep] as PSStatus).Enabled ? o_iconNormal_fin : o_iconDisabled_fin :
@@ -704,7 +704,7 @@ namespace CYNOVIO.Controls
 			// Without subscribers the event field is null, and invoking it would throw.
 			if(null != ProcessStepChange)
 			{
-				ProcessStepChange(ProcessStep.FRAME);
+				ProcessStepChange(ProcessStep.STEP1);
 			}
 		}
 
@@ -712,7 +712,7 @@ namespace CYNOVIO.Controls
 		{
 			if(null != ProcessStepChange)
 			{
-				ProcessStepChange(ProcessStep.ICDEF);
+				ProcessStepChange(ProcessStep.STEP2);
 			}
 		}
 
@@ -720,7 +720,7 @@ namespace CYNOVIO.Controls
 		{
 			if(null != ProcessStepChange)
 			{
-				ProcessStepChange(ProcessStep.QQS);
+				ProcessStepChange(ProcessStep.STEP3);
 			}
 		}
 
@@ -728,7 +728,7 @@ namespace CYNOVIO.Controls
 		{
 			if(null != ProcessStepChange)
 			{
-				ProcessStepChange(ProcessStep.IND);
+				ProcessStepChange(ProcessStep.STEP4);
 			}
 		}
 
@@ -736,7 +736,7 @@ namespace CYNOVIO.Controls
 		{
 			if(null != ProcessStepChange)
 			{
-				ProcessStepChange(ProcessStep.IMP);
+				ProcessStepChange(ProcessStep.STEP5);
 			}
 		}
 
@@ -744,7 +744,7 @@ namespace CYNOVIO.Controls
 		{
 			if (null != ProcessStepChange)
 			{
-				ProcessStepChange(ProcessStep.ANA);
+				ProcessStepChange(ProcessStep.STEP6);
 			}
 		}
 
@@ -752,7 +752,7 @@ namespace CYNOVIO.Controls
 		{
 			if (null != ProcessStepChange)
 			{
-				ProcessStepChange(ProcessStep.ACN);
+				ProcessStepChange(ProcessStep.STEP7);
 			}
 		}
 
@@ -760,7 +760,7 @@ namespace CYNOVIO.Controls
 		{
 			if (null != ProcessStepChange)
 			{
-				ProcessStepChange(ProcessStep.CREA);
+				ProcessStepChange(ProcessStep.STEP8);
 			}
 		}
 

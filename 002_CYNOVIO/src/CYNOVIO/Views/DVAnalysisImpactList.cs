@@ -137,10 +137,10 @@ namespace CYNOVIO.Views
             try
             {
                 if (bSave)
-                    eResult = WorkingStatusType.OK;
+                    eResult = WorkingStatusType.FINISHED;
                 else
                 {
-                    eResult = WorkingStatusType.ERROR;
+                    eResult = WorkingStatusType.UNFINISHED;
                     rsMessageText = cs20.S20635; // error!
                 }
             }

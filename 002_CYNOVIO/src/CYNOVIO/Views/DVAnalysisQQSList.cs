@@ -103,13 +103,13 @@ namespace CYNOVIO.Views {
         /// bCanFinish is never set to false, so this always reports Confirmed.
         /// </summary>
         public WorkingStatusType CanFinish(ref string rsMessageText) {
-            WorkingStatusType eRetValue = WorkingStatusType.Confirmed;
+            WorkingStatusType eRetValue = WorkingStatusType.FINISHED;
             bool bCanFinish = true;
             try {
                 if (bCanFinish == true) {
-                    eRetValue = WorkingStatusType.Confirmed;
+                    eRetValue = WorkingStatusType.FINISHED;
                 } else {
-                    eRetValue = WorkingStatusType.Canceled;
+                    eRetValue = WorkingStatusType.UNFINISHED;
                     rsMessageText = cs20.S20635;
                 }
             } catch (Exception oException) {

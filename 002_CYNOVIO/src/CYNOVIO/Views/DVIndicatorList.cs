@@ -211,7 +211,7 @@ namespace CYNOVIO.Views
 
 		public WorkingStatusType CanFinish( ref string rsMessageText )
 		{
-			WorkingStatusType eResult = WorkingStatusType.Complete;
+			WorkingStatusType eResult = WorkingStatusType.FINISHED;
 
 			// Without a project no check runs and the result stays Complete.
 			if( WorkingProject != null )
@@ -220,11 +220,11 @@ namespace CYNOVIO.Views
 					
 				if( bAllComplete )
 				{
-					eResult = WorkingStatusType.Complete;
+					eResult = WorkingStatusType.FINISHED;
 				}
 				else
 				{
-					eResult = WorkingStatusType.Incomplete;
+					eResult = WorkingStatusType.UNFINISHED;
 				}
 
 				// The message is cut to 512 characters plus "...", so a text of 600 characters

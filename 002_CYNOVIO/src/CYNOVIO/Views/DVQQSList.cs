@@ -336,16 +336,16 @@ namespace CYNOVIO.Views
 		{
 			// NotValid means there is no project at all. Invalid means a project whose factors of
 			// the four listed types are incomplete for the current period.
-			WorkingStatusType eReturn = WorkingStatusType.NotValid;
+			WorkingStatusType eReturn = WorkingStatusType.UNDEF;
 			if (WorkingProject != null)
 			{
 				if (WorkingProject.FactorsCompleteInPeriod(WorkingProject.CurrentPeriod, ref rsMessageText, FactorType.Cause, FactorType.Consequence, FactorType.Problem, FactorType.Solution))
 				{
-					eReturn = WorkingStatusType.Valid;
+					eReturn = WorkingStatusType.FINISHED;
 				}
 				else
 				{
-					eReturn = WorkingStatusType.Invalid;
+					eReturn = WorkingStatusType.UNFINISHED;
 				}
 
 				if (rsMessageText != null)

@@ -1250,9 +1250,10 @@ namespace WELVAVEX.Configuration
 				get
 				{
 					// The first two letters of the current UI culture name are used, so "de-AT"
-					// and "de-DE" both map to "de". This requires a culture name of at least two
-					// characters.
-					return (System.Threading.Thread.CurrentThread.CurrentUICulture.Name).Substring(0,2);
+					// and "de-DE" both map to "de". The invariant culture (no name, as under a C
+					// locale) maps to "de", the language that is always available.
+					string sName = System.Threading.Thread.CurrentThread.CurrentUICulture.Name;
+					return sName.Length >= 2 ? sName.Substring(0,2) : "de";
 				}
 			}
 

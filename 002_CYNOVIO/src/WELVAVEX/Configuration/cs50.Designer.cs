@@ -48,7 +48,7 @@ namespace WELVAVEX.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Can not read access to file &apos;{0}&apos;.
+        ///   Looks up a localized string similar to GP.
         /// </summary>
         public static string S50001 {
             get {
@@ -57,7 +57,7 @@ namespace WELVAVEX.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Can not create file &apos;{0}&apos;.
+        ///   Looks up a localized string similar to GE.
         /// </summary>
         public static string S50002 {
             get {
@@ -66,7 +66,7 @@ namespace WELVAVEX.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Can not write to file &apos;{0}&apos;.
+        ///   Looks up a localized string similar to HK.
         /// </summary>
         public static string S50003 {
             get {
@@ -75,7 +75,7 @@ namespace WELVAVEX.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Can not open file &apos;{0}&apos;.
+        ///   Looks up a localized string similar to SK.
         /// </summary>
         public static string S50004 {
             get {
@@ -84,7 +84,7 @@ namespace WELVAVEX.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Can not save file &apos;{0}&apos;.
+        ///   Looks up a localized string similar to BK.
         /// </summary>
         public static string S50005 {
             get {
@@ -93,7 +93,7 @@ namespace WELVAVEX.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Can not find or load the checklist &apos;{1}&apos; in the configuration &apos;{0}&apos;!.
+        ///   Looks up a localized string similar to Toolbox.
         /// </summary>
         public static string S50332 {
             get {
@@ -102,7 +102,7 @@ namespace WELVAVEX.Configuration {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Die Steuerung gefunden unter &apos;{1}&apos; kann nicht geladen werden oder die Steuerungskonfiguration &apos;{0}&apos; ist nicht im AppData-Verzeichnis.
+        ///   Looks up a localized string similar to ICTB.
         /// </summary>
         public static string S50333 {
             get {

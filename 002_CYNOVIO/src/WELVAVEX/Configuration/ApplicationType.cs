@@ -1,0 +1,10 @@
+namespace WELVAVEX.Configuration
+{
+	/// <summary>
+	/// The kind of application the configuration is read for.
+	/// </summary>
+	public enum ApplicationType
+	{
+		ICTB
+	}
+}
