@@ -1029,7 +1029,7 @@ namespace CYNOVIO.IMEX.Word
         PeriodList aPeriods = m_oPrj.PeriodRange(oStartingPeriod, iPeriodCount, true);
         if ((aPeriods != null) && (aPeriods.Count > 0))
         {
-          FactorValidator oValidator = new FactorValidator(oParams.FactorTypes, oParams.Factors, FactorType.NO_TYPE, null);
+          FactorValidator oValidator = new FactorValidator(oParams.FactorTypes, oParams.Factors, FactorType.UNKNOWN, null);
           TableSpecialistFactors oSp1 = new TableSpecialistFactors();
           TableSpecialistIndicators oSp2 = new TableSpecialistIndicators();
 
@@ -1763,7 +1763,7 @@ namespace CYNOVIO.IMEX.Word
       string sReturn = null;
 
       FactorType oT = _InterpretFactorTypes(sValue);
-      if (oT != FactorType.NO_TYPE)
+      if (oT != FactorType.UNKNOWN)
       {
         sReturn = oT.ToString();
       }
@@ -2088,7 +2088,7 @@ namespace CYNOVIO.IMEX.Word
     {
       List<FactorType> aTypes = null;
       FactorType iTypes = _InterpretFactorTypes(sTypes);
-      if (iTypes != FactorType.NO_TYPE)
+      if (iTypes != FactorType.UNKNOWN)
       {
         aTypes = new List<FactorType>();
         // note: order is important!
@@ -2103,7 +2103,7 @@ namespace CYNOVIO.IMEX.Word
     }
     private FactorType _InterpretFactorTypes(string sTypes)
     {
-      FactorType iReturn = FactorType.NO_TYPE;
+      FactorType iReturn = FactorType.UNKNOWN;
 
       if (!string.IsNullOrEmpty(sTypes))
       {
@@ -2111,14 +2111,14 @@ namespace CYNOVIO.IMEX.Word
         string sTerm = null;
         foreach (string sItem in aTypes)
         {
-          FactorType iType = FactorType.NO_TYPE;
+          FactorType iType = FactorType.UNKNOWN;
           sTerm = sItem.ToLower();
           if (gb.Cmds.EqualsOneOf(sTerm, id.All))
           { iType = FactorType.ALL; }
           else if (gb.Cmds.EqualsOneOf(sTerm, id.IK))
-          { iType = FactorType.IK; }
+          { iType = FactorType.HK | FactorType.SK | FactorType.BK; }
           else if (gb.Cmds.EqualsOneOf(sTerm, id.GX))
-          { iType = FactorType.GX; }
+          { iType = FactorType.GP | FactorType.GE; }
           else if (gb.Cmds.EqualsOneOf(sTerm, id.HK))
           { iType = FactorType.HK; }
           else if (gb.Cmds.EqualsOneOf(sTerm, id.SK))
@@ -2133,7 +2133,7 @@ namespace CYNOVIO.IMEX.Word
           {
             gb.Log.Add(string.Format(cs70.S70288, sItem));
           }
-          if (iType != FactorType.NO_TYPE)
+          if (iType != FactorType.UNKNOWN)
           {
             // Flags are OR-ed, so "HK+SK" combines both bits and repeated terms are harmless. An
             // unknown term only logs a message and adds nothing. If no term is recognised, NO_TYPE
@@ -2141,7 +2141,7 @@ namespace CYNOVIO.IMEX.Word
             iReturn |= iType;
           }
         }
-        if (iReturn == FactorType.NO_TYPE)
+        if (iReturn == FactorType.UNKNOWN)
         { gb.Log.Add(cs70.S70289); }
       }
 

@@ -181,17 +181,17 @@ namespace CYNOVIO.IMEX.Word
 
 			switch (eValue)
 			{
-				case DevGoalType.DEFINING:
+				case DevGoalType.INCREASE:
 				{
 					sRet = cs70.S70311;
 				} break;
 
-				case DevGoalType.COORDINATING:
+				case DevGoalType.HOLD:
 				{
 					sRet = cs70.S70312;
 				} break;
 
-				case DevGoalType.SUPPORTING:
+				case DevGoalType.DECREASE:
 				{
 					sRet = cs70.S70313;
 				} break;
@@ -217,12 +217,12 @@ namespace CYNOVIO.IMEX.Word
 
 			switch (eValue)
 			{
-				case ActionState.RUNNING:
+				case ActionState.INPROGRESS:
 				{
 					sRet = cs70.S70314;
 				} break;
 
-				case ActionState.NEW:
+				case ActionState.UNKNOWN:
 				{
 					sRet = cs70.S70315;
 				} break;
@@ -250,26 +250,26 @@ namespace CYNOVIO.IMEX.Word
 		{
 			string sRet = "";
 
-			if (eValue != QQSRating.NEUTRAL)
+			if (eValue != QQSRating.UNKNOWN)
 			{
 				string sName = "";
 				string sTitle = "";
 
 				switch (eValue)
 				{
-					case QQSRating.COMPLETELY_MET:
+					case QQSRating.GOOD:
 					{
 						sName = "cynovio-symbol-1.gif";
 						sTitle = "cynovio-symbol-1";
 					} break;
 
-					case QQSRating.SLIGHT_LY_MET:
+					case QQSRating.MEDIUM:
 					{
 						sName = "cynovio-symbol-2.gif";
 						sTitle = "cynovio-symbol-2";
 					} break;
 
-					case QQSRating.NOT_MET:
+					case QQSRating.BAD:
 					{
 						sName = "cynovio-symbol-3.gif";
 						sTitle = "cynovio-symbol-3";
@@ -297,26 +297,26 @@ namespace CYNOVIO.IMEX.Word
 		{
 			string sRet = "";
 
-			if (eValue != IndicatorRating.NEUTRAL)
+			if (eValue != IndicatorRating.UNKNOWN)
 			{
 				string sName = "";
 				string sTitle = "";
 
 				switch (eValue)
 				{
-					case IndicatorRating.COMPLETELY_MET:
+					case IndicatorRating.GOOD:
 					{
 						sName = "cynovio-symbol-1.gif";
 						sTitle = "cynovio-symbol-1";
 					} break;
 
-					case IndicatorRating.SLIGHT_LY_MET:
+					case IndicatorRating.MEDIUM:
 					{
 						sName = "cynovio-symbol-2.gif";
 						sTitle = "cynovio-symbol-2";
 					} break;
 
-					case IndicatorRating.NOT_MET:
+					case IndicatorRating.BAD:
 					{
 						sName = "cynovio-symbol-3.gif";
 						sTitle = "cynovio-symbol-3";
@@ -346,26 +346,26 @@ namespace CYNOVIO.IMEX.Word
 		{
 			string sRet = "";
 
-			if (eValue != DevGoalType.NEUTRAL)
+			if (eValue != DevGoalType.UNKNOWN)
 			{
 				string sName = "";
 				string sTitle = "";
 
 				switch (eValue)
 				{
-					case DevGoalType.SUPPORTING:
+					case DevGoalType.DECREASE:
 					{
 						sName = "cynovio-symbol-4.gif";
 						sTitle = "cynovio-symbol-4";
 					} break;
 
-					case DevGoalType.COORDINATING:
+					case DevGoalType.HOLD:
 					{
 						sName = "cynovio-symbol-5.gif";
 						sTitle = "cynovio-symbol-5";
 					} break;
 
-					case DevGoalType.DEFINING:
+					case DevGoalType.INCREASE:
 					{
 						sName = "cynovio-symbol-6.gif";
 						sTitle = "cynovio-symbol-6";

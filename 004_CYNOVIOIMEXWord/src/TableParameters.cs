@@ -23,7 +23,7 @@ namespace CYNOVIO.IMEX.Word
         /// slots, so an unset collection adds no lines.
         /// </summary>
         public List<List<string>>[] ColumnsColls = new List<List<string>>[ciColumnColls] { null, null, null };
-        public FactorType FactorTypes = null;
+        public FactorType FactorTypes = 0;
         public FactorList Factors = null;
         public ActiveStateSelectionType ActivesSelection = ActiveStateSelectionType.ALL;
         /// <summary>

@@ -576,7 +576,7 @@ namespace CYNOVIO.IMEX.Word
                 // document or AppendChild fails.
                 XmlDocumentFragment oFragment = gb.Doc.CreateDocumentFragment();
                 oFragment.InnerXml = sXml;
-                oPicElement.AppendChild(oFragment);
+                oPicElement.ParentNode.ReplaceChild(oFragment, oPicElement);
             }
         }
 

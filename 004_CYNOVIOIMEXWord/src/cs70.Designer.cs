@@ -48,7 +48,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Keine Anmerkung.
+        ///   Looks up a localized string similar to Word-XML-Dateien (*.xml)|*.xml|Auftragsdateien (*.job)|*.job|Alle Dateien (*.*)|*.*.
         /// </summary>
         public static string S70004 {
             get {
@@ -66,7 +66,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bitte geben Sie ein Ausgabeverzeichnis an..
+        ///   Looks up a localized string similar to nach Word-Datei.
         /// </summary>
         public static string S70007 {
             get {
@@ -75,7 +75,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Themenanmerkung.
+        ///   Looks up a localized string similar to .job.
         /// </summary>
         public static string S70010 {
             get {
@@ -84,7 +84,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} - {1}.
+        ///   Looks up a localized string similar to Export nicht möglich: Projekt oder Host fehlt..
         /// </summary>
         public static string S70011 {
             get {
@@ -93,9 +93,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to --- KA-ID: {0} - KA-Name: {1}
-        ///--- Schritt 3 {2}:
-        ///Start: {3} - Ende {4}.
+        ///   Looks up a localized string similar to Auftrag nicht ausführbar: .
         /// </summary>
         public static string S70013 {
             get {
@@ -104,7 +102,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to --- {0} - {1}.
+        ///   Looks up a localized string similar to Fehler beim Lesen der Auftragsdatei.
         /// </summary>
         public static string S70014 {
             get {
@@ -113,8 +111,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to --- Schritt 4: {0} - {1}: {2}:
-        ///Start: {3} - Ende {4}.
+        ///   Looks up a localized string similar to Ausgabedateiname nicht bildbar: .
         /// </summary>
         public static string S70016 {
             get {
@@ -123,7 +120,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Pauschaler Zusatzeintrag.
+        ///   Looks up a localized string similar to Vorlage nicht lesbar: {0}.
         /// </summary>
         public static string S70019 {
             get {
@@ -132,7 +129,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Themenanmerkungseintrag fehlt.
+        ///   Looks up a localized string similar to Ausgabedatei nicht beschreibbar: {0}.
         /// </summary>
         public static string S70021 {
             get {
@@ -141,7 +138,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bemerkungen.
+        ///   Looks up a localized string similar to Vorlage {0} &gt; Ausgabe {1}.
         /// </summary>
         public static string S70023 {
             get {
@@ -150,10 +147,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fehler ist aufgetreten. {0}
-        ///----------
-        ///Message: {1)
-        ///Stack Trace: {2}.
+        ///   Looks up a localized string similar to Vorlage {0} wird bearbeitet.
         /// </summary>
         public static string S70024 {
             get {
@@ -162,7 +156,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} im Template gibt es mehr Einträge als man theoretisch benötigen würde..
+        ///   Looks up a localized string similar to Fehler beim Bearbeiten oder Speichern der Vorlage.
         /// </summary>
         public static string S70025 {
             get {
@@ -171,7 +165,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SP {0} - {1} - {2}.
+        ///   Looks up a localized string similar to Vorlage oder Auftragsdatei wählen.
         /// </summary>
         public static string S70027 {
             get {
@@ -180,7 +174,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SP {0} - {1}.
+        ///   Looks up a localized string similar to Ausgabedatei festlegen.
         /// </summary>
         public static string S70028 {
             get {
@@ -189,7 +183,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (keine).
+        ///   Looks up a localized string similar to Platzhalter {0}.
         /// </summary>
         public static string S70029 {
             get {
@@ -198,7 +192,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Es wurde kein Inhalt(Content) im Templateblock gefunden. Content wird für die IMEX Templateblöcke benötigt..
+        ///   Looks up a localized string similar to Unbekannter Platzhalter &lt;{0}&gt;.
         /// </summary>
         public static string S70037 {
             get {
@@ -216,7 +210,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Es muss eine ein gültiger Projektblockname als 1. Parameter angegeben werden..
+        ///   Looks up a localized string similar to  Monate.
         /// </summary>
         public static string S70053 {
             get {
@@ -225,7 +219,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Es muss ein WBT-Dokument geladen sein..
+        ///   Looks up a localized string similar to Unbekanntes Projektfeld &lt;{0}&gt;.
         /// </summary>
         public static string S70061 {
             get {
@@ -234,7 +228,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fehler im FString evtl nicht übersetzter Text..
+        ///   Looks up a localized string similar to Unbekanntes Periodenfeld &lt;{0}&gt;.
         /// </summary>
         public static string S70094 {
             get {
@@ -243,7 +237,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to ____________________.
+        ///   Looks up a localized string similar to Das Projekt hat keine Periode..
         /// </summary>
         public static string S70095 {
             get {
@@ -252,7 +246,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Nicht wie bei Schülerin / Schüler.
+        ///   Looks up a localized string similar to Tabelle {0}.
         /// </summary>
         public static string S70096 {
             get {
@@ -261,7 +255,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to KA-Ziele.
+        ///   Looks up a localized string similar to &lt;{0}.{1}&gt;: Parameter &lt;{2}&gt; fehlt oder ist ungültig.
         /// </summary>
         public static string S70100 {
             get {
@@ -270,7 +264,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Keine Einschätzung.
+        ///   Looks up a localized string similar to Unbekannte Tabelle &lt;{0}&gt;.
         /// </summary>
         public static string S70113 {
             get {
@@ -279,7 +273,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Die Ziele wurden vollständig erreicht.
+        ///   Looks up a localized string similar to Name.
         /// </summary>
         public static string S70114 {
             get {
@@ -288,7 +282,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Die Ziele wurden nur teilweise erreicht.
+        ///   Looks up a localized string similar to Aktivsumme.
         /// </summary>
         public static string S70115 {
             get {
@@ -297,7 +291,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Die Ziele wurden nicht erreicht.
+        ///   Looks up a localized string similar to X.
         /// </summary>
         public static string S70116 {
             get {
@@ -306,7 +300,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Aktuelle Hürden.
+        ///   Looks up a localized string similar to Passivsumme.
         /// </summary>
         public static string S70117 {
             get {
@@ -315,7 +309,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Keine Einschätzung.
+        ///   Looks up a localized string similar to kurzfristig.
         /// </summary>
         public static string S70120 {
             get {
@@ -324,7 +318,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Das Ziel ist erreicht.
+        ///   Looks up a localized string similar to mittelfristig.
         /// </summary>
         public static string S70121 {
             get {
@@ -333,7 +327,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Das Ziel ist noch nicht erreicht, aber wird sicher aufgrund vorhandener Fähigkeiten erreicht.
+        ///   Looks up a localized string similar to langfristig.
         /// </summary>
         public static string S70122 {
             get {
@@ -342,7 +336,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Das Ziel ist noch nicht erreicht, besonders Begünstigende / Hindernde Hürden sind ausschlaggebend.
+        ///   Looks up a localized string similar to sehr langfristig.
         /// </summary>
         public static string S70123 {
             get {
@@ -351,7 +345,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An Arbeitsschritt fehlt die Aufwandseinschätzung.
+        ///   Looks up a localized string similar to Ungültige Periodenanzahl: .
         /// </summary>
         public static string S70127 {
             get {
@@ -360,7 +354,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Dies ist ein WBT-Wordfile.WBT-Word-File.
+        ///   Looks up a localized string similar to Grafik {0}.
         /// </summary>
         public static string S70136 {
             get {
@@ -369,7 +363,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Soll-Ziele.
+        ///   Looks up a localized string similar to Unbekannte Beschriftungsart &lt;{0}&gt;.
         /// </summary>
         public static string S70193 {
             get {
@@ -378,7 +372,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (keine).
+        ///   Looks up a localized string similar to Unbekannte Ausrichtung &lt;{0}&gt;.
         /// </summary>
         public static string S70206 {
             get {
@@ -387,7 +381,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Nicht wie bei Schülerin / Schüler(Projektblock).
+        ///   Looks up a localized string similar to Unbekannte Dimension &lt;{0}&gt;.
         /// </summary>
         public static string S70222 {
             get {
@@ -396,8 +390,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Hier entsteht demnächst das Zieleinschätzungslisting.
-        ///Die Listen wurden in Klammern gesetzt, damit der Projektblock von einem Textverarbeitungsprogramm genutzt werden kann..
+        ///   Looks up a localized string similar to Unbekannter Wertebereich &lt;{0}&gt;.
         /// </summary>
         public static string S70229 {
             get {
@@ -406,7 +399,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Neue Fähigkeiten.
+        ///   Looks up a localized string similar to Unbekannte Legendenart &lt;{0}&gt;.
         /// </summary>
         public static string S70241 {
             get {
@@ -415,7 +408,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Keine Einschätzung.
+        ///   Looks up a localized string similar to Unbekannte Legendenposition &lt;{0}&gt;.
         /// </summary>
         public static string S70262 {
             get {
@@ -424,7 +417,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Der Indikator ist (voraussichtlich) erreicht.
+        ///   Looks up a localized string similar to Einflussstärke &lt;{0}&gt; zu klein oder ungültig, 1 wird verwendet.
         /// </summary>
         public static string S70264 {
             get {
@@ -433,7 +426,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Der Indikator ist (voraussichtlich) nicht erreicht.
+        ///   Looks up a localized string similar to Einflussstärke &lt;{0}&gt; zu groß, 3 wird verwendet.
         /// </summary>
         public static string S70268 {
             get {
@@ -442,7 +435,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Bestätigung.
+        ///   Looks up a localized string similar to Unbekannte Periode &lt;{0}&gt;.
         /// </summary>
         public static string S70287 {
             get {
@@ -451,7 +444,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Es fehlen Bestätigungs-Informationen.
+        ///   Looks up a localized string similar to Unbekannter Faktortyp &lt;{0}&gt;.
         /// </summary>
         public static string S70288 {
             get {
@@ -460,7 +453,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Die letzte Änderung am Dokument wurde von mir gemacht..
+        ///   Looks up a localized string similar to Kein gültiger Faktortyp angegeben..
         /// </summary>
         public static string S70289 {
             get {
@@ -469,7 +462,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Die Änderungen am Dokument wurden von mir gemacht..
+        ///   Looks up a localized string similar to Unbekannter Faktor &lt;{0}&gt;.
         /// </summary>
         public static string S70291 {
             get {
@@ -478,8 +471,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Die vorhandenen Änderungen bis zu der vorhandenen Historien-Nummer ausgibt.
-        ///Nach Historien-Nr, 2021-04-26, ModI..
+        ///   Looks up a localized string similar to Kein gültiger Faktor angegeben..
         /// </summary>
         public static string S70292 {
             get {
@@ -542,7 +534,10 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wenn ein Factor mehrere Bedingungen erfüllt muss er gedoppelt ausgegeben werden und die Listen überprüft werden, daher ist dieser Ausgabecode nicht korrekt..
+        ///   Looks up a localized string similar to {0}
+        ///Fehler ist aufgetreten. {1}
+        ///-------
+        ///Stack Trace: {2}.
         /// </summary>
         public static string S70347 {
             get {
@@ -600,7 +595,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Es konnten folgende Recherche-Ressourcen gefunden werden:.
+        ///   Looks up a localized string similar to Unbekannte Grafik &lt;{0}&gt;.
         /// </summary>
         public static string S70545 {
             get {
@@ -609,7 +604,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Es konnten keine Recherche-Ressourcen gefunden werden..
+        ///   Looks up a localized string similar to Formatierter Text wird umgewandelt.
         /// </summary>
         public static string S70546 {
             get {
@@ -636,10 +631,7 @@ namespace CYNOVIO.IMEX.Word {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Das Blockzuordnungsdokument konnte nicht gefunden werden.
-        ///Es wurde nach dem Pfad {0} und dem Dateinamen &quot;{1}&quot; gesucht. 
-        ///Das Blockzuordnungsdokument dient der Bestimmung der Dokumente, die in den Projekt-, und KA-Block-Feldern eingefügt werden sollen. Diese Dokumente sollten anhand der Projekt-ID bzw. KA-ID rechts in eckigen Klammern und dem sich wiederholenden Namensanteil &quot;Block1.docx&quot; sein.
-        ///Bitte melden Sie Ihrem Betreuer den Fehler..
+        ///   Looks up a localized string similar to Ausgabeordner {0} kann nicht angelegt werden..
         /// </summary>
         public static string S70549 {
             get {
