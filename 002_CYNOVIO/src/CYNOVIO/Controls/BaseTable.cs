@@ -240,22 +240,22 @@ namespace CYNOVIO.Controls
                 int iIndex = 0;
                 switch (eFactorType)
                 {
-                    case Data.FactorType.gpFactor:
+                    case Data.FactorType.GP:
                         iIndex = 0;
                         break;
-                    case Data.FactorType.geFactor:
+                    case Data.FactorType.GE:
                         iIndex = 1;
                         break;
-                    case Data.FactorType.hkFactor:
+                    case Data.FactorType.HK:
                         iIndex = 2;
                         break;
-                    case Data.FactorType.skFactor:
+                    case Data.FactorType.SK:
                         iIndex = 3;
                         break;
-                    case Data.FactorType.bkFactor:
+                    case Data.FactorType.BK:
                         iIndex = 4;
                         break;
-                    case Data.FactorType.None:
+                    case Data.FactorType.UNKNOWN:
                         iIndex = 5;
                         break;
                 }
@@ -340,19 +340,19 @@ namespace CYNOVIO.Controls
             {
                 switch (eFactorType)
                 {
-                    case Data.FactorType.gpFactor:
+                    case Data.FactorType.GP:
                         sStringFT = cs60.S60346;
                         break;
-                    case Data.FactorType.geFactor:
+                    case Data.FactorType.GE:
                         sStringFT = cs60.S60347;
                         break;
-                    case Data.FactorType.hkFactor:
+                    case Data.FactorType.HK:
                         sStringFT = cs60.S60348;
                         break;
-                    case Data.FactorType.skFactor:
+                    case Data.FactorType.SK:
                         sStringFT = cs60.S60349;
                         break;
-                    case Data.FactorType.bkFactor:
+                    case Data.FactorType.BK:
                         sStringFT = cs60.S60350;
                         break;
                     default:
@@ -380,19 +380,19 @@ namespace CYNOVIO.Controls
             {
                 switch (eFactorType)
                 {
-                    case Data.FactorType.gpFactor:
+                    case Data.FactorType.GP:
                         bFilterFactorType = this.FilterFactorTypeGP;
                         break;
-                    case Data.FactorType.geFactor:
+                    case Data.FactorType.GE:
                         bFilterFactorType = this.FilterFactorTypeGE;
                         break;
-                    case Data.FactorType.hkFactor:
+                    case Data.FactorType.HK:
                         bFilterFactorType = this.FilterFactorTypeHK;
                         break;
-                    case Data.FactorType.skFactor:
+                    case Data.FactorType.SK:
                         bFilterFactorType = this.FilterFactorTypeSK;
                         break;
-                    case Data.FactorType.bkFactor:
+                    case Data.FactorType.BK:
                         bFilterFactorType = this.FilterFactorTypeBK;
                         break;
                     default:

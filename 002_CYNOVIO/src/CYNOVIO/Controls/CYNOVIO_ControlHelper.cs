@@ -49,9 +49,9 @@ namespace CYNOVIO.Controls
                 {
                     bEnabled = !((CYNOVIO_Memo_WF)oInput).ReadOnly;
                 }
-                if (oInput is CYNOVIO_Memo_DX)
+                if (oInput is CYNOVIO_Memo_WF)
                 {
-                    bEnabled = !((CYNOVIO_Memo_DX)oInput).ReadOnly;
+                    bEnabled = !((CYNOVIO_Memo_WF)oInput).ReadOnly;
                 }
                 if (oInput is CYNOVIO_MemoForEditor)
                 {
@@ -303,5 +303,11 @@ namespace CYNOVIO.Controls
         } // DelayMatrixLegendText
 
         #endregion
+
+        /// <summary>true when white text reads better than black on the given background (dark colour).</summary>
+        public static bool UseWhiteTextOn(Color oBack)
+        {
+            return oBack.R * 299 + oBack.G * 587 + oBack.B * 114 < 128000;
+        }
     } // CYNOVIO.Controls.ControlHelper
 } // CYNOVIO.Controls

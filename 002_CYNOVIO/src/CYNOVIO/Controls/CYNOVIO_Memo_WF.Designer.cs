@@ -143,7 +143,7 @@ namespace CYNOVIO.Controls
                 m_oRichTextBox.SuspendLayout();
                 m_oRichTextBox.Text = " ";
                 m_oRichTextBox.Text = null;
-                m_oRichTextBox.Rtf = null;
+                m_oRichTextBox.Rtf = "";
                 if (!FString.IsNullOrEmpty(value))
                 {
                     m_oRichTextBox.Text = value;
@@ -165,7 +165,7 @@ namespace CYNOVIO.Controls
                 m_oRichTextBox.SuspendLayout();
                 m_oRichTextBox.Text = " ";
                 m_oRichTextBox.Text = null;
-                m_oRichTextBox.Rtf = null;
+                m_oRichTextBox.Rtf = "";
                 m_oRichTextBox.Text = value;
                 m_oRichTextBox.ResumeLayout(true);
             }
@@ -253,7 +253,7 @@ namespace CYNOVIO.Controls
                     m_bEditValueChanged = false;
                     m_oRichTextBox.Text = " ";
                     m_oRichTextBox.Text = null;
-                    m_oRichTextBox.Rtf = null;
+                    m_oRichTextBox.Rtf = "";
                     m_bEditValueChanged = true;
                 }
                 m_oRichTextBox.ResumeLayout(true);
@@ -330,7 +330,7 @@ namespace CYNOVIO.Controls
                     m_oRichTextBox.SuspendLayout();
                     m_oRichTextBox.Text = " ";
                     m_oRichTextBox.Text = null;
-                    m_oRichTextBox.Rtf = null;
+                    m_oRichTextBox.Rtf = "";
                     m_oRichTextBox.ResumeLayout(true);
                     m_bEditValueChanged = true;
                 }

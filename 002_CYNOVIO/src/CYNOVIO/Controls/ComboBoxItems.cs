@@ -107,7 +107,7 @@ namespace CYNOVIO.Controls
             public static CYNOVIO_ActionComboBoxItem PLANNED = 
                 new CYNOVIO_ActionComboBoxItem(
                 cs60.S60353,
-                CYNOVIO.Data.ActionState.PLANNED);
+                CYNOVIO.Data.ActionState.UNKNOWN);
         } // CYNOVIO.Controls.ComboBoxItems.CBIActionState
         public struct CBIIndicatorRating
         {

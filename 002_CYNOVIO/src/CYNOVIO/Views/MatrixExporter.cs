@@ -539,19 +539,19 @@ namespace CYNOVIO.Views
 			{
 				switch (oFactor.Type)
 				{
-					case FactorType.Primary:
+					case FactorType.GP:
 						eReturn = Config.Colors.GP;
 						break;
-					case FactorType.Secondary:
+					case FactorType.GE:
 						eReturn = Config.Colors.GE;
 						break;
-					case FactorType.Buffer:
+					case FactorType.HK:
 						eReturn = Config.Colors.HK;
 						break;
-					case FactorType.Goal:
+					case FactorType.SK:
 						eReturn = Config.Colors.SK;
 						break;
-					case FactorType.Measure:
+					case FactorType.BK:
 						eReturn = Config.Colors.BK;
 						break;
 				}
@@ -651,7 +651,7 @@ namespace CYNOVIO.Views
 			{
 				oGraph.FillRectangle(new SolidBrush(Config.Colors.ImpactMatrix), oHeaderRect);
 				// Picks white text when the header colour is dark enough to need it.
-				if (CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(Config.Colors.ImpactMatrix))
+				if (CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(Config.Colors.ImpactMatrix))
 				{
 					oFontBrush = Brushes.White;
 				}
@@ -659,7 +659,7 @@ namespace CYNOVIO.Views
 			else
 			{
 				oGraph.FillRectangle(new SolidBrush(Config.Colors.DelayMatrix), oHeaderRect);
-				if (CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(Config.Colors.DelayMatrix))
+				if (CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(Config.Colors.DelayMatrix))
 				{
 					oFontBrush = Brushes.White;
 				}

@@ -1,0 +1,35 @@
+// Replacement for the program's missing control of this name: written from this project's callers.
+namespace CYNOVIO.Controls
+{
+	using System.ComponentModel;
+
+	[System.Runtime.InteropServices.ComVisible(true)]
+	public class CYNOVIO_Panel : DevExpress.XtraEditors.PanelControl
+	{
+		private System.ComponentModel.IContainer components = null;
+
+		public CYNOVIO_Panel()
+		{
+			InitializeComponent();
+		}
+
+		public CYNOVIO_Panel(IContainer container)
+		{
+			container.Add(this);
+			InitializeComponent();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null) components.Dispose();
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			this.Name = "CYNOVIO_Panel";
+			this.ResumeLayout(false);
+		}
+	}
+}
