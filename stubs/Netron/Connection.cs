@@ -127,7 +127,7 @@ namespace Netron.GraphLib
 				RectangleF r = new RectangleF(m.X - sz.Width / 2, m.Y - sz.Height / 2, sz.Width, sz.Height);
 				using (Brush back = new SolidBrush(Color.FromArgb(200, Color.White)))
 					g.FillRectangle(back, r);
-				using (StringFormat f = new StringFormat { Alignment = StringAlignment.Center })
+				using (StringFormat f = new StringFormat { Alignment = StringAlignment.Center, FormatFlags = StringFormatFlags.NoWrap })
 					g.DrawString(c.Text, c.Font, brush, r, f);
 			}
 		}

@@ -11,7 +11,9 @@ namespace CYNOVIO.ChartHelper
         Full,
         ShortWithValue,
         FullWithValue,
-        None
+        None,
+        Long,
+        LongWithValue
     }
 
     [ComVisible(true)]

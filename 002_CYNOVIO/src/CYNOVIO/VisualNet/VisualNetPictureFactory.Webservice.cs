@@ -210,8 +210,8 @@ namespace CYNOVIO.VisualNet
 						}
 						else
 						{
-							FactorType eFactorType = Convert1.StringToEnum(aParams["FactorType"],FactorType.none);
-							if (eFactorType!=FactorType.none)
+							FactorType eFactorType = Convert1.StringToEnum(aParams["FactorType"],FactorType.UNKNOWN);
+							if (eFactorType!=FactorType.UNKNOWN)
 							{
 								FactorList oSpecifiedTypeFactorList = oProject.ValidFactorsForPeriod(oPeriod,eFactorType,false);
 								if (oSpecifiedTypeFactorList!=null)
