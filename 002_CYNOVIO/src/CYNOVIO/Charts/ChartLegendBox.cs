@@ -99,19 +99,19 @@ namespace CYNOVIO.Charts
             // A FactorType with no case here leaves the library's default marker colour.
             switch (eFactorType)
             {
-                case FactorType.GesundeProbanden:
+                case FactorType.GP:
                     oLegendEntry.Marker.Color = Config.Colors.GP;
                     break;
-                case FactorType.ErlernteFaehigkeit:
+                case FactorType.GE:
                     oLegendEntry.Marker.Color = Config.Colors.GE;
                     break;
-                case FactorType.HohesKrankheitsrisiko:
+                case FactorType.HK:
                     oLegendEntry.Marker.Color = Config.Colors.HK;
                     break;
-                case FactorType.SpaeterKrankheitsausbruch:
+                case FactorType.SK:
                     oLegendEntry.Marker.Color = Config.Colors.SK;
                     break;
-                case FactorType.Basislinie:
+                case FactorType.BK:
                     oLegendEntry.Marker.Color = Config.Colors.BK;
                     break;
             }

@@ -262,25 +262,25 @@ namespace CYNOVIO.Charts
                         oBaseChart = new QQSBarChart();
                         if (aParams != null)
                         {
-                            FactorType ft = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.HardFactor);
+                            FactorType ft = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.HK);
                             // The bar chart filters on a single factor type. When several bits are
                             // set, the first match in this order wins: hard, question, soft,
                             // adjustment, extension. If no bit matches, the chart keeps its own
                             // default filter.
-                            if((ft & FactorType.HardFactor) != 0)
-                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.HardFactor; 
-                            else if((ft & FactorType.QuestionFactor) != 0)
-                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.QuestionFactor; 
-                            else if((ft & FactorType.SoftFactor) != 0)
-                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.SoftFactor; 
-                            else if((ft & FactorType.Adjustment) != 0)
-                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.Adjustment;
-                            else if ((ft & FactorType.Extension) != 0)
-                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.Extension;
+                            if((ft & FactorType.HK) != 0)
+                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.HK; 
+                            else if((ft & FactorType.SK) != 0)
+                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.SK; 
+                            else if((ft & FactorType.BK) != 0)
+                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.BK; 
+                            else if((ft & FactorType.GP) != 0)
+                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.GP;
+                            else if ((ft & FactorType.GE) != 0)
+                                ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.GE;
                         }
                         else
                         {
-                            ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.HardFactor;
+                            ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.HK;
                         }
                         break;
                     case CYNOVIO_ChartType.QQSPortfolioChart:
@@ -342,11 +342,11 @@ namespace CYNOVIO.Charts
                             ((QQSPortfolioChart)oBaseChart).YDimension = QQSDimension.Quantity;
                             ((QQSPortfolioChart)oBaseChart).BubbleDimension = QQSDimension.Systematics;
                             ((QQSPortfolioChart)oBaseChart).PreviousPeriodID = "none";
-                            ((PotentialPortfolioChart)oBaseChart).AxisRange = AxisRange.Automatic;
-                            ((PotentialPortfolioChart)oBaseChart).XAxisMinValue = 0;
-                            ((PotentialPortfolioChart)oBaseChart).XAxisMaxValue = 120;
-                            ((PotentialPortfolioChart)oBaseChart).YAxisMinValue = 0;
-                            ((PotentialPortfolioChart)oBaseChart).YAxisMaxValue = 120;
+                            ((QQSPortfolioChart)oBaseChart).AxisRange = AxisRange.Automatic;
+                            ((QQSPortfolioChart)oBaseChart).XAxisMinValue = 0;
+                            ((QQSPortfolioChart)oBaseChart).XAxisMaxValue = 120;
+                            ((QQSPortfolioChart)oBaseChart).YAxisMinValue = 0;
+                            ((QQSPortfolioChart)oBaseChart).YAxisMaxValue = 120;
                         }
 
                     break;
@@ -387,20 +387,20 @@ namespace CYNOVIO.Charts
                                         
                                     break;
                                     case TimeLineFilter.FactorType:
-                                        FactorType ft = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.AnyFactor);
+                                        FactorType ft = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.ALL);
                                         // The same single-type priority applies as for the bar
                                         // chart. AnyFactor, the default, resolves to whichever of
                                         // its bits comes first in this order.
-                                        if((ft & FactorType.HardFactor) != 0)
-                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.HardFactor; 
-                                        else if((ft & FactorType.QuestionFactor) != 0)
-                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.QuestionFactor; 
-                                        else if((ft & FactorType.SoftFactor) != 0)
-                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.SoftFactor; 
-                                        else if((ft & FactorType.Adjustment) != 0)
-                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.Adjustment;
-                                        else if((ft & FactorType.Extension) != 0)
-                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.Extension;
+                                        if((ft & FactorType.HK) != 0)
+                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.HK; 
+                                        else if((ft & FactorType.SK) != 0)
+                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.SK; 
+                                        else if((ft & FactorType.BK) != 0)
+                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.BK; 
+                                        else if((ft & FactorType.GP) != 0)
+                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.GP;
+                                        else if((ft & FactorType.GE) != 0)
+                                            ((TimeLineChart)oBaseChart).FactorType = FactorType.GE;
 
                                         break;
                                 }
@@ -449,7 +449,7 @@ namespace CYNOVIO.Charts
                         {
                             ((TimeLineChart)oBaseChart).TimeLineFilter = TimeLineFilter.Unknown;
                             ((TimeLineChart)oBaseChart).Factor = null;
-                            ((TimeLineChart)oBaseChart).FactorType = FactorType.AnyFactor;
+                            ((TimeLineChart)oBaseChart).FactorType = FactorType.ALL;
                             ((TimeLineChart)oBaseChart).FromPeriodID = null;
                             ((TimeLineChart)oBaseChart).ToPeriodID = null;
                             ((TimeLineChart)oBaseChart).AxisRange = AxisRange.Automatic;
@@ -515,15 +515,15 @@ namespace CYNOVIO.Charts
                     }
 
                     // FactorType
-                    FactorType eFactorType = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.All);
+                    FactorType eFactorType = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.ALL);
                     // Each filter flag is one bit of the FactorType value. The default
                     // FactorType.All sets every flag that All contains, and a combined value such
                     // as HardFactor | SoftFactor switches on both matching filters.
-                    oBaseChart.FilterFactorTypeGE = ((int)eFactorType & (int)FactorType.Extension) != 0;
-                    oBaseChart.FilterFactorTypeGP = ((int)eFactorType & (int)FactorType.Adjustment) != 0;
-                    oBaseChart.FilterFactorTypeHK = ((int)eFactorType & (int)FactorType.HardFactor) != 0;
-                    oBaseChart.FilterFactorTypeSK = ((int)eFactorType & (int)FactorType.QuestionFactor) != 0;
-                    oBaseChart.FilterFactorTypeBK = ((int)eFactorType & (int)FactorType.SoftFactor) != 0;
+                    oBaseChart.FilterFactorTypeGE = ((int)eFactorType & (int)FactorType.GE) != 0;
+                    oBaseChart.FilterFactorTypeGP = ((int)eFactorType & (int)FactorType.GP) != 0;
+                    oBaseChart.FilterFactorTypeHK = ((int)eFactorType & (int)FactorType.HK) != 0;
+                    oBaseChart.FilterFactorTypeSK = ((int)eFactorType & (int)FactorType.SK) != 0;
+                    oBaseChart.FilterFactorTypeBK = ((int)eFactorType & (int)FactorType.BK) != 0;
 
                     // ChartLabelMode
                     oBaseChart.ChartLabelMode = Convert1.StringToEnum<ChartLabelMode>(aParams["ChartLabelMode"], ChartLabelMode.Full);

@@ -39,7 +39,7 @@ namespace CYNOVIO.Charts
 		/// <summary>
 		/// Position is the default both here and when the stored option is missing or unreadable.
 		/// </summary>
-		private FactorType m_eFilterFactorType = FactorType.Position;
+		private FactorType m_eFilterFactorType = FactorType.HK;
 		
 		/// <summary>
 		/// Der Typ der beim Erzeugen und Aktualisieren der Grafik zu verwendenden Faktoren.
@@ -605,31 +605,31 @@ namespace CYNOVIO.Charts
 				// Types not listed here leave the title suffix as "()".
 				switch (m_eFilterFactorType)
 				{
-					case FactorType.Position:
+					case FactorType.HK:
 						sRet=cs10.S10207;
 						break;
 					
-					case FactorType.Noise:
+					case FactorType.SK:
 						sRet=cs10.S10208;
 						break;
 					
-					case FactorType.Distance:
+					case FactorType.BK:
 						sRet=cs10.S10209;
 						break;
 					
-					case FactorType.Time:
+					case FactorType.GP:
 						sRet=cs10.S10210;
 						break;
 					
-					case FactorType.Temperature:
+					case FactorType.GE:
 						sRet=cs10.S10211;
 						break;
 					
-					case FactorType.Operator:
+					case FactorType.UNKNOWN:
 						sRet=cs10.S10212;
 						break;
 					
-					case FactorType.Money:
+					case FactorType.ALL:
 						sRet=cs10.S10213;
 						break;
 				}
@@ -655,7 +655,7 @@ namespace CYNOVIO.Charts
 				sChartID=Convert1.EnumToString(ChartHelper.CYNOVIO_ChartType.QQSBarChart);
 
 				// A missing or unreadable stored value falls back to FactorType.Position.
-				FilterFactorType=(FactorType)Convert1.StringToEnum(nvc[sChartID+".FilterFactorType"],FactorType.Position);
+				FilterFactorType=(FactorType)Convert1.StringToEnum(nvc[sChartID+".FilterFactorType"],FactorType.HK);
 			}
 			catch(Exception ex)
 			{

@@ -472,31 +472,31 @@ namespace CYNOVIO.Charts
                                 // Put attributes to series
                                 switch (oFactorProperties.Type)
                                 {
-                                    case FactorType.Cern:
+                                    case FactorType.HK:
                                         if (FilterFactorTypeHK)
                                         {
                                             oHKSeries.AddElements(oFactorElement);
                                         }
                                         break;
-                                    case FactorType.Randomly:
+                                    case FactorType.SK:
                                         if (FilterFactorTypeSK)
                                         {
                                             oSKSeries.AddElements(oFactorElement);
                                         }
                                         break;
-                                    case FactorType.Special:
+                                    case FactorType.BK:
                                         if (FilterFactorTypeBK)
                                         {
                                             oBKSeries.AddElements(oFactorElement);
                                         }
                                         break;
-                                    case FactorType.NotDefined:
+                                    case FactorType.GP:
                                         if (FilterFactorTypeGP)
                                         {
                                             oGPSeries.AddElements(oFactorElement);
                                         }
                                         break;
-                                    case FactorType.NotWorldOrder:
+                                    case FactorType.GE:
                                         if (FilterFactorTypeGE)
                                         {
                                             oGESeries.AddElements(oFactorElement);
@@ -705,19 +705,19 @@ namespace CYNOVIO.Charts
                                 {
                                     switch (oFactor.Type)
                                     {
-                                        case FactorType.Special:
+                                        case FactorType.BK:
                                             bFilter = FilterFactorTypeBK;
                                             break;
-                                        case FactorType.Randomly:
+                                        case FactorType.SK:
                                             bFilter = FilterFactorTypeSK;
                                             break;
-                                        case FactorType.Cern:
+                                        case FactorType.HK:
                                             bFilter = FilterFactorTypeHK;
                                             break;
-                                        case FactorType.NotWorldOrder:
+                                        case FactorType.GE:
                                             bFilter = FilterFactorTypeGE;
                                             break;
-                                        case FactorType.NotDefined:
+                                        case FactorType.GP:
                                             bFilter = FilterFactorTypeGP;
                                             break;
                                         // Unknown factor types are excluded rather than shown.
@@ -955,25 +955,25 @@ namespace CYNOVIO.Charts
                         oExtraEntry.Marker.Size = 10;
                         switch (oFactorProperty.Type)
                         {
-                            case FactorType.NotDefined:
+                            case FactorType.GP:
                                 oExtraEntry.Marker.Color = Config.Colors.GP;
                                 // Sort orders keep the legend grouped by type in the same order as
                                 // the series in SetData.
                                 oExtraEntry.SortOrder = 0;
                                 break;
-                            case FactorType.NotWorldOrder:
+                            case FactorType.GE:
                                 oExtraEntry.Marker.Color = Config.Colors.GE;
                                 oExtraEntry.SortOrder = 1;
                                 break;
-                            case FactorType.Cern:
+                            case FactorType.HK:
                                 oExtraEntry.Marker.Color = Config.Colors.HK;
                                 oExtraEntry.SortOrder = 2;
                                 break;
-                            case FactorType.Randomly:
+                            case FactorType.SK:
                                 oExtraEntry.Marker.Color = Config.Colors.SK;
                                 oExtraEntry.SortOrder = 3;
                                 break;
-                            case FactorType.Special:
+                            case FactorType.BK:
                                 oExtraEntry.Marker.Color = Config.Colors.BK;
                                 oExtraEntry.SortOrder = 4;
                                 break;
