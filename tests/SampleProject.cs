@@ -3,6 +3,8 @@ using System.Collections;
 using System.IO;
 using CYNOVIO.Data;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CYNOVIO.Tests
 {
 	/// <summary>

@@ -30,7 +30,7 @@ namespace CYNOVIO.Views
 		private CYNOVIO_Button m_BtnOK;
 		private CYNOVIO_Button m_oBtnSaveAs;
 		private PictureBox pictureBox1;
-		private CYNOVIO_Memo_DX m_oMemoEdit;
+		private CYNOVIO_Memo_WF m_oMemoEdit;
 		
 		public ConfirmPeriodDataDeletionDialog(Project oCurrentProject)
 		{
@@ -122,7 +122,7 @@ namespace CYNOVIO.Views
 			this.m_BtnOK = new CYNOVIO.Controls.CYNOVIO_Button();
 			this.m_oBtnSaveAs = new CYNOVIO.Controls.CYNOVIO_Button();
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
-			this.m_oMemoEdit = new CYNOVIO.Controls.CYNOVIO_Memo_DX();
+			this.m_oMemoEdit = new CYNOVIO.Controls.CYNOVIO_Memo_WF();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
 			this.SuspendLayout();
 			// 

@@ -12,7 +12,7 @@ namespace CYNOVIO.Views
 		#region Private Member
 		private IContainer components;
 		private CYNOVIO_Button m_BtnOK;
-		private CYNOVIO_Memo_DX m_oProtocolMemo;
+		private CYNOVIO_Memo_WF m_oProtocolMemo;
 		#endregion
 
 		#region Constructor
@@ -63,7 +63,7 @@ namespace CYNOVIO.Views
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProtocolDialog));
             CYNOVIO.Data.FString fString1 = new CYNOVIO.Data.FString();
-            this.m_oProtocolMemo = new CYNOVIO.Controls.CYNOVIO_Memo_DX();
+            this.m_oProtocolMemo = new CYNOVIO.Controls.CYNOVIO_Memo_WF();
             this.m_BtnOK = new CYNOVIO.Controls.CYNOVIO_Button(this.components);
             this.SuspendLayout();
             // 

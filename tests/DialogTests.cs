@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CYNOVIO.Controls;
+using CYNOVIO.Data;
+using CYNOVIO.IMEX;
+using CYNOVIO.Views;
+using Xunit;
+
+namespace CYNOVIO.Tests
+{
+	public class DialogTests
+	{
+		[Fact]
+		public void SessionDialogRefusesAnEmptyTopicAndTakesAFilledOne()
+		{
+			Session oSession = ((Period)SampleProject.Create().Periods[0]).Sessions[0];
+			using (DlgSessionDetails oDlg = new DlgSessionDetails(oSession))
+			{
+				oDlg.Show();
+				Button oOK = (Button)oDlg.Controls["m_ButtonOK"];
+				Assert.Equal("Kick-off", oDlg.Controls["m_oTextEditTopic"].Text);
+				oDlg.Controls["m_oTextEditTopic"].Text = " ";
+				Assert.False(oOK.Enabled);
+
+				oDlg.Controls["m_oTextEditTopic"].Text = "Review";
+				oDlg.Controls["m_oTextEditLocation"].Text = "Room 1";
+				oDlg.Controls["m_oTextEditFromUntil"].Text = "9-12";
+				((CYNOVIO_DateEdit)oDlg.Controls["m_oDateEditDate"]).DateTime = new DateTime(2024, 6, 7);
+				Assert.True(oOK.Enabled);
+				oOK.PerformClick();
+				Assert.Equal(DialogResult.OK, oDlg.DialogResult);
+			}
+			Assert.Equal(new[] { "Review", "Room 1", "9-12" }, new[] { oSession.Topic, oSession.Location, oSession.FromUntil });
+			Assert.Equal(new DateTime(2024, 6, 7), oSession.Date);
+		}
+
+		[Fact]
+		public void SavingACopyBeforeTheDeletionWritesTheProjectFile()
+		{
+			Project oPrj = SampleProject.Create();
+			string sFile = Path.ChangeExtension(SampleProject.TempFile(), null);
+			using (ConfirmPeriodDataDeletionDialog oDlg = new ConfirmPeriodDataDeletionDialog(oPrj))
+			using (Timer oTimer = new Timer { Interval = 200 })
+			{
+				oDlg.Show();
+				// types the name into the file dialog and presses its Save button
+				oTimer.Tick += (s, e) =>
+				{
+					oTimer.Stop();
+					Form oSave = System.Windows.Forms.Application.OpenForms.Cast<Form>().Single(f => f.Text == cs20.S20029);
+					oSave.Controls.OfType<ComboBox>().Single(c => c.Text.StartsWith(cs20.S20027)).Text = sFile;
+					((Button)oSave.AcceptButton).PerformClick();
+				};
+				oTimer.Start();
+				((Button)oDlg.Controls["m_oBtnSaveAs"]).PerformClick();
+			}
+			Assert.Equal(oPrj.ID, new WbpImporter().AvailableProjects(sFile + ".wbp").Single().ID);
+		}
+
+		[Fact]
+		public void QQSTableShowsARowPerFactorAndTheAverages()
+		{
+			Project oPrj = SampleProject.Create();
+			oPrj.CurrentPeriod = (Period)oPrj.Periods[0];
+			using (TableQQS oTable = new TableQQS { WorkingProject = oPrj })
+			{
+				oTable.ShowTables();
+				DataGridView oGrid = oTable.Controls.OfType<DataGridView>().First(g => g.Dock == DockStyle.Fill);
+				Assert.Equal(6, oGrid.Rows.Count);
+				for (int i = 1; i <= 5; i++)
+				{
+					DataGridViewCellCollection c = oGrid.Rows[i - 1].Cells;
+					Assert.Equal(new object[] { 15 * i, 20 * i, 10 * i, (15 * i).ToString("0.0"), (17.5 * i).ToString("0.0") },
+						new[] { c[2].Value, c[3].Value, c[4].Value, c[5].Value, c[6].Value });
+				}
+				Assert.Equal("GP1", oGrid.Rows[0].Cells[0].Value);
+				Assert.Equal("Factor GP", oGrid.Rows[0].Cells[1].Value);
+				Assert.Equal(45.0.ToString("0.0"), oGrid.Rows[5].Cells[5].Value);
+			}
+		}
+
+		[Fact]
+		public void ImpactTableShowsTheSumsOfTheMatrix()
+		{
+			Project oPrj = SampleProject.Create();
+			using (TableImpact oTable = new TableImpact { WorkingProject = oPrj })
+			{
+				oTable.ShowTable();
+				DataGridView oGrid = oTable.Controls.OfType<DataGridView>().Single();
+				Assert.Equal(5, oGrid.Rows.Count);
+				object[] Row(string sID) => oGrid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == sID).Cells.Cast<DataGridViewCell>().Skip(2).Select(c => c.Value).ToArray();
+				Assert.Equal(new object[] { 3, 1, 0.75.ToString("P0"), 3.0.ToString("0.0") }, Row("HK1"));
+				Assert.Equal(new object[] { 1, 3, 0.25.ToString("P0"), (1 / 3.0).ToString("0.0") }, Row("SK1"));
+				Assert.Equal(new object[] { 0, 0, 0.0.ToString("P0"), "-" }, Row("GP1"));
+			}
+		}
+	}
+}
