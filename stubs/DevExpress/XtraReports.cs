@@ -85,6 +85,69 @@ namespace DevExpress.XtraReports.UI
 		}
 	}
 
+	public class XRLabel : XRControl
+	{
+		public string Text { get; set; }
+
+		internal Label CreateLabel(int width) => new Label { Text = Text, AutoSize = true, MaximumSize = new Size(width, 0) };
+
+		internal override void AddPreview(Control.ControlCollection target, int width)
+		{
+			if (!string.IsNullOrEmpty(Text)) target.Add(CreateLabel(width));
+		}
+	}
+
+	public class XRPictureBox : XRControl
+	{
+		public Image Image { get; set; }
+
+		internal override void AddPreview(Control.ControlCollection target, int width)
+		{
+			if (Image == null) return;
+			// Shrinks wide pictures to the page width, keeping their proportions.
+			int w = Math.Min(width, Image.Width);
+			target.Add(new PictureBox { Image = Image, SizeMode = PictureBoxSizeMode.Zoom, Size = new Size(w, Image.Height * w / Math.Max(1, Image.Width)) });
+		}
+	}
+
+	public class XRTableCell : XRLabel
+	{
+		// A picture shown at the cell's right side, next to its text.
+		public XRControlCollection Controls { get; } = new XRControlCollection();
+	}
+
+	public class XRTableRow : XRControl
+	{
+		public Collection<XRTableCell> Cells { get; } = new Collection<XRTableCell>();
+	}
+
+	public class XRTable : XRControl
+	{
+		public Collection<XRTableRow> Rows { get; } = new Collection<XRTableRow>();
+
+		internal override void AddPreview(Control.ControlCollection target, int width)
+		{
+			int cols = 1;
+			foreach (XRTableRow r in Rows) cols = Math.Max(cols, r.Cells.Count);
+			var grid = new TableLayoutPanel { AutoSize = true, ColumnCount = cols, CellBorderStyle = TableLayoutPanelCellBorderStyle.Single };
+			foreach (XRTableRow r in Rows)
+				foreach (XRTableCell c in r.Cells)
+				{
+					Label l = c.CreateLabel(width / cols);
+					foreach (XRControl p in c.Controls)
+						if (p is XRPictureBox pic && pic.Image != null)
+						{
+							l.Image = pic.Image;
+							l.ImageAlign = ContentAlignment.MiddleRight;
+							l.Padding = new Padding(0, 0, pic.Image.Width + 2, 0);
+							l.MinimumSize = new Size(0, pic.Image.Height);
+						}
+					grid.Controls.Add(l);
+				}
+			target.Add(grid);
+		}
+	}
+
 	public class XtraReport : Component, ISupportInitialize
 	{
 		public string Version { get; set; }

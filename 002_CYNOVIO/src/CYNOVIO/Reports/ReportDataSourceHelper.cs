@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using WELVAVEX.Configuration;
 using CYNOVIO.Data;
+using Action = CYNOVIO.Data.Action;
 namespace CYNOVIO.Reports {
 	/// <summary>
 	/// Each public method builds an ArrayList of row items for one report table. Any exception is
@@ -81,7 +82,7 @@ namespace CYNOVIO.Reports {
 					}
 					// Undefined means all factors valid for the current period. Any other type
 					// limits the list to that one type.
-					if(FactorType.Undefined == eFactorType){
+					if(FactorType.UNKNOWN == eFactorType){
 						oFactorList = oProject.ValidFactorsForCurrentPeriod(true);
 					}
 					else{
@@ -161,7 +162,7 @@ namespace CYNOVIO.Reports {
 						aTimeLinePeriodListShortened.Add(aTimeLinePeriodList[iIndex]);
 					}
 
-					if(FactorType.Undefined == eFactorType){
+					if(FactorType.UNKNOWN == eFactorType){
 						// When an action is given, only its reference factors are listed, sorted
 						// by type. The time line does not filter them.
 						if(null != oAction){
@@ -354,7 +355,7 @@ namespace CYNOVIO.Reports {
 					if(null == oProject.CurrentPeriod){
 						bUsePeriodData = false;
 					}
-					if(FactorType.Undefined == eFactorType){
+					if(FactorType.UNKNOWN == eFactorType){
 						oFactorList = oProject.ValidFactorsForCurrentPeriod(true);
 					}
 					else{
@@ -487,7 +488,7 @@ namespace CYNOVIO.Reports {
 					// all.
 					InfluenceMatrix oInfluenceMatrix = oProject.InfluenceMatrices.FindByPeriod(oProject.CurrentPeriod);
 					if(null != oInfluenceMatrix){
-						if(FactorType.Undefined == eFactorType){
+						if(FactorType.UNKNOWN == eFactorType){
 							oFactorList = oProject.ValidFactorsForCurrentPeriod(true);
 						}
 						else{
@@ -632,15 +633,15 @@ namespace CYNOVIO.Reports {
 		public static string GetActionStateString(ActionState eActionState){
 			string sActionStateString = "";
 			switch(eActionState){
-				case ActionState.Open:{
+				case ActionState.UNKNOWN:{
 					sActionStateString = StringTable.GetString("STATE_ACTION_OPEN");
 				}
 					break;
-				case ActionState.Finished:{
+				case ActionState.FINISHED:{
 					sActionStateString = StringTable.GetString("STATE_ACTION_FINISHED");
 				}
 					break;
-				case ActionState.Running:{
+				case ActionState.INPROGRESS:{
 					sActionStateString = StringTable.GetString("STATE_ACTION_RUNNING");
 				}
 					break;

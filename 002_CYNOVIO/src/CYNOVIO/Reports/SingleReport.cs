@@ -218,7 +218,7 @@ namespace CYNOVIO.Reports
                                     // With no selection, one bar chart sub-report is produced per
                                     // factor type in this fixed order, so the printed order
                                     // follows this list.
-                                    aFactorTypes = new System.Collections.Generic.List<CYNOVIO.Data.FactorType>() { CYNOVIO.Data.FactorType.Environment, CYNOVIO.Data.FactorType.Paragraph, CYNOVIO.Data.FactorType.TimeHorizon, CYNOVIO.Data.FactorType.Resistance, CYNOVIO.Data.FactorType.System };
+                                    aFactorTypes = new System.Collections.Generic.List<CYNOVIO.Data.FactorType>() { CYNOVIO.Data.FactorType.GE, CYNOVIO.Data.FactorType.GP, CYNOVIO.Data.FactorType.HK, CYNOVIO.Data.FactorType.SK, CYNOVIO.Data.FactorType.BK };
                                 }
                                 if (aFactorTypes != null)
                                 {
@@ -235,23 +235,23 @@ namespace CYNOVIO.Reports
                                             // previous iteration's values.
                                             switch (efType)
                                             {
-                                                case CYNOVIO.Data.FactorType.Paragraph:
+                                                case CYNOVIO.Data.FactorType.GP:
                                                     sInterpretation = (string)WorkingProject.CurrentPeriod.InterpretationQQSBarChartGP;
                                                     sChartTitle = Strings.BarChart + cs40.S40052;
                                                     break;
-                                                case CYNOVIO.Data.FactorType.Environment:
+                                                case CYNOVIO.Data.FactorType.GE:
                                                     sInterpretation = (string)WorkingProject.CurrentPeriod.InterpretationQQSBarChartGE;
                                                     sChartTitle = Strings.BarChart + cs40.S40051;
                                                     break;
-                                                case CYNOVIO.Data.FactorType.TimeHorizon:
+                                                case CYNOVIO.Data.FactorType.HK:
                                                     sInterpretation = (string)WorkingProject.CurrentPeriod.InterpretationQQSBarChartHK;
                                                     sChartTitle = Strings.BarChart + cs40.S40050;
                                                     break;
-                                                case CYNOVIO.Data.FactorType.Resistance:
+                                                case CYNOVIO.Data.FactorType.SK:
                                                     sInterpretation = (string)WorkingProject.CurrentPeriod.InterpretationQQSBarChartSK;
                                                     sChartTitle = Strings.BarChart + cs40.S40049;
                                                     break;
-                                                case CYNOVIO.Data.FactorType.System:
+                                                case CYNOVIO.Data.FactorType.BK:
                                                     sInterpretation = (string)WorkingProject.CurrentPeriod.InterpretationQQSBarChartBK;
                                                     sChartTitle = Strings.BarChart + cs40.S40048;
                                                     break;
@@ -431,11 +431,11 @@ namespace CYNOVIO.Reports
                                         }
                                         else
                                         {
-                                            aFactorType = new System.Collections.Generic.List<CYNOVIO.Data.FactorType>() { CYNOVIO.Data.FactorType.Environment,
-                                                                                                 CYNOVIO.Data.FactorType.Paragraph,
-                                                                                                 CYNOVIO.Data.FactorType.TimeHorizon,
-                                                                                                 CYNOVIO.Data.FactorType.Resistance,
-                                                                                                 CYNOVIO.Data.FactorType.System };
+                                            aFactorType = new System.Collections.Generic.List<CYNOVIO.Data.FactorType>() { CYNOVIO.Data.FactorType.GE,
+                                                                                                 CYNOVIO.Data.FactorType.GP,
+                                                                                                 CYNOVIO.Data.FactorType.HK,
+                                                                                                 CYNOVIO.Data.FactorType.SK,
+                                                                                                 CYNOVIO.Data.FactorType.BK };
                                         }
                                         if (aFactorType != null)
                                         {
@@ -446,23 +446,23 @@ namespace CYNOVIO.Reports
                                                 {
                                                     switch (eFactorType)
                                                     {
-                                                        case CYNOVIO.Data.FactorType.Environment:
+                                                        case CYNOVIO.Data.FactorType.GE:
                                                             sInterpretation = this.WorkingProject.CurrentPeriod.InterpretationTimelineGE;
                                                             sTranslatedFactorType = cs40.S40086;
                                                             break;
-                                                        case CYNOVIO.Data.FactorType.Paragraph:
+                                                        case CYNOVIO.Data.FactorType.GP:
                                                             sInterpretation = this.WorkingProject.CurrentPeriod.InterpretationTimelineGP;
                                                             sTranslatedFactorType = cs40.S40087;
                                                             break;
-                                                        case CYNOVIO.Data.FactorType.TimeHorizon:
+                                                        case CYNOVIO.Data.FactorType.HK:
                                                             sInterpretation = this.WorkingProject.CurrentPeriod.InterpretationTimelineHK;
                                                             sTranslatedFactorType = cs40.S40088;
                                                             break;
-                                                        case CYNOVIO.Data.FactorType.Resistance:
+                                                        case CYNOVIO.Data.FactorType.SK:
                                                             sInterpretation = this.WorkingProject.CurrentPeriod.InterpretationTimelineSK;
                                                             sTranslatedFactorType = cs40.S40089;
                                                             break;
-                                                        case CYNOVIO.Data.FactorType.System:
+                                                        case CYNOVIO.Data.FactorType.BK:
                                                             sInterpretation = this.WorkingProject.CurrentPeriod.InterpretationTimelineBK;
                                                             sTranslatedFactorType = cs40.S40085;
                                                             break;

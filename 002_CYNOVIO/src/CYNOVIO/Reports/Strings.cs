@@ -48,5 +48,9 @@ namespace CYNOVIO.Reports {
 		public static string CopingAction { get { return ResourceManager.GetString("CopingAction"); } }
 
 		public static string Misc { get { return ResourceManager.GetString("Misc"); } }
+
+		public static string RuleDeviations { get { return ResourceManager.GetString("RuleDeviations"); } }
+
+		public static string NoData { get { return ResourceManager.GetString("NoData"); } }
 	}
 }

@@ -13,7 +13,7 @@ namespace CYNOVIO.Reports
 	/// This class builds the summary by filling the given detail bands with sub-reports. Empty
 	/// parts are hidden, and their names are collected for the caller.
 	/// </summary>
-	public class SummaryReport : ReportTemplate
+	public partial class SummaryReport : ReportTemplate
 	{
 		/// <summary>
 		/// Subreport mit dem Potenzialplot einfügen
@@ -119,7 +119,7 @@ namespace CYNOVIO.Reports
 						AddSubReportToBand(oDetailReport).ReportSource = r;
 					} else {
 						oDetailReport.Visible = false;
-						aHiddenElements.Add(Strings.PotentialPortfolioChart);
+						aHiddenElements.Add(Strings.SensitivityChart);
 					}
 				}
             }
@@ -488,11 +488,11 @@ namespace CYNOVIO.Reports
                 // This fixed list sets which factor types get a timeline and in what order they
                 // appear. A new factor type needs an entry here and in the switch below.
                 List<FactorType> aFactorTypes = new List<FactorType>();
-                aFactorTypes.Add(FactorType.Goal);
-                aFactorTypes.Add(FactorType.Target);
-                aFactorTypes.Add(FactorType.Task);
-                aFactorTypes.Add(FactorType.CopingAction);
-                aFactorTypes.Add(FactorType.Misc);
+                aFactorTypes.Add(FactorType.GE);
+                aFactorTypes.Add(FactorType.GP);
+                aFactorTypes.Add(FactorType.HK);
+                aFactorTypes.Add(FactorType.SK);
+                aFactorTypes.Add(FactorType.BK);
 
                 foreach (FactorType eType in aFactorTypes)
                 {
@@ -505,23 +505,23 @@ namespace CYNOVIO.Reports
                     if (WorkingProject.CurrentPeriod != null) {
                         switch (eType)
                         {
-                            case FactorType.Goal:
+                            case FactorType.GE:
                                 sInterpretation = WorkingProject.CurrentPeriod.InterpretationTimelineGE;
                                 sFactorType = Strings.Goal;
                                 break;
-                            case FactorType.Target:
+                            case FactorType.GP:
                                 sInterpretation = WorkingProject.CurrentPeriod.InterpretationTimelineGP;
                                 sFactorType = Strings.Target;
                                 break;
-                            case FactorType.Task:
+                            case FactorType.HK:
                                 sInterpretation = WorkingProject.CurrentPeriod.InterpretationTimelineHK;
                                 sFactorType = Strings.Task;
                                 break;
-                            case FactorType.CopingAction:
+                            case FactorType.SK:
                                 sInterpretation = WorkingProject.CurrentPeriod.InterpretationTimelineSK;
                                 sFactorType = Strings.CopingAction;
                                 break;
-                            case FactorType.Misc:
+                            case FactorType.BK:
                                 sInterpretation = WorkingProject.CurrentPeriod.InterpretationTimelineBK;
                                 sFactorType = Strings.Misc;
                                 break;
@@ -710,19 +710,19 @@ namespace CYNOVIO.Reports
 				{
 					switch (eFactorType)
 					{
-						case CYNOVIO.Data.FactorType.Misc:
+						case CYNOVIO.Data.FactorType.BK:
 							sReturn = oProject.CurrentPeriod.IntroductionBK;
 							break;
-						case CYNOVIO.Data.FactorType.Task:
+						case CYNOVIO.Data.FactorType.HK:
 							sReturn = oProject.CurrentPeriod.IntroductionHK;
 							break;
-						case CYNOVIO.Data.FactorType.CopingAction:
+						case CYNOVIO.Data.FactorType.SK:
 							sReturn = oProject.CurrentPeriod.IntroductionSK;
 							break;
-						case CYNOVIO.Data.FactorType.Target:
+						case CYNOVIO.Data.FactorType.GP:
 							sReturn = oProject.CurrentPeriod.IntroductionGP;
 							break;
-						case CYNOVIO.Data.FactorType.Goal:
+						case CYNOVIO.Data.FactorType.GE:
 							sReturn = oProject.CurrentPeriod.IntroductionGE;
 							break;
 					}
@@ -750,19 +750,19 @@ namespace CYNOVIO.Reports
             {
                 switch (eType)
                 {
-                    case CYNOVIO.Data.FactorType.Misc:
+                    case CYNOVIO.Data.FactorType.BK:
                         bReturn = !(string.IsNullOrEmpty(oWorkingProject.CurrentPeriod.InterpretationQQSBarChartBK));
                         break;
-                    case CYNOVIO.Data.FactorType.Task:
+                    case CYNOVIO.Data.FactorType.HK:
                         bReturn = !(string.IsNullOrEmpty(oWorkingProject.CurrentPeriod.InterpretationQQSBarChartHK));
                         break;
-                    case CYNOVIO.Data.FactorType.CopingAction:
+                    case CYNOVIO.Data.FactorType.SK:
                         bReturn = !(string.IsNullOrEmpty(oWorkingProject.CurrentPeriod.InterpretationQQSBarChartSK));
                         break;
-                    case CYNOVIO.Data.FactorType.Goal:
+                    case CYNOVIO.Data.FactorType.GE:
                         bReturn = !(string.IsNullOrEmpty(oWorkingProject.CurrentPeriod.InterpretationQQSBarChartGE));
                         break;
-                    case CYNOVIO.Data.FactorType.Target:
+                    case CYNOVIO.Data.FactorType.GP:
                         bReturn = !(string.IsNullOrEmpty(oWorkingProject.CurrentPeriod.InterpretationQQSBarChartGP));
                         break;
                 }

@@ -149,8 +149,8 @@ namespace CYNOVIO.Reports
 
 						// Intro texts are chosen per factor type, so each band gets its own text
 						// even when another type has none.
-						richTextFactorIntroGP.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.Process), 8).Formatted;
-						richTextFactorIntroGE.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.Exploitation), 8).Formatted;
+						richTextFactorIntroGP.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.GP), 8).Formatted;
+						richTextFactorIntroGE.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.GE), 8).Formatted;
 
 						bSummaryEmpty = false;
 					}
@@ -169,7 +169,7 @@ namespace CYNOVIO.Reports
 						// A failed insert appends its rsErr text to sErr with "\n\r", and the
 						// build continues with the next section. The failure does not hide the
 						// band, and it does not clear bSummaryEmpty.
-						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.Process, DetailReportFactorDefinitionGP, ref rsErr))
+						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.GP, DetailReportFactorDefinitionGP, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -178,7 +178,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.Exploitation, DetailReportFactorDefinitionGE, ref rsErr))
+						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.GE, DetailReportFactorDefinitionGE, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -200,7 +200,7 @@ namespace CYNOVIO.Reports
 					{
 						RaiseUpdateProgressDisplay(cs40.S40916, cs40.S40921 + ": " + cs40.S40924 + "...", -1);
 
-						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.Exploitation, DetailReportFactorQQSGE, ref rsErr))
+						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.GE, DetailReportFactorQQSGE, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -209,7 +209,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.Process, DetailReportFactorQQSGP, ref rsErr))
+						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.GP, DetailReportFactorQQSGP, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -230,7 +230,7 @@ namespace CYNOVIO.Reports
 					{
 						RaiseUpdateProgressDisplay(cs40.S40916, cs40.S40921 + ": " + cs40.S40925 + "...", -1);
 
-						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.Process, DetailReportFactorTimeSeriesGP, ref rsErr))
+						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.GP, DetailReportFactorTimeSeriesGP, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -239,7 +239,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.Exploitation, DetailReportFactorTimeSeriesGE, ref rsErr))
+						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.GE, DetailReportFactorTimeSeriesGE, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -264,7 +264,7 @@ namespace CYNOVIO.Reports
 						// The IC bar charts, portfolio, profile and other chart sections run after
 						// these two with the same iRow. A change in the number of elements counted
 						// here therefore shifts the checks made for them.
-						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.Process, DetailReportFactorQQSBarGP, ref iRow, aHiddenElements, ref rsErr))
+						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.GP, DetailReportFactorQQSBarGP, ref iRow, aHiddenElements, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -273,7 +273,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.Exploitation, DetailReportFactorQQSBarGE, ref iRow, aHiddenElements, ref rsErr))
+						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.GE, DetailReportFactorQQSBarGE, ref iRow, aHiddenElements, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -316,9 +316,9 @@ namespace CYNOVIO.Reports
 						
 						// Customer, Cooperation and Competence each get their own intro band, and
 						// hiding is done for all three together when the intro is not selected.
-						richTextFactorIntroHK.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.Customer), 8).Formatted;
-						richTextFactorIntroSK.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.Cooperation), 8).Formatted;
-						richTextFactorIntroBK.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.Competence), 8).Formatted;
+						richTextFactorIntroHK.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.HK), 8).Formatted;
+						richTextFactorIntroSK.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.SK), 8).Formatted;
+						richTextFactorIntroBK.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.BK), 8).Formatted;
 
 
 						bSummaryEmpty = false;
@@ -336,7 +336,7 @@ namespace CYNOVIO.Reports
 					{
 						RaiseUpdateProgressDisplay(cs40.S40916, cs40.S40927 + ": " + cs40.S40923 + "...", -1);
 
-						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.Customer, DetailReportFactorDefinitionHK, ref rsErr))
+						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.HK, DetailReportFactorDefinitionHK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -345,7 +345,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.Cooperation, DetailReportFactorDefinitionSK, ref rsErr))
+						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.SK, DetailReportFactorDefinitionSK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -354,7 +354,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.Competence, DetailReportFactorDefinitionBK, ref rsErr))
+						if (!InsertFactorSubReport(CYNOVIO.Data.FactorType.BK, DetailReportFactorDefinitionBK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -377,7 +377,7 @@ namespace CYNOVIO.Reports
 					{
 						RaiseUpdateProgressDisplay(cs40.S40916, cs40.S40927 + ": " + cs40.S40924 + "...", -1);
 
-						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.Customer, DetailReportFactorQQSHK, ref rsErr))
+						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.HK, DetailReportFactorQQSHK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -386,7 +386,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.Cooperation, DetailReportFactorQQSSK, ref rsErr))
+						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.SK, DetailReportFactorQQSSK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -395,7 +395,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.Competence, DetailReportFactorQQSBK, ref rsErr))
+						if (!InsertQQSSubReport(CYNOVIO.Data.FactorType.BK, DetailReportFactorQQSBK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -417,7 +417,7 @@ namespace CYNOVIO.Reports
 					{
 						RaiseUpdateProgressDisplay(cs40.S40916, cs40.S40927 + ": " + cs40.S40925 + "...", -1);
 
-						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.Customer, DetailReportFactorTimeSeriesHK, ref rsErr))
+						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.HK, DetailReportFactorTimeSeriesHK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -426,7 +426,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.Cooperation, DetailReportFactorTimeSeriesSK, ref rsErr))
+						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.SK, DetailReportFactorTimeSeriesSK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -435,7 +435,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.Competence, DetailReportFactorTimeSeriesBK, ref rsErr))
+						if (!InsertTimeseriesSubReport(CYNOVIO.Data.FactorType.BK, DetailReportFactorTimeSeriesBK, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -457,7 +457,7 @@ namespace CYNOVIO.Reports
 					{
 						RaiseUpdateProgressDisplay(cs40.S40916, cs40.S40927 + ": " + cs40.S40926 + "...", -1);
 
-						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.Customer, DetailReportFactorQQSBarHK, ref iRow, aHiddenElements, ref rsErr))
+						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.HK, DetailReportFactorQQSBarHK, ref iRow, aHiddenElements, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -466,7 +466,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.Cooperation, DetailReportFactorQQSBarSK, ref iRow, aHiddenElements, ref rsErr))
+						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.SK, DetailReportFactorQQSBarSK, ref iRow, aHiddenElements, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
@@ -475,7 +475,7 @@ namespace CYNOVIO.Reports
 							bSummaryEmpty = false;
 						}
 
-						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.Competence, DetailReportFactorQQSBarBK, ref iRow, aHiddenElements, ref rsErr))
+						if (!InsertQQSBarChartSubReport(CYNOVIO.Data.FactorType.BK, DetailReportFactorQQSBarBK, ref iRow, aHiddenElements, ref rsErr))
 						{
 							sErr = sErr + "\n\r" + rsErr;
 						}
