@@ -491,29 +491,29 @@ namespace CYNOVIO.Views
 			if ((WorkingProject != null) && (WorkingProject.Actions != null))
 			{
 				m_eCurrentColumnSortOrder = eSortOrder;
-				m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.Unspecified;
+				m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.UNKNOWN;
 				switch (sFieldname)
 				{
 					case "Name":
-						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.Name;
+						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.NAME;
 						break;
 					case "StartDate":
-						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.StartDate;
+						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.START;
 						break;
 					case "Duration":
-						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.Duration;
+						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.DURATION;
 						break;
 					case "State":
-						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.State;
+						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.STATUS;
 						break;
 					case "ProjectLeader":
-						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.ProjectLeader;
+						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.PL;
 						break;					
 					case "A?":
-						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.Archived;
+						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.ARCHIVED;
 						break;					
 					default:
-						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.Unspecified;
+						m_iCurrentSortCriteriaType = ActionList.SortCriteriaType.UNKNOWN;
 						break;
 				}
 				// Reloading rebuilds the list from the project, and AddFromCollection sorts the

@@ -583,7 +583,7 @@ namespace CYNOVIO.Views
                         // replaced.
                         foreach (CYNOVIO_FactorComboBoxItem oFactType in aFilter)
                         {
-                            if (oFactType == null || oFactType.Type == FactorType.QMPQualityWaste)
+                            if (oFactType == null || oFactType.Type == FactorType.UNKNOWN)
                             {
                                 continue;
                             }
@@ -596,7 +596,7 @@ namespace CYNOVIO.Views
                         foreach (CYNOVIO_FactorComboBoxItem oFactType in ComboBoxItems.CBIFactorTypes)
                         {
                             FactorType eType = oFactType.Type;
-                            if (FactorType.QMPQualityWaste == eType)
+                            if (FactorType.UNKNOWN == eType)
                             {
                                 continue;
                             }
@@ -752,7 +752,7 @@ namespace CYNOVIO.Views
                                     }
                                     else
                                     {
-                                        poEventArg.CellValue = QQSRating.NoRating;
+                                        poEventArg.CellValue = QQSRating.UNKNOWN;
                                     }
                                 }
                                 break;
@@ -808,7 +808,7 @@ namespace CYNOVIO.Views
                                     }
                                     else
                                     {
-                                        poEventArg.CellValue = QQSRating.NoRating;
+                                        poEventArg.CellValue = QQSRating.UNKNOWN;
                                     }
                                 }
                                 break;
@@ -864,7 +864,7 @@ namespace CYNOVIO.Views
                                     }
                                     else
                                     {
-                                        poEventArg.CellValue = QQSRating.NoRating;
+                                        poEventArg.CellValue = QQSRating.UNKNOWN;
                                     }
                                 }
                                 break;
@@ -1326,10 +1326,10 @@ namespace CYNOVIO.Views
                     m_oQQSRatingEditor.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
                                             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
                     m_oQQSRatingEditor.Items.AddRange(new object[] {
-                                            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", CYNOVIO.Data.QQSRating.VeryBad, 0),
-                                            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", CYNOVIO.Data.QQSRating.Normal, 1),
-                                            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", CYNOVIO.Data.QQSRating.VeryGood, 2),
-                                            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", CYNOVIO.Data.QQSRating.NoRating, -1)});
+                                            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", CYNOVIO.Data.QQSRating.BAD, 0),
+                                            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", CYNOVIO.Data.QQSRating.MEDIUM, 1),
+                                            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", CYNOVIO.Data.QQSRating.GOOD, 2),
+                                            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", CYNOVIO.Data.QQSRating.UNKNOWN, -1)});
                     m_oQQSRatingEditor.Name = "QQSRatingEditor";
                     m_oQQSRatingEditor.SmallImages = this.m_aQQSRatingImages;
                     m_oQQSRatingEditor.CenterImage = true;
