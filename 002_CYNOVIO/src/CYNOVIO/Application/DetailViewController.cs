@@ -110,7 +110,7 @@ namespace CYNOVIO.Application
 						// Switching goes through the navigation controller rather than
 						// SwitchProcessStepViewTo directly, so the nav bar and the step it tracks
 						// stay in step.
-						gb.NC.TrySwitchTo(ProcessStep.STEP1);
+						AppState.Navigator.TrySwitchTo(ProcessStep.STEP1);
 					}
 				}
 				else
@@ -193,7 +193,7 @@ namespace CYNOVIO.Application
 					if (iSaveResult >= 0)
 					{
 						DetailsFrame.Controls.Clear();
-						ProcessStepView oPSV = CF.CreateProcessStepView(eStep, m_oPrj);
+						ProcessStepView oPSV = DetailViewFactory.CreateProcessStepView(eStep, m_oPrj);
 						if (oPSV != null)
 						{
 							DetailsFrame.Controls.Add(oPSV);

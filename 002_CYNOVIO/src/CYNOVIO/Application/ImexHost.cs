@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 
-using ImexWord;
 using CYNOVIO.Views;
 
 namespace CYNOVIO.Application
@@ -18,7 +17,7 @@ namespace CYNOVIO.Application
 			{
 				// The project is taken once at construction; a project opened later is not picked
 				// up by this instance.
-				m_oProject = gb.MainProject;
+				m_oProject = AppState.MainProject;
 			}
 		}
 }

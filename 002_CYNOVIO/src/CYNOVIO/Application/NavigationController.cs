@@ -93,7 +93,7 @@ namespace CYNOVIO.Application
 			{
 				get
 				{
-					return gb.DC.CurrentTab;
+					return AppState.DetailController.CurrentTab;
 				}
 			}
 
@@ -156,7 +156,7 @@ namespace CYNOVIO.Application
 				{
 					// When the step is unchanged, DetailViewController returns true without
 					// switching the tab, so only the step state here is updated.
-					if (gb.DC.SwitchProcessStepViewTo(eNewStep, eNewTab))
+					if (AppState.DetailController.SwitchProcessStepViewTo(eNewStep, eNewTab))
 					{
 						m_eCurrentStep = eNewStep;
 						bResult = true;
@@ -168,7 +168,7 @@ namespace CYNOVIO.Application
 						{
 							// Uses the tab now shown, which may differ from eNewTab when the view
 							// picks its own tab.
-							gb.HC.ShowTabHelp(gb.DC.CurrentTab);
+							AppState.Help.ShowTabHelp(AppState.DetailController.CurrentTab);
 						}
 					}
 				}
@@ -188,7 +188,7 @@ namespace CYNOVIO.Application
 				if (m_oNavPanel.Enabled)
 				{
 					IfcNavBarControl oNavBarControl = NavBarControl;
-					Period oCP = ( gb.MainProject != null ? gb.MainProject.CurrentPeriod : null );
+					Period oCP = ( AppState.MainProject != null ? AppState.MainProject.CurrentPeriod : null );
 					if (oNavBarControl != null)
 					{
 						if(oCP != null)

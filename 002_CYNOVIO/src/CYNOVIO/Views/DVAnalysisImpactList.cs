@@ -394,7 +394,7 @@ namespace CYNOVIO.Views
                             xlsCell.Style.BackColor = cBack;
                             // Switches to white text on dark backgrounds, but only when the text
                             // is still black, so an explicitly chosen header colour is kept.
-                            if (CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(cBack) &&
+                            if (CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) &&
                                 xlsCell.Style.ForeColor == Color.Black)
                             {
                                 xlsCell.Style.ForeColor = Color.White;
@@ -412,7 +412,7 @@ namespace CYNOVIO.Views
                             xlsCell = xlsDoc.NewCell(sText);
                             xlsCell.Style.ForeColor = cText;
                             xlsCell.Style.BackColor = cBack;
-                            if (CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(cBack) &&
+                            if (CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) &&
                                 xlsCell.Style.ForeColor == Color.Black)
                             {
                                 xlsCell.Style.ForeColor = Color.White;
@@ -428,7 +428,7 @@ namespace CYNOVIO.Views
                             xlsCell = xlsDoc.NewCell(sText);
                             xlsCell.Style.ForeColor = cText;
                             xlsCell.Style.BackColor = cBack;
-                            if (CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(cBack) &&
+                            if (CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) &&
                                 xlsCell.Style.ForeColor == Color.Black)
                             {
                                 xlsCell.Style.ForeColor = Color.White;
@@ -454,7 +454,7 @@ namespace CYNOVIO.Views
                             }
                             xlsCell.Style.ForeColor = cText;
                             xlsCell.Style.BackColor = cBack;
-                            if (CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(cBack) &&
+                            if (CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) &&
                                 xlsCell.Style.ForeColor == Color.Black)
                             {
                                 xlsCell.Style.ForeColor = Color.White;
@@ -482,7 +482,7 @@ namespace CYNOVIO.Views
 
                             xlsCell.Style.ForeColor = cText;
                             xlsCell.Style.BackColor = cBack;
-                            if (CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(cBack) &&
+                            if (CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) &&
                                 xlsCell.Style.ForeColor == Color.Black)
                             {
                                 xlsCell.Style.ForeColor = Color.White;
@@ -509,7 +509,7 @@ namespace CYNOVIO.Views
                             }
                             xlsCell.Style.ForeColor = cText;
                             xlsCell.Style.BackColor = cBack;
-                            if (CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(cBack) &&
+                            if (CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) &&
                                 xlsCell.Style.ForeColor == Color.Black)
                             {
                                 xlsCell.Style.ForeColor = Color.White;
@@ -726,7 +726,7 @@ namespace CYNOVIO.Views
             this.m_oCheckBoxHK = new CYNOVIO.Controls.CYNOVIO_Checkbox(this.components);
             this.m_oCheckBoxBK = new CYNOVIO.Controls.CYNOVIO_Checkbox(this.components);
             this.m_oTableImpact = new CYNOVIO.Controls.TableImpact();
-            this.m_oMemoEditInterpretation = new CYNOVIO.Controls.CYNOVIO_Memo_DX();
+            this.m_oMemoEditInterpretation = new CYNOVIO.Controls.CYNOVIO_Memo_WF();
             this.m_oLabelInterpretation = new CYNOVIO.Controls.CYNOVIO_Label(this.components);
             this.m_oPanelOptions.SuspendLayout();
             this.m_oGroupBoxFactors.SuspendLayout();
@@ -872,7 +872,7 @@ namespace CYNOVIO.Views
         private CYNOVIO.Controls.CYNOVIO_Checkbox m_oCheckBoxHK;
         private CYNOVIO.Controls.CYNOVIO_Checkbox m_oCheckBoxBK;
         private CYNOVIO.Controls.TableImpact m_oTableImpact;
-        private CYNOVIO.Controls.CYNOVIO_Memo_DX m_oMemoEditInterpretation;
+        private CYNOVIO.Controls.CYNOVIO_Memo_WF m_oMemoEditInterpretation;
         private CYNOVIO.Controls.CYNOVIO_Button m_oButtonExcelExport;
         private CYNOVIO.Controls.CYNOVIO_Label m_oLabelInterpretation;
     }

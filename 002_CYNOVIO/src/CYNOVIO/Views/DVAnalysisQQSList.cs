@@ -38,7 +38,7 @@ namespace CYNOVIO.Views {
         private CYNOVIO_Checkbox m_oCheckBoxBK;
         private TableQQS m_oTableQQS;
         private CYNOVIO_Label m_oLabelInterpretation;
-        private CYNOVIO_Memo_DX m_oMemoEditInterpretation;
+        private CYNOVIO_Memo_WF m_oMemoEditInterpretation;
         
         public DVAnalysisQQSList(TabIDType eType, Project oProject, IfcDetailViewHost oHost) {
             InitializeComponent();
@@ -305,7 +305,7 @@ namespace CYNOVIO.Views {
                         oCell = oDoc.NewCell(sText);
                         oCell.Style.ForeColor = cText;
                         oCell.Style.BackColor = cBack;
-                        if (ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
+                        if (CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
                             oCell.Style.ForeColor = Color.White;
                         }
                         oCell.Style.HAlign = eHAlign;
@@ -317,7 +317,7 @@ namespace CYNOVIO.Views {
                         oCell = oDoc.NewCell(sText);
                         oCell.Style.ForeColor = cText;
                         oCell.Style.BackColor = cBack;
-                        if (ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
+                        if (CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
                             oCell.Style.ForeColor = Color.White;
                         }
                         oCell.Style.HAlign = eHAlign;
@@ -328,7 +328,7 @@ namespace CYNOVIO.Views {
                         oCell = oDoc.NewCell(sText);
                         oCell.Style.ForeColor = cText;
                         oCell.Style.BackColor = cBack;
-                        if (ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
+                        if (CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
                             oCell.Style.ForeColor = Color.White;
                         }
                         oPage1.Entries.SetCell(iLine, iCol++, oCell);
@@ -348,7 +348,7 @@ namespace CYNOVIO.Views {
                         }
                         oCell.Style.ForeColor = cText;
                         oCell.Style.BackColor = cBack;
-                        if (ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
+                        if (CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
                             oCell.Style.ForeColor = Color.White;
                         }
                         oPage1.Entries.SetCell(iLine, iCol++, oCell);
@@ -365,7 +365,7 @@ namespace CYNOVIO.Views {
                         }
                         oCell.Style.ForeColor = cText;
                         oCell.Style.BackColor = cBack;
-                        if (ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
+                        if (CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) == true && oCell.Style.ForeColor == Color.Black) {
                             oCell.Style.ForeColor = Color.White;
                         }
                         oPage1.Entries.SetCell(iLine, iCol++, oCell);
@@ -569,7 +569,7 @@ namespace CYNOVIO.Views {
             this.m_oCheckBoxBK = new CYNOVIO.Controls.CYNOVIO_Checkbox(this.components);
             this.m_oTableQQS = new CYNOVIO.Controls.TableQQS();
             this.m_oLabelInterpretation = new CYNOVIO.Controls.CYNOVIO_Label(this.components);
-            this.m_oMemoEditInterpretation = new CYNOVIO.Controls.CYNOVIO_Memo_DX();
+            this.m_oMemoEditInterpretation = new CYNOVIO.Controls.CYNOVIO_Memo_WF();
             this.m_oPanelOptions.SuspendLayout();
             this.m_oGroupBoxFactors.SuspendLayout();
             this.m_oCheckBoxGE.Properties.BeginInit();

@@ -220,7 +220,7 @@ namespace CYNOVIO.Views
 			m_oFilterCombo.Properties.Items.Clear();
 			// The "all types" entry comes first, with FactorType.None. Its index is kept so it can
 			// be selected as the default.
-			int iIndex = m_oFilterCombo.Properties.Items.Add(new CYNOVIO_FactorComboBoxItem(cs20.S20306, FactorType.None)); 
+			int iIndex = m_oFilterCombo.Properties.Items.Add(new CYNOVIO_FactorComboBoxItem(cs20.S20306, FactorType.UNKNOWN)); 
 			foreach (object oCBI in m_oQQSListCtrl.PossibleTypes)
 			{
 				m_oFilterCombo.Properties.Items.Add(oCBI);
@@ -266,7 +266,7 @@ namespace CYNOVIO.Views
 				{
 					m_oQQSListCtrl.Filter = m_oQQSListCtrl.PossibleTypes;
 				}
-				else if (oItem.Type == FactorType.None)
+				else if (oItem.Type == FactorType.UNKNOWN)
 				{
 					m_oQQSListCtrl.Filter = m_oQQSListCtrl.PossibleTypes;
 				}
@@ -339,7 +339,7 @@ namespace CYNOVIO.Views
 			WorkingStatusType eReturn = WorkingStatusType.UNDEF;
 			if (WorkingProject != null)
 			{
-				if (WorkingProject.FactorsCompleteInPeriod(WorkingProject.CurrentPeriod, ref rsMessageText, FactorType.Cause, FactorType.Consequence, FactorType.Problem, FactorType.Solution))
+				if (WorkingProject.FactorsCompleteInPeriod(WorkingProject.CurrentPeriod, ref rsMessageText, FactorType.SK, FactorType.HK, FactorType.GP, FactorType.GE))
 				{
 					eReturn = WorkingStatusType.FINISHED;
 				}

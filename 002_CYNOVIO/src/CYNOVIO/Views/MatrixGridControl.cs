@@ -181,7 +181,7 @@ namespace CYNOVIO.Views
             m_bInitializingData = true;
 
             CaptionColor = Config.Colors.ImpactMatrix;
-            if (m_eMatrixType != Controls.InfluenceMatrixHelper.MatrixType.Impact)
+            if (m_eMatrixType != CYNOVIO.Controls.InfluenceMatrixHelper.MatrixType.Impact)
             {
 	            CaptionColor = Config.Colors.DelayMatrix;
             }
@@ -765,7 +765,7 @@ namespace CYNOVIO.Views
 		        oBkBrush = CYNOVIO.Controls.InfluenceMatrixHelper.CreateBrush(m_coTotalBkColor, Rectangle.Empty);
 		        // Prepare Cell to be painted with the standard color used in total column
                 SetCellColor(e.RowHandle, e.Column, m_coTotalBkColor);
-		        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(m_coTotalBkColor);
+		        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(m_coTotalBkColor);
 		        break;
 	        case VirtualColumnObject.VColumnType.Name:
 	        case VirtualColumnObject.VColumnType.ID:
@@ -775,13 +775,13 @@ namespace CYNOVIO.Views
                     oBkBrush = CYNOVIO.Controls.InfluenceMatrixHelper.CreateBrush(m_coTotalBkColor, Rectangle.Empty);
 			        // Prepare Cell to be painted with the standard color used in total column
                     SetCellColor(e.RowHandle, e.Column, m_coTotalBkColor);
-			        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(m_coTotalBkColor);
+			        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(m_coTotalBkColor);
 		        }
 		        else if(CYNOVIO.Controls.InfluenceMatrixHelper.ColorOfFactor(oRow.Factor, ref oBkColor))
 		        {
 			        oBkBrush = CYNOVIO.Controls.InfluenceMatrixHelper.CreateBrush(oBkColor, e.Bounds);
 			        SetCellColor(e.RowHandle, e.Column, oBkColor);
-			        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(oBkColor);
+			        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(oBkColor);
 		        }
 		        break;
 	        case VirtualColumnObject.VColumnType.Factor:
@@ -793,7 +793,7 @@ namespace CYNOVIO.Views
 				        oBkBrush = CYNOVIO.Controls.InfluenceMatrixHelper.CreateBrush(m_coDiagonalBkColor, Rectangle.Empty);
 				        // Prepare cell to be painted with correct color for a diagonal
                         SetCellColor(e.RowHandle, e.Column, m_coDiagonalBkColor);
-				        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(m_coDiagonalBkColor);
+				        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(m_coDiagonalBkColor);
 				        // Make sure cell is a little bigger than others
 				        oRect.Height += 2;
 				        oRect.Width  += 2;
@@ -805,7 +805,7 @@ namespace CYNOVIO.Views
 				        oBkBrush = CYNOVIO.Controls.InfluenceMatrixHelper.CreateBrush(m_coReadonlyBkColor, Rectangle.Empty);
 				        // Prepare cell using the correct color for readonly cells
                         SetCellColor(e.RowHandle, e.Column, m_coReadonlyBkColor);
-				        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(m_coReadonlyBkColor);
+				        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(m_coReadonlyBkColor);
 			        }
 			        else if((e.DisplayText.Length == 0) || (e.CellValue == null))
 			        {
@@ -839,7 +839,7 @@ namespace CYNOVIO.Views
 							        // configured colour.
 							        oBkColor = Netron.GraphLib.GraphicsHelper.ChangeColor(oBkColor, (3f - iValue)/3f);
 						        }
-						        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(oBkColor);
+						        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(oBkColor);
 						        oBkBrush = CYNOVIO.Controls.InfluenceMatrixHelper.CreateBrush(oBkColor, e.Bounds);
                                 // Prepare cell using the correct color for impact cells with positive values
                                 SetCellColor(e.RowHandle, e.Column, oBkColor);
@@ -854,7 +854,7 @@ namespace CYNOVIO.Views
 							        // configured colour.
 							        oBkColor = Netron.GraphLib.GraphicsHelper.ChangeColor(oBkColor, (iValue + 3f)/3f);
 						        }
-						        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(oBkColor);
+						        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(oBkColor);
 						        oBkBrush = CYNOVIO.Controls.InfluenceMatrixHelper.CreateBrush(oBkColor, e.Bounds);
                                 // Prepare cell using the correct color for impact cells with negative values
                                 SetCellColor(e.RowHandle, e.Column, oBkColor);
@@ -886,7 +886,7 @@ namespace CYNOVIO.Views
 				                // Prepare cell using the correct color for impact cells
                                 SetCellColor(e.RowHandle, e.Column, Color.White);
 					        }
-					        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(oBkColor);
+					        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(oBkColor);
 				        }
 			        }
 		        }
@@ -895,7 +895,7 @@ namespace CYNOVIO.Views
 			        oBkBrush = CYNOVIO.Controls.InfluenceMatrixHelper.CreateBrush(m_coTotalBkColor, Rectangle.Empty);
 			        // Prepare cell using the standard color used in total column
                     SetCellColor(e.RowHandle, e.Column, m_coTotalBkColor);
-			        bTextInverted = CYNOVIO.Controls.ControlHelper.UseWhiteTextOn(m_coTotalBkColor);
+			        bTextInverted = CYNOVIO.Controls.CYNOVIO_ControlHelper.UseWhiteTextOn(m_coTotalBkColor);
 		        }
 		        break;
 	        }

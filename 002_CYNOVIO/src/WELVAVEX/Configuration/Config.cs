@@ -900,7 +900,7 @@ namespace WELVAVEX.Configuration
                     string sApplicationName = Constants.ApplicationName;
                     // Example: personal folder "C:\Users\X\Documents" and application name "App"
                     // give "C:\Users\X\Documents\App\Projects".
-                    sDefault = Path.Combine(sPersonalDir, sApplicationName + @"\Projects");
+                    sDefault = Path.Combine(sPersonalDir, sApplicationName, "Projects");
                 }
                 string sRetVal = Config.GetValue("applic", "project-dir-setting", sDefault);
                 // A stored empty value is treated like a missing one.
@@ -936,7 +936,7 @@ namespace WELVAVEX.Configuration
                         if (!string.IsNullOrEmpty(sPersonalDir))
                         {
                             string sApplicationName = Constants.ApplicationName;
-                            sDefault = Path.Combine(sPersonalDir, sApplicationName + @"\Projects");
+                            sDefault = Path.Combine(sPersonalDir, sApplicationName, "Projects");
                         }
                         sProjectDir = sDefault;
 						ProjectDirSetting = sProjectDir;
@@ -962,7 +962,7 @@ namespace WELVAVEX.Configuration
                     if (!string.IsNullOrEmpty(sPersonalDir))
                     {
                         string sApplicationName = Constants.ApplicationName;
-                        sDefault = Path.Combine(sPersonalDir, sApplicationName + @"\Templates");
+                        sDefault = Path.Combine(sPersonalDir, sApplicationName, "Templates");
                     }
                     string sRetVal = Config.GetValue("applic", "template-dir-setting", sDefault);
                     if (WELVAVEX.Strings.SH.IsEmpty(sRetVal))
@@ -995,7 +995,7 @@ namespace WELVAVEX.Configuration
                         if (!string.IsNullOrEmpty(sPersonalDir))
                         {
                             string sApplicationName = Constants.ApplicationName;
-                            sDefault = Path.Combine(sPersonalDir, sApplicationName + @"\Templates");
+                            sDefault = Path.Combine(sPersonalDir, sApplicationName, "Templates");
                         }
                         sTemplateDir = sDefault;
 						// The replacement is written back in memory. It persists only after Save.
@@ -1061,7 +1061,7 @@ namespace WELVAVEX.Configuration
                 if (!string.IsNullOrEmpty(sPersonalDir))
                 {
                     string sApplicationName = Constants.ApplicationName;
-                    sDefault = Path.Combine(sPersonalDir, sApplicationName + @"\Export");
+                    sDefault = Path.Combine(sPersonalDir, sApplicationName, "Export");
                 }
                 string sRetVal = Config.GetValue("applic", "export-dir-setting", sDefault);
                 if (WELVAVEX.Strings.SH.IsEmpty(sRetVal))
@@ -1092,7 +1092,7 @@ namespace WELVAVEX.Configuration
                         if (!string.IsNullOrEmpty(sPersonalDir))
                         {
                             string sApplicationName = Constants.ApplicationName;
-                            sDefault = Path.Combine(sPersonalDir, sApplicationName + @"\Export");
+                            sDefault = Path.Combine(sPersonalDir, sApplicationName, "Export");
                         }
                         sExportDir = sDefault;
 						ExportDirSetting = sExportDir;
@@ -1138,7 +1138,7 @@ namespace WELVAVEX.Configuration
 				{
 					// Example: executable folder "C:\App" and UI culture "en-US" give
 					// "C:\App\OnlineHelp\en".
-					return Path.Combine(ssExePath, csOnlineHelpDirBase + @"\" + UILanguage);
+					return Path.Combine(ssExePath, csOnlineHelpDirBase, UILanguage);
 				}
 			}
 
@@ -1162,7 +1162,7 @@ namespace WELVAVEX.Configuration
 			{
 				get
 				{
-					return Path.Combine(ssExePath, csGuidedTourDirBase + @"\" + UILanguage);
+					return Path.Combine(ssExePath, csGuidedTourDirBase, UILanguage);
 				}
 			}
 
@@ -2506,7 +2506,7 @@ namespace WELVAVEX.Configuration
 		            if (!string.IsNullOrEmpty(sPersonalDir))
 		            {
 		                string sApplicationName = Constants.ApplicationName;
-		                sDefault = Path.Combine(sPersonalDir, sApplicationName + @"\" + csDefaultLogfileName);
+		                sDefault = Path.Combine(sPersonalDir, sApplicationName, csDefaultLogfileName);
 		            }
 		            string sRetVal = Config.GetValue("logging", "logfile-setting", sDefault);
 		            if (WELVAVEX.Strings.SH.IsEmpty(sRetVal))
@@ -2780,7 +2780,7 @@ namespace WELVAVEX.Configuration
 				}
 				set
 				{
-					Config.PutValue("wnd-layout", "memoeditor-width", "800");
+					Config.PutValue("wnd-layout", "memoeditor-width", value.ToString());
 				}
 			}
 			
@@ -2792,7 +2792,7 @@ namespace WELVAVEX.Configuration
 				}
 				set
 				{
-					Config.PutValue("wnd-layout", "memoeditor-height", "600");
+					Config.PutValue("wnd-layout", "memoeditor-height", value.ToString());
 				}
 			}
 
