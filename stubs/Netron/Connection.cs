@@ -21,8 +21,8 @@ namespace Netron.GraphLib
 			ConnectionPainter = new DefaultPainter(this);
 		}
 
-		public Connector From { get; set; }
-		public Connector To { get; set; }
+		public Connector From { get; }
+		public Connector To { get; }
 		public Color LineColor { get; set; } = Color.Black;
 		public ConnectionWeight LineWeight { get; set; }
 		public bool ShowLabel { get; set; } = true;
