@@ -130,7 +130,7 @@ namespace CYNOVIO.Tests
 				Assert.Single(oPrj.Actions);
 				Answering(oNew.PerformClick, f =>
 				{
-					f.Controls.OfType<CYNOVIO_TextEdit>().First().Text = "Action N";
+					DialogTests.Row<CYNOVIO_TextEdit>(f, cs20.S20001).Text = "Action N";
 					((Button)f.AcceptButton).PerformClick();
 				}, Yes);
 				Assert.Equal(new[] { "Action M", "Action N" }, oPrj.Actions.Cast<CYNOVIO.Data.Action>().Select(a => a.Name).OrderBy(n => n));

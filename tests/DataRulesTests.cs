@@ -28,6 +28,15 @@ namespace CYNOVIO.Tests
 		}
 
 		[Fact]
+		public void ASingleFactorIsListedByType()
+		{
+			Project oPrj = new Project();
+			Factor oFactor = oPrj.AddNewFactor();
+			oFactor.Type = FactorType.GP;
+			Assert.Same(oFactor, Assert.Single(oPrj.Factors.Sorted2()));
+		}
+
+		[Fact]
 		public void NewPeriodsFollowEachOtherAndCopyTheLastOnesData()
 		{
 			Project oPrj = SampleProject.Create();

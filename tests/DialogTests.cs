@@ -12,6 +12,98 @@ namespace CYNOVIO.Tests
 {
 	public class DialogTests
 	{
+		// the editor beside the label in a details dialog
+		internal static T Row<T>(Control oParent, string sLabel) where T : Control
+		{
+			foreach (Control oChild in oParent.Controls)
+			{
+				if (oChild is CYNOVIO_Label && oChild.Text == sLabel)
+					return (T)oParent.Controls[oParent.Controls.IndexOf(oChild) + 1];
+				T oFound = Row<T>(oChild, sLabel);
+				if (oFound != null)
+					return oFound;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void QQSDialogTakesTheQuestionsJustificationsAndTheInterpretation()
+		{
+			Project oPrj = SampleProject.Create();
+			oPrj.CurrentPeriodIdx = 0;
+			Factor oSK = oPrj.Factors.FindByLogicalID("SK1");
+			QQSRecord oQQS = oSK.QQSForPeriod(oPrj.CurrentPeriod);
+			oQQS.QuantityQuestion = oQQS.QualityJustification = null;
+			string sMessage = null;
+			Assert.False(oPrj.FactorsCompleteInPeriod(oPrj.CurrentPeriod, ref sMessage, FactorType.SK));
+			using (DlgQQSDetails oDlg = DlgQQSDetails.Instance())
+			{
+				oDlg.WorkingProject = oPrj;
+				oDlg.WorkingFactor = oSK;
+				oDlg.ShowData();
+				oDlg.Show();
+				Assert.Equal("sy because SK", Row<CYNOVIO_Memo_WF>(oDlg, "S justification").Text);
+				Row<CYNOVIO_Memo_WF>(oDlg, "Qn question").Text = "How many?";
+				Row<CYNOVIO_Memo_WF>(oDlg, "Ql justification").Text = "Because.";
+				Row<CYNOVIO_Memo_WF>(oDlg, "Overall interpretation").Text = "Well rated.";
+				// an unused dimension's texts can't be edited
+				Row<CYNOVIO_Checkbox>(oDlg, cs20.S20079).Checked = false;
+				Assert.False(Row<CYNOVIO_Memo_WF>(oDlg, "S question").Enabled);
+				Row<CYNOVIO_Checkbox>(oDlg, cs20.S20079).Checked = true;
+				oDlg.AcceptButton.PerformClick();
+				Assert.Equal(DialogResult.OK, oDlg.DialogResult);
+			}
+			Assert.Equal(new[] { "How many?", "Because.", "Well rated.", "question?" }, new string[] { oQQS.QuantityQuestion, oQQS.QualityJustification, oQQS.OverallInterpretation, oQQS.SystematicsQuestion });
+			Assert.True(oPrj.FactorsCompleteInPeriod(oPrj.CurrentPeriod, ref sMessage, FactorType.SK));
+		}
+
+		[Fact]
+		public void IndicatorDialogTakesTheDefinitionSourceAndInterpretation()
+		{
+			Project oPrj = SampleProject.Create();
+			oPrj.CurrentPeriodIdx = 0;
+			Indicator oInd = (Indicator)oPrj.Indicators[0];
+			string sMessage = null;
+			Assert.False(oPrj.IndicatorsCompleteInPeriod(oPrj.CurrentPeriod, ref sMessage));
+			using (DlgIndicatorDetails oDlg = new DlgIndicatorDetails(oPrj, oInd))
+			{
+				oDlg.Show();
+				Row<CYNOVIO_Memo_WF>(oDlg, "Definition").Text = "Share of parts checked";
+				Row<CYNOVIO_Memo_WF>(oDlg, "Source").Text = "Audit";
+				Row<CYNOVIO_Memo_WF>(oDlg, "Interpretation").Text = "Too low";
+				oDlg.AcceptButton.PerformClick();
+			}
+			Assert.Equal(new[] { "Share of parts checked", "Audit", "Too low" }, new string[] { oInd.Definition, oInd.Source, oInd.Interpretation });
+			Assert.True(oPrj.IndicatorsCompleteInPeriod(oPrj.CurrentPeriod, ref sMessage));
+		}
+
+		[Fact]
+		public void ActionDialogTakesTheTextsAndTheStateShown()
+		{
+			Project oPrj = SampleProject.Create();
+			CYNOVIO.Data.Action oAction = (CYNOVIO.Data.Action)oPrj.Actions[0];
+			string sMessage = null;
+			Assert.False(oPrj.ActionsComplete(ref sMessage));
+			using (DlgActionDetails oDlg = DlgActionDetails.Instance(oPrj, oAction))
+			{
+				oDlg.Show();
+				Assert.Equal("impact", Row<CYNOVIO_Memo_WF>(oDlg, "Impact").Text);
+				Row<CYNOVIO_TextEdit>(oDlg, "Commissioned by").Text = "Board";
+				// a yellow (empty) leader would ask first
+				Row<CYNOVIO_TextEdit>(oDlg, cs20.S21048).Text = "Leader L";
+				Row<CYNOVIO_Memo_WF>(oDlg, "Result").Text = "Fewer faults";
+				Row<CYNOVIO_Memo_WF>(oDlg, "Procedure").Text = "Checks";
+				Row<CYNOVIO_Memo_WF>(oDlg, "Resources").Text = "Two people";
+				Row<CYNOVIO_Memo_WF>(oDlg, "Lessons learned").Text = "Start early";
+				Row<CYNOVIO_ComboBox>(oDlg, cs20.S20007).SelectedItem = ComboBoxItems.CBIActionState.FINISHED;
+				oDlg.AcceptButton.PerformClick();
+			}
+			Assert.Equal(new[] { "Board", "Fewer faults", "Checks", "Two people", "Start early", "impact" },
+				new string[] { oAction.CommissionedBy, oAction.Result, oAction.Procedure, oAction.Resources, oAction.LessonsLearned, oAction.Impact });
+			Assert.Equal(ActionState.FINISHED, oAction.State);
+			Assert.True(oPrj.ActionsComplete(ref sMessage));
+		}
+
 		[Fact]
 		public void SessionDialogRefusesAnEmptyTopicAndTakesAFilledOne()
 		{

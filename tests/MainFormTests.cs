@@ -82,6 +82,35 @@ namespace CYNOVIO.Tests
 		}
 
 		[Fact]
+		public void FileNewAsksForTheProjectsDetailsAndPeriods()
+		{
+			WithMainForm(SampleProject.Create(), (oForm, sFile) =>
+			{
+				using (Timer oTimer = new Timer { Interval = 200 })
+				{
+					oTimer.Tick += (s, e) =>
+					{
+						oTimer.Stop();
+						DlgProjectDetails oDlg = System.Windows.Forms.Application.OpenForms.OfType<DlgProjectDetails>().Single();
+						DialogTests.Row<CYNOVIO_TextEdit>(oDlg, "Project name").Text = "Plant P";
+						DialogTests.Row<CYNOVIO_TextEdit>(oDlg, "Author").Text = "Author B";
+						DialogTests.Row<CYNOVIO_DateEdit>(oDlg, "Start of first period").DateTime = new DateTime(2026, 4, 1);
+						DialogTests.Row<CYNOVIO_TextEdit>(oDlg, "Months per period").Text = "6";
+						oDlg.AcceptButton.PerformClick();
+					};
+					oTimer.Start();
+					oForm.NewProject();
+				}
+				Project oPrj = AppState.MainProject;
+				Assert.Equal(new[] { "Plant P", "Author B" }, new[] { oPrj.Name, oPrj.Author });
+				Assert.Contains("Plant P", oForm.Text);
+				Period oFirst = (Period)Assert.Single(oPrj.Periods);
+				Assert.Equal(new DateTime(2026, 4, 1), oFirst.StartDate);
+				Assert.Equal(6, oFirst.Duration);
+			});
+		}
+
+		[Fact]
 		public void EachStepShowsItsTabs()
 		{
 			WithMainForm(SampleProject.Create(), (oForm, sFile) =>

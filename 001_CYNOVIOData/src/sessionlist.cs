@@ -244,7 +244,7 @@ namespace CYNOVIO.Data
     }
     public System.Collections.Generic.IEnumerable<Factor> Sorted2()
     {
-      if (this.Count > 1)
+      if (this.Count > 0)
       {
         foreach (Factor fctr in this)
         {

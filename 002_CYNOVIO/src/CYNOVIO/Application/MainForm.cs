@@ -130,6 +130,7 @@ namespace CYNOVIO.Application
 			_Item(oFile, "Save", () => SaveProject(m_sFile));
 			_Item(oFile, "Save as...", () => SaveProject(null));
 			_Item(oFile, "Close", () => { if (_AskSave()) CloseProject(); });
+			_Item(oFile, "Project details...", _EditProjectDetails);
 
 			// the plug-ins' own menu entries: project files in and out, and the Word export with the
 			// templates the help file lists ("name|file", the file relative to the program folder)
@@ -223,12 +224,33 @@ namespace CYNOVIO.Application
 
 		#region Project
 
+		/// <summary>
+		/// Creates a project with the details and the period span asked for, and its first period.
+		/// </summary>
 		public void NewProject()
 		{
-			Project oPrj = new Project { Name = "New project" };
+			Project oPrj = new Project();
+			using (DlgProjectDetails oDlg = new DlgProjectDetails(oPrj, true))
+			{
+				if (oDlg.ShowDialog(this) != DialogResult.OK)
+				{
+					return;
+				}
+			}
 			oPrj.AddNewPeriod();
 			CloseProject();
 			_ShowProject(oPrj, null);
+		}
+
+		private void _EditProjectDetails()
+		{
+			using (DlgProjectDetails oDlg = new DlgProjectDetails(AppState.MainProject, false))
+			{
+				if (oDlg.ShowDialog(this) == DialogResult.OK)
+				{
+					_UpdateTitle();
+				}
+			}
 		}
 
 		/// <summary>

@@ -6,7 +6,7 @@ namespace CYNOVIO.Views
 	using CYNOVIO.Controls;
 	using CYNOVIO.Data;
 
-	// Edits an indicator and its values in the current period; OK writes them back.
+	// Edits an indicator, its texts and its values in the current period; OK writes them back.
 	[System.Runtime.InteropServices.ComVisible(true)]
 	public class DlgIndicatorDetails : DlgDetailsBase
 	{
@@ -14,6 +14,7 @@ namespace CYNOVIO.Views
 		private readonly IndicatorExtension m_oExt;
 		private readonly CYNOVIO_TextEdit m_oName, m_oUnits;
 		private readonly CYNOVIO_ComboBox m_oFactor;
+		private readonly CYNOVIO_Memo_WF m_oDefinition, m_oInterpretation, m_oSource;
 		// as-is, target, good from, good to, medium from, medium to
 		private readonly CYNOVIO_TextEdit[] m_aValues = new CYNOVIO_TextEdit[6];
 
@@ -23,7 +24,9 @@ namespace CYNOVIO.Views
 			m_oIndicator = oIndicator;
 			m_oExt = oProject == null ? null : oIndicator.ExtensionForPeriod(oProject.CurrentPeriod, true);
 			m_oName = AddText(resources.GetString("m_oLabelName.Text"), CYNOVIO_EmptyValidator.NonEmptyValidator);
+			m_oDefinition = AddMemo(resources.GetString("m_oLabelDefinition.Text"));
 			m_oUnits = AddText(resources.GetString("m_oLabelUnits.Text"), null);
+			m_oSource = AddMemo(resources.GetString("m_oLabelSource.Text"));
 			m_oFactor = AddRow(resources.GetString("m_oLabelFactor.Text"), new CYNOVIO_ComboBox());
 			m_oFactor.Properties.Items.Add(new CYNOVIO_ComboBoxItem("", null));
 			if (oProject != null)
@@ -34,13 +37,17 @@ namespace CYNOVIO.Views
 				m_aValues[i] = AddText(resources.GetString("m_oLabelValue" + i + ".Text"), NumberValidator.Instance);
 				m_aValues[i].Enabled = m_oExt != null;
 			}
+			m_oInterpretation = AddMemo(resources.GetString("m_oLabelInterpretation.Text"));
 		}
 
 		protected override void LoadData()
 		{
 			Text = m_oIndicator.Name;
 			m_oName.Text = m_oIndicator.Name;
+			m_oDefinition.FText = m_oIndicator.Definition;
 			m_oUnits.Text = m_oIndicator.Units;
+			m_oSource.FText = m_oIndicator.Source;
+			m_oInterpretation.FText = m_oIndicator.Interpretation;
 			foreach (CYNOVIO_ComboBoxItem oItem in m_oFactor.Properties.Items)
 				if (oItem.Value == m_oIndicator.ReferenceFactor)
 					m_oFactor.SelectedItem = oItem;
@@ -54,7 +61,10 @@ namespace CYNOVIO.Views
 		protected override void SaveData()
 		{
 			m_oIndicator.Name = m_oName.Text;
+			m_oIndicator.Definition = m_oDefinition.FText;
 			m_oIndicator.Units = m_oUnits.Text;
+			m_oIndicator.Source = m_oSource.FText;
+			m_oIndicator.Interpretation = m_oInterpretation.FText;
 			m_oIndicator.ReferenceFactor = (m_oFactor.SelectedItem as CYNOVIO_ComboBoxItem)?.Value as Factor;
 			if (m_oExt == null)
 				return;
