@@ -56,6 +56,9 @@ namespace CYNOVIO.Tests
 			Indicator oInd = oPrj.Indicators[0] as Indicator;
 			Assert.Equal(2, oInd.Extensions.Count);
 			Assert.Equal(42.25, oInd.ExtensionForPeriod(oP2, true).ValueAsIs);
+			// after the first period is gone, a new one still starts where the last one ends
+			oPrj.DeletePeriod(oP1);
+			Assert.Equal(new DateTime(2026, 1, 1), oPrj.AddNewPeriod().StartDate);
 		}
 
 		[Fact]

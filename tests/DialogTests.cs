@@ -86,6 +86,8 @@ namespace CYNOVIO.Tests
 			Assert.False(oPrj.ActionsComplete(ref sMessage));
 			using (DlgActionDetails oDlg = DlgActionDetails.Instance(oPrj, oAction))
 			{
+				// the one dialog may still name an earlier test's closed window as its owner
+				oDlg.Owner = null;
 				oDlg.Show();
 				Assert.Equal("impact", Row<CYNOVIO_Memo_WF>(oDlg, "Impact").Text);
 				Row<CYNOVIO_TextEdit>(oDlg, "Commissioned by").Text = "Board";
@@ -158,6 +160,8 @@ namespace CYNOVIO.Tests
 			oPrj.CurrentPeriod = (Period)oPrj.Periods[0];
 			using (TableQQS oTable = new TableQQS { WorkingProject = oPrj })
 			{
+				// filled again, as a change of the type choice does
+				oTable.ShowTables();
 				oTable.ShowTables();
 				DataGridView oGrid = oTable.Controls.OfType<DataGridView>().First(g => g.Dock == DockStyle.Fill);
 				Assert.Equal(6, oGrid.Rows.Count);
@@ -168,6 +172,9 @@ namespace CYNOVIO.Tests
 						new[] { c[2].Value, c[3].Value, c[4].Value, c[5].Value, c[6].Value });
 				}
 				Assert.Equal("GP1", oGrid.Rows[0].Cells[0].Value);
+				// each row in its factor type's colour
+				DataGridView oTypes = oTable.Controls.OfType<DataGridView>().Single(g => g.Dock == DockStyle.Bottom);
+				Assert.NotEqual(oTypes.Rows[0].DefaultCellStyle.BackColor, oTypes.Rows[4].DefaultCellStyle.BackColor);
 				Assert.Equal("Factor GP", oGrid.Rows[0].Cells[1].Value);
 				Assert.Equal(45.0.ToString("0.0"), oGrid.Rows[5].Cells[5].Value);
 			}

@@ -95,6 +95,24 @@ namespace CYNOVIO.Tests
 		}
 
 		[Fact]
+		public void AnswerOnTheFirstTabIsKeptWhenAnotherTabIsChosen()
+		{
+			AppState.Help = new HelpController(null, null);
+			Project oPrj = Sample();
+			ProcessStepView oStep = new ProcessStepView(ProcessStep.STEP1, oPrj);
+			oStep.AddTab("Project", TabIDType.Project, true, typeof(DVQuestions3), new object[] { "P140", "y%25", "y%25", "y%25", "y%25" });
+			oStep.AddTab("Problem", TabIDType.Problem, true, typeof(DVFactorList), new object[] { FactorType.GP });
+			using (Show(oStep))
+			{
+				oStep.ShowDataFromProject(TabIDType.Project);
+				Find<CYNOVIO_Memo_WF>(oStep, "m_oMemo2").Text = "answer 3";
+				Find<TabControl>(oStep, "m_oTabs").SelectedIndex = 1;
+				Assert.IsType<DVFactorList>(oStep.CurrentView());
+			}
+			Assert.Equal("answer 3", oPrj.CurrentPeriod.AnswersStep1Part1[2]);
+		}
+
+		[Fact]
 		public void TabIsMarkedFinishedOnlyWhenItsViewAgrees()
 		{
 			AppState.Help = new HelpController(null, null);

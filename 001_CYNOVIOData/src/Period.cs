@@ -144,7 +144,8 @@ namespace CYNOVIO.Data
 		{
 			m_sID = sID;
 			m_iDuration = oParentProject.PeriodDuration;
-			m_tStartDate = oParentProject.StartFirstPeriod.AddMonths(oParentProject.Periods.Count * m_iDuration);
+			Period oLast = oParentProject.LastPeriod;
+			m_tStartDate = oLast == null ? oParentProject.StartFirstPeriod : oLast.StartDate.AddMonths(oLast.Duration);
 		}
 
 		public string ID { get { return m_sID; } set { m_sID = value; } }

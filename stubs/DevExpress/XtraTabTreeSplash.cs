@@ -38,16 +38,23 @@ namespace DevExpress.XtraTab
 
 	public class XtraTabControl : TabControl
 	{
-		XtraTabPage shown;
+		XtraTabPage shown, leaving;
 
 		public XtraTabPage SelectedTabPage { get => SelectedTab as XtraTabPage; set => SelectedTab = value; }
 		public event TabPageChangingEventHandler SelectedPageChanging;
 		public event TabPageChangedEventHandler SelectedPageChanged;
 
+		// the page being left: Mono raises no SelectedIndexChanged for the page selected when it was added
+		protected override void OnDeselecting(TabControlCancelEventArgs e)
+		{
+			base.OnDeselecting(e);
+			leaving = e.TabPage as XtraTabPage;
+		}
+
 		protected override void OnSelecting(TabControlCancelEventArgs e)
 		{
 			base.OnSelecting(e);
-			var a = new TabPageChangingEventArgs(shown, e.TabPage as XtraTabPage);
+			var a = new TabPageChangingEventArgs(leaving, e.TabPage as XtraTabPage);
 			SelectedPageChanging?.Invoke(this, a);
 			if (a.Cancel) e.Cancel = true;
 		}

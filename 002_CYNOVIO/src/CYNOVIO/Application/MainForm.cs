@@ -217,6 +217,7 @@ namespace CYNOVIO.Application
 				Config.WndLayout.Width = Width;
 				Config.WndLayout.Height = Height;
 			}
+			Config.WndLayout.NavDockState = (int)m_oNavDock.Visibility;
 			Config.WndLayout.HlpDockState = (int)m_oHelpDock.Visibility;
 			Config.WndLayout.HlpDockWidth = m_oHelpDock.Width;
 			Config.Save();
@@ -306,12 +307,14 @@ namespace CYNOVIO.Application
 					sFile = oDlg.FileName;
 				}
 			}
+			// the file records its own name
+			oPrj.FileName = sFile;
 			if (new WbpExporter().Export(oPrj, sFile, true, Config.Applic.StripFormattingsOnSave) < 0)
 			{
 				MBH.Error(this, cs20.S20032);
 				return false;
 			}
-			m_sFile = oPrj.FileName = Config.Applic.LastProject = sFile;
+			m_sFile = Config.Applic.LastProject = sFile;
 			AppState.StatusDisplay.ShowStatusMessage("Saved: " + sFile);
 			_UpdateTitle();
 			return true;

@@ -131,7 +131,8 @@ namespace CYNOVIO.Controls
 
 		public static void AddRow(DataGridView oGrid, Color cBack, params object[] aValues)
 		{
-			DataGridViewCellStyle oStyle = oGrid.Rows[oGrid.Rows.Add(aValues)].DefaultCellStyle;
+			// a style of its own: under Mono the rows may share their template's style
+			DataGridViewCellStyle oStyle = oGrid.Rows[oGrid.Rows.Add(aValues)].DefaultCellStyle = new DataGridViewCellStyle();
 			oStyle.BackColor = oStyle.SelectionBackColor = cBack;
 			oStyle.ForeColor = oStyle.SelectionForeColor = CYNOVIO_ControlHelper.UseWhiteTextOn(cBack) ? Color.White : Color.Black;
 		}

@@ -56,9 +56,10 @@ namespace CYNOVIO.Views
 
 			if (!string.IsNullOrEmpty(m_oProject.FileName))
 			{
-				// The default name is the resource prefix joined to the project's file name;
-				// Path.GetFileName keeps only the last path part of the result.
-				oDialog.FileName = Path.GetFileName(cs20.S20027 + m_oProject.FileName);
+				// The default name is the resource prefix joined to the project's file name, in the
+				// project's folder.
+				oDialog.InitialDirectory = Path.GetDirectoryName(m_oProject.FileName);
+				oDialog.FileName = cs20.S20027 + Path.GetFileName(m_oProject.FileName);
 			}
 
 			oDialog.Filter = cs20.S20028;

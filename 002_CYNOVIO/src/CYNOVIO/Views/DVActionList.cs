@@ -128,7 +128,7 @@ namespace CYNOVIO.Views
 		private void OnDelete(object sender, EventArgs e)
 		{
 			Data.Action oAction = m_oActionCtrl.FocusedRow as Data.Action;
-			if (oAction != null && MBH.WarningYesNo("S_132", MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+			if (oAction != null && MBH.WarningYesNo("DELETE_ACTION", MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
 				WorkingProject.DeleteAction(oAction);
 				UpdateFilter();

@@ -108,7 +108,7 @@ namespace CYNOVIO.Views
 		private void OnDeleteSession(object sender, EventArgs e)
 		{
 			Session oSession = FocusedSession;
-			if (oSession != null && MBH.WarningYesNo("S_132", MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+			if (oSession != null && MBH.WarningYesNo("DELETE_SESSION", MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
 				m_oProject.CurrentPeriod.Sessions.Remove(oSession);
 				m_oProject.DeleteUnreferencedPersons();
