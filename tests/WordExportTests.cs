@@ -51,22 +51,25 @@ namespace CYNOVIO.Tests
 			Assert.Equal(oPrj.Factors.Cast<Factor>().Select(f => f.LogicalID + f.Name),
 				oDoc.SelectNodes("//w:tbl/w:tr", oNs).Cast<XmlNode>().Skip(1).Select(r => r.InnerText));
 
-			// the chart at the template's 360 x 270 pt, as the in-memory picture enlarges it
+			// the chart at the template's 360 x 270 pt, as the in-memory picture enlarges it, drawn for the export resolution
 			XmlElement oBin = (XmlElement)oDoc.SelectSingleNode("//w:binData", oNs);
 			Assert.Equal(oBin.GetAttribute("name", csW), ((XmlElement)oDoc.SelectSingleNode("//v:imagedata", oNs)).GetAttribute("src"));
 			using (Bitmap oChart = new Bitmap(new MemoryStream(Convert.FromBase64String(oBin.InnerText))))
 			{
-				Assert.Equal(new Size(540, 405), oChart.Size);
+				Assert.Equal(new Size(540 * 300 / 96, 405 * 300 / 96), oChart.Size);
 			}
 		}
 
 		[Fact]
-		public void JobWithTwoLinesWritesTwoFilesAndReportsAnUnknownTag()
+		public void JobWritesEachGoodTemplateAndReportsAnUnknownTagAndABadTemplate()
 		{
-			string sTemplate = Path.GetTempFileName();
+			string sTemplate = Path.GetTempFileName(), sBad = Path.GetTempFileName();
 			File.WriteAllText(sTemplate, "<w:wordDocument xmlns:w=\"" + csW + "\"><w:body><w:p><w:r><w:t>&lt;&lt;foo.bar&gt;&gt;</w:t></w:r></w:p></w:body></w:wordDocument>");
-			string sDir = Run(SampleProject.Create(), out string sProblems, sTemplate, sTemplate);
-			for (int i = 0; i < 2; i++)
+			File.WriteAllText(sBad, "<w:wordDocument>");
+			string sDir = Run(SampleProject.Create(), out string sProblems, sTemplate, sBad, sTemplate);
+			Assert.Contains(sBad, sProblems);
+			Assert.False(File.Exists(Path.Combine(sDir, "out1.xml")));
+			foreach (int i in new[] { 0, 2 })
 			{
 				// the tag's place holds the message the protocol has
 				string sMessage = Load(sDir, i).DocumentElement.InnerText;

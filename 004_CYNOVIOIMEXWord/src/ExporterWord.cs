@@ -300,18 +300,19 @@ namespace CYNOVIO.IMEX.Word
       // Each transformation starts with the German command set. Tags switch it to the language
       // they are written in.
       gb.Cmds = new CommandSet_de();
-      oTemplate = new WordMLTemplate(sTemplateFileName, this);
       string sTemplateNameOnly = Path.GetFileName(sTemplateFileName);
       m_oHost.ReportProgress(0, $"{string.Format(cs70.S70024, sTemplateNameOnly)}");
       try
       {
+        // loading a template that isn't well-formed fails here, like processing it
+        oTemplate = new WordMLTemplate(sTemplateFileName, this);
         oTemplate.ProcessTemplate();
         oTemplate.Save(sOutputFileName);
       }
       catch (Exception xcp)
       {
-        // A failure while processing or saving returns -6. The exception goes to the log rather
-        // than to the caller.
+        // A failure while loading, processing or saving returns -6. The exception goes to the log
+        // rather than to the caller.
         iReturn = -6;
         gb.Log.AddEx($"{cs70.S70025}", xcp);
       }

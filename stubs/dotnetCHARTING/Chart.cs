@@ -51,16 +51,18 @@ namespace dotnetCHARTING.WinForms
 		public ImageFormat ImageFormat { get; set; }
 		public string TempDirectory { get; set; }
 		public FileManager FileManager { get; }
+		// Resolution a bitmap of the chart is drawn for: it has Dpi / 96 times the control's pixel size.
+		public int Dpi { get; set; } = 96;
 
 		public void BeginInit() { }
 		public void EndInit() { Invalidate(); }
 		public void RefreshChart() { Invalidate(); }
 
-		// Lays out and draws the chart off-screen at the control's size (the parent's when docked to fill it).
+		// Lays out and draws the chart off-screen at the control's size (the parent's when docked to fill it), times Dpi / 96.
 		public Bitmap GetChartBitmap()
 		{
 			Size sz = Dock == DockStyle.Fill && Parent != null ? Parent.ClientSize : Size;
-			var bmp = new Bitmap(Math.Max(1, sz.Width), Math.Max(1, sz.Height));
+			var bmp = new Bitmap(Math.Max(1, sz.Width * Dpi / 96), Math.Max(1, sz.Height * Dpi / 96));
 			using (var g = Graphics.FromImage(bmp)) Render(g, bmp.Size);
 			return bmp;
 		}

@@ -61,8 +61,9 @@ namespace CYNOVIO.Charts
 		public bool FilterFactorTypeSK { get; set; } = true;
 		public bool FilterFactorTypeBK { get; set; } = true;
 
-		/// <summary>Resolution the chart is drawn for; fonts, lines and bubbles scale with ChartDPI / 96 * ZoomFactor.</summary>
-		public int ChartDPI { get; set; } = 96;
+		/// <summary>Resolution the chart is drawn for; fonts, lines and bubbles scale with ChartDPI / 96 * ZoomFactor,
+		/// the chart's picture with ChartDPI / 96.</summary>
+		public int ChartDPI { get => m_oChart.Dpi; set => m_oChart.Dpi = value; }
 		public float ZoomFactor { get; set; } = 1f;
 		public bool BarChartHatching { get; set; } = Config.Charts.BarChartHatching;
 		/// <summary>Rating borders drawn on the value axis instead of grid lines.</summary>
