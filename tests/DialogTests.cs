@@ -49,6 +49,7 @@ namespace CYNOVIO.Tests
 				// an unused dimension's texts can't be edited
 				Row<CYNOVIO_Checkbox>(oDlg, cs20.S20079).Checked = false;
 				Assert.False(Row<CYNOVIO_Memo_WF>(oDlg, "S question").Enabled);
+				Assert.Equal(System.Drawing.SystemColors.ControlLight, Row<CYNOVIO_Memo_WF>(oDlg, "S question").BackColor);
 				Row<CYNOVIO_Checkbox>(oDlg, cs20.S20079).Checked = true;
 				oDlg.AcceptButton.PerformClick();
 				Assert.Equal(DialogResult.OK, oDlg.DialogResult);
@@ -75,6 +76,28 @@ namespace CYNOVIO.Tests
 			}
 			Assert.Equal(new[] { "Share of parts checked", "Audit", "Too low" }, new string[] { oInd.Definition, oInd.Source, oInd.Interpretation });
 			Assert.True(oPrj.IndicatorsCompleteInPeriod(oPrj.CurrentPeriod, ref sMessage));
+		}
+
+		[Fact]
+		public void AFormattedTextOpenedAndConfirmedTwiceStaysAsItWas()
+		{
+			Project oPrj = SampleProject.Create();
+			Indicator oInd = (Indicator)oPrj.Indicators[0];
+			oInd.Definition = oInd.Interpretation = "text";
+			oInd.Source = new FString("Audit bestanden", @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0 Audit \b bestanden\b0\par}");
+			string sFirst = null;
+			for (int i = 0; i < 2; i++)
+			{
+				using (DlgIndicatorDetails oDlg = new DlgIndicatorDetails(oPrj, oInd))
+				{
+					oDlg.Show();
+					oDlg.AcceptButton.PerformClick();
+				}
+				Assert.Equal("Audit bestanden", oInd.Source.ToString());
+				Assert.Contains(@"\b bestanden", oInd.Source.Formatted);
+				sFirst = sFirst ?? oInd.Source.Formatted;
+			}
+			Assert.Equal(sFirst, oInd.Source.Formatted);
 		}
 
 		[Fact]

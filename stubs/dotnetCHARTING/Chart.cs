@@ -347,7 +347,7 @@ namespace dotnetCHARTING.WinForms
 					if (draw && !string.IsNullOrEmpty(e.ToolTip)) tips.Add(new KeyValuePair<RectangleF, string>(b, e.ToolTip));
 					if (draw && (Pick(e, s, x => x.show, x => x.HasValue) ?? false))
 					{
-						string txt = string.IsNullOrEmpty(e.SmartLabel?.Text) ? Fmt(e.YValue) : e.SmartLabel.Text;
+						string txt = e.SmartLabel?.Text ?? Fmt(e.YValue);
 						var al = Pick(e, s, x => x.SmartLabel?.Alignment ?? LabelAlignment.Auto, x => x != LabelAlignment.Auto);
 						Font lf = Pick(e, s, x => x.SmartLabel?.Font, x => x != null) ?? font;
 						Color lc = e.SmartLabel?.Color ?? Color.Black;

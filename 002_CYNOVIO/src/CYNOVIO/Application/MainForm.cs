@@ -307,10 +307,12 @@ namespace CYNOVIO.Application
 					sFile = oDlg.FileName;
 				}
 			}
-			// the file records its own name
+			// the file records its own name; a failed save keeps the previous one
+			string sPreviousFile = oPrj.FileName;
 			oPrj.FileName = sFile;
 			if (new WbpExporter().Export(oPrj, sFile, true, Config.Applic.StripFormattingsOnSave) < 0)
 			{
+				oPrj.FileName = sPreviousFile;
 				MBH.Error(this, cs20.S20032);
 				return false;
 			}

@@ -14,6 +14,7 @@ namespace CYNOVIO.Controls
 		private static CYNOVIO_MemoEditor s_oInstance;
 		private readonly CYNOVIO_MemoForEditor m_oMemo;
 		private readonly CYNOVIO_Button m_oButtonOK;
+		private FString m_sText;
 
 		public event EventHandler EvntCtrlSPressed;
 
@@ -52,12 +53,14 @@ namespace CYNOVIO.Controls
 		public FString FTextValue
 		{
 			get { return m_oMemo.FText; }
-			set { m_oMemo.FText = value; }
+			set { m_oMemo.FText = m_sText = value; }
 		}
 
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
+			// Mono's rich text box drops the formatting it was given before its window was created
+			m_oMemo.FText = m_sText;
 			if (Config.WndLayout.MemoEditorOriginX != int.MinValue && Config.WndLayout.MemoEditorOriginY != int.MinValue)
 				Location = new Point(Config.WndLayout.MemoEditorOriginX, Config.WndLayout.MemoEditorOriginY);
 			if (Config.WndLayout.MemoEditorMaximised) WindowState = FormWindowState.Maximized;

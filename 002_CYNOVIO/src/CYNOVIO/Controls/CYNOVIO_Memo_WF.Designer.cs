@@ -111,7 +111,12 @@ namespace CYNOVIO.Controls
         public bool Enabled
         {
             get => m_oRichTextBox.Enabled;
-            set => m_oRichTextBox.Enabled = value;
+            set
+            {
+                m_oRichTextBox.Enabled = value;
+                // the background follows the state, as with ReadOnly
+                OnEditValueChanged(this, null);
+            }
         }
 
         [Browsable(false)]
@@ -150,6 +155,13 @@ namespace CYNOVIO.Controls
                     if (value != null && _IsRtf(value.Formatted))
                     {
                         m_oRichTextBox.Rtf = value.Formatted;
+                        // Mono reads the closing \par as one more line: drop it where the text has none
+                        if (m_oRichTextBox.Text == value.ToString().Replace("\r\n", "\n") + "\n")
+                        {
+                            m_oRichTextBox.Select(m_oRichTextBox.TextLength - 1, 1);
+                            m_oRichTextBox.SelectedText = "";
+                            m_oRichTextBox.Rtf = m_oRichTextBox.Rtf;
+                        }
                     }
                 }
                 m_oRichTextBox.ResumeLayout(true);

@@ -849,10 +849,10 @@ namespace CYNOVIO.Views
 								}
 								else
 								{
-									// A delay from 1 to 4 deepens the yellow. Without a delay, a
-									// zero strength is greyed, because such an influence has no
-									// delay to show, and any other strength stays white.
-									if (oInfluence.Delay > 0)
+									// A delay from 1 to 4 deepens the yellow; as on screen, only a
+									// non-zero strength has a delay to show. Otherwise a zero
+									// strength is greyed, and any other strength stays white.
+									if (oInfluence.Delay > 0 && oInfluence.Strength != 0)
 									{
 										sText = InfluenceMatrixHelper.DelayToString(oInfluence.Delay);
 
