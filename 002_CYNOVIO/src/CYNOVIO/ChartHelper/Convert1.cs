@@ -88,12 +88,12 @@ namespace CYNOVIO.ChartHelper
 			string text = string.Empty;
 			try
 			{
-				// The value is turned into a string first, so the format below applies to text: a
-				// numeric format such as "N2" has no effect on it.
+				// The value is turned into a string first; when a format is given it is applied to
+				// the original value, so a numeric format such as "N2" takes effect.
 				text = System.Convert.ToString(oValue, CultureInfo.InvariantCulture);
 				if (sFormat != null)
 				{
-					text = string.Format("{0:" + sFormat + "}", text);
+					text = string.Format(CultureInfo.InvariantCulture, "{0:" + sFormat + "}", oValue);
 				}
 			}
 			catch (Exception ex)
