@@ -160,17 +160,20 @@ namespace CYNOVIO.Charts
         public void CalculateOptimalHeight()
         {
             int iTmp = 0;
+            int? iFirstGap = null;
             if (m_bLegendEntryAdded && m_oChart.ExtraLegendBoxes.Count > 0)
             {
                 // Loops until the rendered legend is narrower than the control, growing the height
-                // by 15 each pass; if the width never fits, the loop never ends.
+                // by 15 each pass; it also stops once the added height exceeds the legend height,
+                // since the legend can then no longer wrap into a narrower layout.
                 while (iTmp == 0)
                 {
                     // The bitmap is rendered only so the library lays out the legend box;
                     // GetRectangle is read after this render.
-                    Bitmap oImage = m_oChart.GetChartBitmap();
+                    m_oChart.GetChartBitmap().Dispose();
                     Rectangle oRect = m_oChart.ExtraLegendBoxes[0].GetRectangle();
-                    if (oRect.Width < this.Width)
+                    if (oRect.Width < this.Width
+                        || (iFirstGap.HasValue && this.Height - oRect.Height > iFirstGap.Value + oRect.Height))
                     {
                         iTmp = oRect.Height;
                         // Adds 10 pixels of margin below the measured legend height.
@@ -181,6 +184,10 @@ namespace CYNOVIO.Charts
                     }
                     else
                     {
+                        if (!iFirstGap.HasValue)
+                        {
+                            iFirstGap = this.Height - oRect.Height;
+                        }
                         this.Height = this.Height + 15;
                     }
                 }
