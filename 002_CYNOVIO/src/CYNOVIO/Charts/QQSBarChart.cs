@@ -551,7 +551,7 @@ namespace CYNOVIO.Charts
 		private void SetBarWidth()
 		{
 			// Um mit korrekten Werten rechnen zu können, muss vorher gerendert werden:
-			m_oChart.GetChartBitmap();
+			m_oChart.GetChartBitmap().Dispose();
 			
 			// Rechteck der Balkenanzeige holen:
 			System.Drawing.Rectangle oRect=m_oChart.ChartArea.GetRectangle();
@@ -688,11 +688,11 @@ namespace CYNOVIO.Charts
 		#region event handling
 
 		/// <summary>
-		/// Recomputes the bar width for the new size, whether or not LimitBarChartBarWidth is set.
+		/// Recomputes the bar width for the new size when LimitBarChartBarWidth is set.
 		/// </summary>
 		private void OnResize(object sender, System.EventArgs e)
 		{
-			SetBarWidth();
+			if (Config.Charts.LimitBarChartBarWidth==true) SetBarWidth();
 		}
 
 		#endregion
