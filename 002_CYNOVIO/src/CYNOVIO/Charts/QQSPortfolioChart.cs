@@ -348,9 +348,9 @@ namespace CYNOVIO.Charts
                 {
                     // Determine if a previous period should be shown
                     oPreviousPeriod = oProject.Periods.FindByID(PreviousPeriodID);
-                    // Showing the current period again as "previous" would duplicate every bubble,
+                    // Showing the displayed period again as "previous" would duplicate every bubble,
                     // so it is dropped.
-                    if (oPreviousPeriod != null && oPreviousPeriod.Equals(oProject.CurrentPeriod))
+                    if (oPreviousPeriod != null && oPreviousPeriod.Equals(Period != null ? Period : oProject.CurrentPeriod))
                     {
                         oPreviousPeriod = null;
                     }
@@ -795,6 +795,9 @@ namespace CYNOVIO.Charts
                                                 {
                                                     oQQSRecord = oFactor.QQSForPeriod(oPreviousPeriod);
                                                     sPreviousMarker = "";
+                                                    iPreviousSystematicsValue = -1;
+                                                    iPreviousQualityValue = -1;
+                                                    iPreviousQuantityValue = -1;
                                                     if (oQQSRecord != null)
                                                     {
                                                         // Set the systematics
