@@ -609,7 +609,7 @@ using CYNOVIO.ChartHelper;
 				// Rendering a bitmap first makes the chart lay out its area, so the rectangle read
 				// next has real dimensions. Without it the width check would use stale or empty
 				// bounds.
-				m_oChart.GetChartBitmap();
+				m_oChart.GetChartBitmap().Dispose();
 				Rectangle boxСonditions = m_oChart.ChartArea.GetRectangle();
 				// This is the width for one series group, scaled by the number of bars in the
 				// longest series and by screen DPI and zoom relative to 96 dpi. Example: at width
@@ -694,9 +694,12 @@ using CYNOVIO.ChartHelper;
 		////////////////////////////////////////////////////////////////////////////////
 		private void OnResize(object sender, System.EventArgs e)
 		{
-			// Bar width depends on the plot area size, so it is recomputed on every resize. When
-			// m_iMaxElements is 0 it just resets to automatic width.
-			SetBarWidth();
+			// Bar width depends on the plot area size, so it is recomputed on every resize while
+			// bar width limiting is on. When m_iMaxElements is 0 it just resets to automatic width.
+			if (WELVAVEX.Configuration.Config.Charts.LimitProfileChartBarWidth)
+			{
+				SetBarWidth();
+			}
 		}
 
 
