@@ -97,7 +97,7 @@ namespace CYNOVIO.Controls
         /// <summary>
         /// Get/set wether to use a gradient brush for displaying the chart
         /// </summary>
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool UseGradientBrush
         {
             get { return m_bGradientBrush; }
