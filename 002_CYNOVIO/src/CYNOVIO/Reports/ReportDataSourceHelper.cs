@@ -371,9 +371,9 @@ namespace CYNOVIO.Reports {
 							oItem.FactorName = oFactor.Name;
 							if(bUsePeriodData){
 								oQQSRecord = oFactor.QQSForPeriod(oProject.CurrentPeriod);
-								// oQQSRecord is dereferenced here without a null check. A factor
-								// with no record for the current period raises an exception, which
-								// is logged, and the list stops at that factor.
+								// A factor with no record for the current period keeps its QQS
+								// fields unset, but its definition is still filled.
+								if(null != oQQSRecord){
 								if(oQQSRecord.QualityUsed && oQQSRecord.QualityAsIs != DH.INVALID_INT){
 									oItem.QlAsIs = oQQSRecord.QualityAsIs.ToString() + "%";
 									oItem.QlRatingImage = ReportHelper.GetQQSRatingImage(oQQSRecord.QualityRating);
@@ -404,6 +404,7 @@ namespace CYNOVIO.Reports {
 								oItem.SyQuestion = ReportHelper.GetFormattedText(oQQSRecord.SystematicsQuestion, 8);
 								oItem.SyJustification = ReportHelper.GetFormattedText(oQQSRecord.SystematicsJustification, 8);
 								oItem.OverallInterpretation = ReportHelper.GetFormattedText(oQQSRecord.OverallInterpretation, 8);
+								}
 
 								FactorExtension oFactorExt = oFactor.ExtensionForPeriod(oProject.CurrentPeriod, true);
 								if(null != oFactorExt){
