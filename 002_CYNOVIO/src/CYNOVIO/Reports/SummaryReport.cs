@@ -116,10 +116,13 @@ namespace CYNOVIO.Reports
 					{
 						RaiseUpdateProgressDisplay(cs40.S40916, cs40.S40920 + "...", -1);
 
-						richTextVision.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(WorkingProject.CurrentPeriod.Vision, 8).Formatted;
-						richTextSystemabgrenzung.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(WorkingProject.CurrentPeriod.SystemBoundaries, 8).Formatted;
-						richTextGeschaeftsstrategie.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(WorkingProject.CurrentPeriod.CommercialStrategy, 8).Formatted;
-						richTextGeschaeftsumfeld.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(WorkingProject.CurrentPeriod.CommercialEnvmt, 8).Formatted;
+						if (WorkingProject.CurrentPeriod != null)
+						{
+							richTextVision.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(WorkingProject.CurrentPeriod.Vision, 8).Formatted;
+							richTextSystemabgrenzung.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(WorkingProject.CurrentPeriod.SystemBoundaries, 8).Formatted;
+							richTextGeschaeftsstrategie.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(WorkingProject.CurrentPeriod.CommercialStrategy, 8).Formatted;
+							richTextGeschaeftsumfeld.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(WorkingProject.CurrentPeriod.CommercialEnvmt, 8).Formatted;
+						}
 
 						bSummaryEmpty = false;
 					}
