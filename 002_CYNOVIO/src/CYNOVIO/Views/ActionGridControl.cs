@@ -446,8 +446,10 @@ namespace CYNOVIO.Views
 
 				e.Handled = true;		// only virtual columns will be handled by this event
 				// BeginUpdate and EndUpdate wrap the write so the grid redraws once. If a
-				// conversion below throws, the catch only logs, and EndUpdate is skipped.
+				// conversion below throws, EndUpdate still runs and the catch only logs.
 				BeginUpdate();
+				try
+				{
 
 				switch (e.Fieldname)
 				{
@@ -478,7 +480,11 @@ namespace CYNOVIO.Views
 				}
 
 
-				EndUpdate();
+				}
+				finally
+				{
+					EndUpdate();
+				}
 			}
 			catch (Exception oEx)
 			{
