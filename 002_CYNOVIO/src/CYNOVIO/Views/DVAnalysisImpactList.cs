@@ -459,9 +459,9 @@ namespace CYNOVIO.Views
                             {
                                 xlsCell.Style.ForeColor = Color.White;
                             }
-                            // The type is set to Number even for the "-" placeholder, unlike the
-                            // relative and integer cells, which switch to String in that case.
-                            xlsCell.DataType = DataElementType.Number;
+                            // The type is Number for values and String for the "-" placeholder,
+                            // like the relative and integer cells.
+                            xlsCell.DataType = (d != DH.INVALID_DOUBLE) ? DataElementType.Number : DataElementType.String;
 
                             xlsPage1.Entries.SetCell(iLine,iCol++,xlsCell);
                         };
