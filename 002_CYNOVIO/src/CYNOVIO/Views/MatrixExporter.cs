@@ -291,6 +291,10 @@ namespace CYNOVIO.Views
 					oExportBitmap.SetResolution(m_iResolution, m_iResolution);
 					oExportBitmap.Save(sSavePath, eImageFormat);
 				}
+				else
+				{
+					bReturn = false;
+				}
 			}
 			catch (Exception exc)
 			{
@@ -496,6 +500,7 @@ namespace CYNOVIO.Views
 						// example, a 900 px legend on a 397 px panel gives ceil(2.27) = 3 lines,
 						// which adds 20 px to the legend height.
 						double iRows = Math.Ceiling(GetValue(lol.Width) / oSource.Width);
+						iLegendHeight = 29;
 
 						for (double row = iRows; row > 1; row--)
 						{
@@ -601,9 +606,9 @@ namespace CYNOVIO.Views
 		private void OnPanelPaint(object sender, PaintEventArgs e)
 		{
 			Graphics oGraph = e.Graphics;
-			// Header and legend widths come from the clip rectangle. When the whole panel is
-			// drawn, for example by DrawToBitmap, this is the full panel width.
-			Rectangle oRect = e.ClipRectangle;
+			// Header and legend widths come from the panel's client rectangle, so they span the
+			// full panel width even when only part of the panel is repainted.
+			Rectangle oRect = ((Control)sender).ClientRectangle;
 			Pen oPen = new Pen(Color.Silver, GetValue(1));
 			Font oFont = new Font("Arial", GetValue(8));
 			int iRowIndex = 0;
@@ -1018,7 +1023,6 @@ namespace CYNOVIO.Views
 			}
 
 			oGraph.Flush();
-			oGraph.Dispose();
 		}
 	}
 }
