@@ -1181,11 +1181,9 @@ namespace CYNOVIO.Views
 			            }
 		            }
 
-		            // The exporter gets m_oWorkingProject directly, not WorkingProject, so the
-		            // parent's working project is never used here; when no project was assigned
-		            // explicitly, reading CurrentPeriod throws and the catch below reports an
-		            // export error.
-		            MatrixExporter oExporter = new MatrixExporter(m_oWorkingProject,m_oWorkingProject.CurrentPeriod, m_eMatrixType);
+		            // The exporter gets WorkingProject, so the parent's working project is used
+		            // when no project was assigned explicitly.
+		            MatrixExporter oExporter = new MatrixExporter(WorkingProject,WorkingProject.CurrentPeriod, m_eMatrixType);
 		            oExporter.Resolution = Config.Charts.ExportResolution;
 		            oExporter.LegendText = csSubject;
 		            if (!oExporter.ExportMatrix(oResult.FileName, Caption, 0, CYNOVIO.Controls.ImageExportHelper.ToIF(oResult.Format)))
