@@ -627,7 +627,8 @@ namespace CYNOVIO.VisualNet
 
 		public System.Drawing.RectangleF PreCalculateLabelRect()
 		{
-			RectangleF oLabelRect = new RectangleF(Position.X, Position.Y, 0, 0);
+			ItemPosition oPosition = Position;
+			RectangleF oLabelRect = (oPosition != null) ? new RectangleF(oPosition.X, oPosition.Y, 0, 0) : RectangleF.Empty;
 			Shape oShape = m_oNetronEntity as Shape;
 			if(oShape != null)
 			{
