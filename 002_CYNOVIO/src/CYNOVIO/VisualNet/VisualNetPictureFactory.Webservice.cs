@@ -24,18 +24,21 @@ namespace CYNOVIO.VisualNet
 		public MemoryStream GenerateVisualNetImage(Project oProject,System.Collections.Specialized.NameValueCollection aParams)
 		{
 			System.IO.MemoryStream oMemoryStream = null;
+			VisualNetControl oVisualNet = null;
 			try
 			{
-				VisualNetControl oVisualNet = CreateVisualNetControl(oProject,aParams,false);
+				oVisualNet = CreateVisualNetControl(oProject,aParams,false);
 				if (oVisualNet!=null)
 				{
-					Bitmap oBitmap = new Bitmap(oVisualNet.Width,oVisualNet.Height);
-					oVisualNet.DrawToBitmap(oBitmap,new Rectangle(0,0,oVisualNet.Width,oVisualNet.Height));
-
-					if (oBitmap!=null)
+					using (Bitmap oBitmap = new Bitmap(oVisualNet.Width,oVisualNet.Height))
 					{
-						oMemoryStream = new System.IO.MemoryStream();
-						oBitmap.Save(oMemoryStream,System.Drawing.Imaging.ImageFormat.Jpeg);
+						oVisualNet.DrawToBitmap(oBitmap,new Rectangle(0,0,oVisualNet.Width,oVisualNet.Height));
+
+						if (oBitmap!=null)
+						{
+							oMemoryStream = new System.IO.MemoryStream();
+							oBitmap.Save(oMemoryStream,System.Drawing.Imaging.ImageFormat.Jpeg);
+						}
 					}
 				}
 			}
@@ -43,6 +46,14 @@ namespace CYNOVIO.VisualNet
 			{
 				WELVAVEX.Configuration.Log.LogException(oException);
 				oMemoryStream = null;
+			}
+			finally
+			{
+				if (oVisualNet!=null)
+				{
+					oVisualNet.Dispose();
+					oVisualNet = null;
+				}
 			}
 
 			return oMemoryStream;
