@@ -193,7 +193,7 @@ namespace CYNOVIO.VisualNet
 					for (int iItemY = 0;iItemY<m_oPanelSize.Height;iItemY++)
 					{
 						RasterItem oRasterItem = m_aPanel[iItemX,iItemY];
-						if (oRasterItem!=null)
+						while (oRasterItem!=null)
 						{
 							ItemPosition oItemPosition = new ItemPosition();
 							oItemPosition.X = 0;
@@ -210,6 +210,8 @@ namespace CYNOVIO.VisualNet
 							{
 								SetItem(oRasterItem.m_oItem,oRasterSize,oPanelSize,aPanel);
 							}
+
+							oRasterItem = oRasterItem.m_oNext;
 						}
 					}
 				}
@@ -244,7 +246,7 @@ namespace CYNOVIO.VisualNet
 			long lColumn = oItemPosition.X / poRasterSize.Width;
 			long lRow = oItemPosition.Y / poRasterSize.Height;
 
-			if (lColumn < poPanelSize.Width && lRow < poPanelSize.Height)
+			if (lColumn >= 0 && lRow >= 0 && lColumn < poPanelSize.Width && lRow < poPanelSize.Height)
 			{
 				if (paPanel[lColumn,lRow]!=null) 
 				{
