@@ -54,8 +54,8 @@ namespace WELVAVEX.Collections
 		/// </summary>
 		public IndexedHashtable(IndexedHashtable oaToBeCopied)
 		{
-			// An empty or null source falls back to defaults, so its duplicate-key setting is not
-			// copied.
+			// A null source falls back to defaults; an empty source keeps only its duplicate-key
+			// setting.
 			if (oaToBeCopied != null &&
 				oaToBeCopied.Count > 0)
 			{
@@ -73,7 +73,7 @@ namespace WELVAVEX.Collections
 			}
 			else
 			{
-				_Initialise(0, false);
+				_Initialise(0, oaToBeCopied != null && oaToBeCopied.m_bAllowDuplicateKeys);
 			}
 		}
 
