@@ -318,7 +318,7 @@ namespace WELVAVEX.Collections
 		{
 			// Split keeps surrounding spaces. Enum.Parse trims them, so ToString's "A, B" output
 			// parses back.
-			String[] input = value.Split(',');
+			String[] input = value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 			T[] result = new T[input.Length];
 			for (int i = 0; i < input.Length; i++)
 				result[i] = (T)Enum.Parse(typeof(T), input[i]);
@@ -438,7 +438,7 @@ namespace WELVAVEX.Collections
 		/// <returns>The result of the operator.</returns>
 		public static bool operator ==(Set<T> s1, Set<T> s2)
 		{
-			return Equals(s1, s2);
+			return Object.ReferenceEquals(s1, s2) || Equals(s1, s2);
 		}
 		/// <summary>
 		/// Implements the operator !=.
@@ -448,7 +448,7 @@ namespace WELVAVEX.Collections
 		/// <returns>The result of the operator.</returns>
 		public static bool operator !=(Set<T> s1, Set<T> s2)
 		{
-			return !Equals(s1, s2);
+			return !(Object.ReferenceEquals(s1, s2) || Equals(s1, s2));
 		}
 		/// <summary>
 		/// Implements the operator &lt;.
