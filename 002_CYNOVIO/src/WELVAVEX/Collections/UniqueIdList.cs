@@ -69,8 +69,8 @@ namespace WELVAVEX.Collections
 					oa = new string[m_oList.Count];
 					for (int io = 0; io < m_oList.Count; io++)
 					{
-						// A stored null ID would throw here on ToString.
-						oa[io] = m_oList[io].ToString();
+						// A stored null ID is copied as null.
+						oa[io] = (string)m_oList[io];
 					}
 				}
 				return oa;
