@@ -97,6 +97,7 @@ namespace WELVAVEX.Configuration
 			}
 
 			sLine += sExceptionType + "\n";
+			sLine += sMessage + "\n";
 			sLine += sSource + "\n";
 
 			string sFromMethod = "\tsent from:\n";
