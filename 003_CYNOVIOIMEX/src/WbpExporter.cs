@@ -591,7 +591,7 @@ namespace CYNOVIO.IMEX
 			// Selects every element below the project root whose name ends in "-fmt" (the last
 			// four characters); the predicate compares that substring, so "x-fmt" matches but
 			// "fmt" alone does not.
-			XmlNodeList oFormattingNodes = m_oPrjRoot.SelectNodes("//*['-fmt' = substring(name(), string-length(name()) - 3)]");
+			XmlNodeList oFormattingNodes = m_oPrjRoot.SelectNodes(".//*['-fmt' = substring(name(), string-length(name()) - 3)]");
 			if(oFormattingNodes.Count > 0) {
 				XmlElement oElement;
 				// The matches come from a snapshot node list, so removing nodes while looping
