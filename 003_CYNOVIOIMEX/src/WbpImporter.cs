@@ -103,6 +103,7 @@ namespace CYNOVIO.IMEX
                 string  sImportSource,
                 string  sProjectGuid)
         {
+            m_oPrj = null;
             if (sImportSource != null && sImportSource.Length > 0)
             {
                 try
@@ -977,6 +978,7 @@ namespace CYNOVIO.IMEX
                             if (ndProject != null)
                             {
                                 m_oPrjRoot = ndProject;
+                                m_oPrj = null;
                                 // The embedded project is read with no GUID and no file name, and
                                 // its success result is not checked.
                                 _ImportFromProjectRoot(null, null);
