@@ -61,7 +61,12 @@ namespace CYNOVIO.IMEX.Word
         m_oHost = oHost;
         // Period lookups later rely on the project having at least one period, so a project
         // without a current period is rejected before any dialog is shown.
-        if (oPrj.CurrentPeriod == null) throw new Exception("project without periods");
+        if (oPrj.CurrentPeriod == null)
+        {
+          gb.Log.Add("project without periods");
+          oHost.Finished(gb.Log.LogMessages);
+          return -1;
+        }
 
         // if the template is given, then we do not have to ask for it
         string sTemplateFileName = ((sTemplate == null) || (!File.Exists(sTemplate)))
@@ -129,8 +134,8 @@ namespace CYNOVIO.IMEX.Word
             while ((sLine = oReader.ReadLine()) != null)
             {
               // Lines that fail the split leave both paths null and are skipped. These are empty
-              // lines, lines with fewer than two fields, and lines whose parent folders do not
-              // exist.
+              // lines, lines with fewer than two fields, and lines whose non-relative parent
+              // folders do not exist.
               if (_SplitJobLine(sLine, ref sWFile, ref sOFile) >= 0)
               {
                 // A path starting with "." is resolved against the folder of the job file. Its
@@ -249,9 +254,10 @@ namespace CYNOVIO.IMEX.Word
           string sInPath = Path.GetDirectoryName(aItems[0]);
           string sOutPath = Path.GetDirectoryName(aItems[1]);
 
-          // Both parent folders must already exist here, before any relative path is completed or
-          // any output folder is created.
-          if (Directory.Exists(sInPath) && Directory.Exists(sOutPath))
+          // Parent folders of non-relative paths must already exist here. Relative paths are
+          // checked after they are completed against the job file folder.
+          if ((_IsRelative(aItems[0]) || Directory.Exists(sInPath)) &&
+            (_IsRelative(aItems[1]) || Directory.Exists(sOutPath)))
           {
             rsTemplate = aItems[0];
             rsOutput = aItems[1];
