@@ -239,8 +239,8 @@ namespace CYNOVIO.IMEX.Word
                                             // The relative active sum is scaled by 100 and shown
                                             // with 2 decimals and "%". For example, 0.125 becomes
                                             // 12.50 %.
-                                            double dRelativeInfluence = t_im.ActiveSumRelative(oFactor) * 100;
-                                            s = (dRelativeInfluence != DH.INVALID_DOUBLE ? IWH._ToString(dRelativeInfluence, "%", 2) : "");
+                                            double dRelativeInfluence = t_im.ActiveSumRelative(oFactor);
+                                            s = (dRelativeInfluence != DH.INVALID_DOUBLE ? IWH._ToString(dRelativeInfluence * 100, "%", 2) : "");
                                         }
                                         else if (gb.Cmds.EqualsOneOf(t_sColumn, id.ColumnControllability))
                                         {
