@@ -215,9 +215,9 @@ namespace CYNOVIO.IMEX.Word
                 // Merge <t>s with exceeding markers
                 if (m_aRunElements.Count > 1)
                 {
-                    // The loop reads the cached list by index while it removes runs; each removal
-                    // shifts later indices, so some neighbouring pairs may not be compared in this
-                    // pass.
+                    // The loop reads the cached list by index while it removes runs; after each
+                    // removal the list is re-read and the index kept, so the joined run is compared
+                    // with its new neighbour.
                     for (int iRun=1; iRun<m_aRunElements.Count; iRun++)
                     {
                         XmlElement oPreviousText = m_aRunElements[iRun-1].SelectSingleNode("w:t", gb.NsMgr) as XmlElement;
@@ -238,6 +238,8 @@ namespace CYNOVIO.IMEX.Word
                                     // The run is removed through the parent of the previous run,
                                     // so both runs must belong to the same parent.
                                     m_aRunElements[iRun-1].ParentNode.RemoveChild(m_aRunElements[iRun]);
+                                    m_aRunElements = m_oParaElement.SelectNodes("w:r", gb.NsMgr);
+                                    iRun--;
                                 }
                             }
                         }
