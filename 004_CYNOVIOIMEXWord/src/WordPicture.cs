@@ -170,10 +170,11 @@ namespace CYNOVIO.IMEX.Word
                     XmlElement oImageData = m_oShapeElement.SelectSingleNode("v:imagedata", gb.NsMgr) as XmlElement;
                     if (oImageData != null)
                     {
-                        // This throws when the imagedata element has no "src" or "o:title"
-                        // attribute.
-                        oImageData.Attributes["src"].Value = "wordml://" + sName;
-                        oImageData.Attributes["o:title"].Value = sName;
+                        // A missing "src" attribute is created; "o:title" is only updated when present.
+                        oImageData.SetAttribute("src", "wordml://" + sName);
+                        XmlAttribute oTitle = oImageData.Attributes["o:title"];
+                        if (oTitle != null)
+                            oTitle.Value = sName;
                     }
                 }
             }
