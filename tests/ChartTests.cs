@@ -2,6 +2,8 @@ using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using dotnetCHARTING.WinForms;
 using CYNOVIO.Charts;
 using CYNOVIO.Data;
 using Xunit;
@@ -53,6 +55,21 @@ namespace CYNOVIO.Tests
 		public void PortfolioChartDrawsWithoutSettings()
 		{
 			Assert.NotNull(new DiagramPictureFactory().GenerateDiagram(SampleProject.Create(), "QQSPortfolioChart", null));
+		}
+
+		[Fact]
+		public void PortfolioComparesOnlyTheFactorsThatHaveThePreviousPeriod()
+		{
+			Project oProject = SampleProject.Create();
+			Factor oNew = oProject.AddNewFactor();
+			oNew.Type = FactorType.BK;
+			QQSRecord oQQS = oNew.NewExtension(oProject.Periods.FindByIndex(1)).QQS;
+			oQQS.QualityUsed = oQQS.QuantityUsed = oQQS.SystematicsUsed = true;
+			oQQS.QualityAsIs = oQQS.QuantityAsIs = oQQS.SystematicsAsIs = 50;
+			NameValueCollection aParams = new NameValueCollection { { "PeriodIdx", "1" }, { "PreviousPeriodIdx", "0" } };
+			Chart oChart = (Chart)typeof(DiagramPictureFactory).GetMethod("CreateExportChart", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(new DiagramPictureFactory(), new object[] { oProject, ChartHelper.CYNOVIO_ChartType.QQSPortfolioChart, aParams, false });
+			Assert.Equal(5, oChart.SeriesCollection.Cast<Series>().Single(s => s.Name == oProject.Periods.FindByIndex(0).Name).Elements.Count);
 		}
 
 		[Fact]

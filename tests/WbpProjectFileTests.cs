@@ -40,8 +40,11 @@ namespace CYNOVIO.Tests
 			Assert.Equal("Author A", oEntry.Author);
 			Assert.Equal("Company C", oEntry.CompanyName);
 
-			Project oPrj = new WbpImporter().Import(sFile, oEntry.ID);
+			WbpImporter oImporter = new WbpImporter();
+			Project oPrj = oImporter.Import(sFile, oEntry.ID);
 			Assert.NotNull(oPrj);
+			// an id the file doesn't hold reads no project, also after one was read
+			Assert.Null(oImporter.Import(sFile, Guid.NewGuid().ToString()));
 			// written again, the read project gives the same file: nothing saved was lost
 			Assert.Equal(0, new WbpExporter().Export(oPrj, sFile2));
 			Assert.Equal(_ProjectXml(sFile), _ProjectXml(sFile2));
@@ -118,6 +121,9 @@ namespace CYNOVIO.Tests
 			Project oOther = new Project { Name = "Other" };
 			Assert.Equal(0, new WbpExporter().Export(oOther, sFile, false));
 			Assert.Equal(new[] { "Sample", "Other" }, new WbpImporter().AvailableProjects(sFile).Select(e => e.ProjectName));
+			// stripping the formatting of the project written leaves the others' formatting alone
+			Assert.Equal(0, new WbpExporter().Export(oOther, sFile, false, true));
+			Assert.Equal(@"{\rtf1 {\b intro} 1}", new WbpImporter().Import(sFile, oPrj.ID).Periods.FindByIndex(0).Intro.Formatted);
 			File.Delete(sFile);
 		}
 

@@ -66,7 +66,11 @@ namespace CYNOVIO.Tests
 			string sTemplate = Path.GetTempFileName(), sBad = Path.GetTempFileName();
 			File.WriteAllText(sTemplate, "<w:wordDocument xmlns:w=\"" + csW + "\"><w:body><w:p><w:r><w:t>&lt;&lt;foo.bar&gt;&gt;</w:t></w:r></w:p></w:body></w:wordDocument>");
 			File.WriteAllText(sBad, "<w:wordDocument>");
-			string sDir = Run(SampleProject.Create(), out string sProblems, sTemplate, sBad, sTemplate);
+			// a tag whose markers Word split over three runs
+			string sSplit = Path.GetTempFileName();
+			File.WriteAllText(sSplit, "<w:wordDocument xmlns:w=\"" + csW + "\"><w:body><w:p><w:r><w:t>&lt;</w:t></w:r><w:r><w:t>&lt;project.name&gt;</w:t></w:r><w:r><w:t>&gt;</w:t></w:r></w:p></w:body></w:wordDocument>");
+			string sDir = Run(SampleProject.Create(), out string sProblems, sTemplate, sBad, sTemplate, sSplit);
+			Assert.Equal("Sample", Load(sDir, 3).DocumentElement.InnerText);
 			Assert.Contains(sBad, sProblems);
 			Assert.False(File.Exists(Path.Combine(sDir, "out1.xml")));
 			foreach (int i in new[] { 0, 2 })
