@@ -610,7 +610,7 @@ using CYNOVIO.ChartHelper;
 				// next has real dimensions. Without it the width check would use stale or empty
 				// bounds.
 				m_oChart.GetChartBitmap().Dispose();
-				Rectangle boxСonditions = m_oChart.ChartArea.GetRectangle();
+				Rectangle oRect = m_oChart.ChartArea.GetRectangle();
 				// This is the width for one series group, scaled by the number of bars in the
 				// longest series and by screen DPI and zoom relative to 96 dpi. Example: at width
 				// 10, 3 bars, 144 dpi and zoom 1 it is 10*3*1.5 = 45.
@@ -618,7 +618,7 @@ using CYNOVIO.ChartHelper;
 				// The fixed width is applied only if all series fit into the plot width left after
 				// axis spacing. Otherwise 0 hands the column width back to the library's automatic
 				// sizing.
-				if ((boxСonditions.Width - boxСonditions.Width / 100f * m_oChart.XAxis.SpacingPercentage) > (barWidth * m_oChart.SeriesCollection.Count))
+				if ((oRect.Width - oRect.Width / 100f * m_oChart.XAxis.SpacingPercentage) > (barWidth * m_oChart.SeriesCollection.Count))
 				{
 					m_oChart.XAxis.StaticColumnWidth = barWidth;
 				}

@@ -495,11 +495,11 @@ namespace CYNOVIO.Views
 
 					if (m_bShowLegend)
 					{
-						Size lol = TextRenderer.MeasureText(m_sLegendText, new Font("Arial", 8));
+						Size oLegendSize = TextRenderer.MeasureText(m_sLegendText, new Font("Arial", 8));
 						// Estimates how many lines the legend wraps into at the panel width. For
 						// example, a 900 px legend on a 397 px panel gives ceil(2.27) = 3 lines,
 						// which adds 20 px to the legend height.
-						double iRows = Math.Ceiling(GetValue(lol.Width) / oSource.Width);
+						double iRows = Math.Ceiling(GetValue(oLegendSize.Width) / oSource.Width);
 						iLegendHeight = 29;
 
 						for (double row = iRows; row > 1; row--)
