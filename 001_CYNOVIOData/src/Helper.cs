@@ -702,7 +702,7 @@ namespace CYNOVIO.Data
 					}
 					else
 					{
-						ndSub = ndSub = oDoc.CreateElement(sKey);
+						ndSub = oDoc.CreateElement(sKey);
 					}
 					
 					string sEntry = oSource[sKey];
@@ -771,7 +771,7 @@ namespace CYNOVIO.Data
 				{
 					XmlElement ndSub = null;
 
-					ndSub = ndSub = oDoc.CreateElement("entry");
+					ndSub = oDoc.CreateElement("entry");
 					ndSub.InnerText = sEntry;
 
 					ndReturn.AppendChild(ndSub);

@@ -387,8 +387,7 @@ namespace CYNOVIO.Data
             sRes += aAssessment.Created.ToShortDateString() + ": ";
             foreach (int k in aAssessment.Keys)
             {
-              string sTmp = String.Format("{0}x{1}% ", aAssessment[k], k);
-              sRes += sTmp;
+              sRes += String.Format("{0}x{1}% ", aAssessment[k], k);
             }
           }
         }

@@ -46,11 +46,9 @@ namespace CYNOVIO.IMEX
                 try
                 {
                     m_oDoc.Load(sImportSource);
-                    string sx = null;
                     // Only projects directly below the root are listed. Projects nested inside
                     // groups are left out.
-                    sx = "/wb-projects/wb-project";
-                    XmlNodeList ndlx = m_oDoc.SelectNodes(sx);
+                    XmlNodeList ndlx = m_oDoc.SelectNodes("/wb-projects/wb-project");
                     if (ndlx != null && ndlx.Count > 0)
                     {
                         oEntries = new CYNOVIO.PluginDefs.AvailableProjectEntry[ndlx.Count];
@@ -114,7 +112,6 @@ namespace CYNOVIO.IMEX
                     try
                     {
                         m_oDoc.Load(sImportSource);
-                        string sx = null;
                         XmlNode nx = null;
                         if (sProjectGuid != null && sProjectGuid.Length > 0)
                         {
@@ -135,8 +132,7 @@ namespace CYNOVIO.IMEX
                         {
                             // XPath positions are 1-based, so [1] selects the first project in
                             // document order.
-                            sx = "/wb-projects/wb-project[1]";
-                            nx = m_oDoc.SelectSingleNode(sx);
+                            nx = m_oDoc.SelectSingleNode("/wb-projects/wb-project[1]");
                         }
                         if (nx != null)
                         {
@@ -416,8 +412,8 @@ namespace CYNOVIO.IMEX
                 XmlNodeList oFactors = oFactorsParent.SelectNodes("factor");
                 if (oFactors != null && oFactors.Count > 0)
                 {
-                    XmlElement ndFactor = null, ndAnswers = null, ndAssessments = null, ndMappedTos = null;
-                    StringCollection colAnswers = null;
+                    XmlElement ndFactor = null, ndAssessments = null, ndQQSRecord = null, ndMappedTos = null;
+                    StringCollection colMappedTo = null;
                     foreach (XmlNode ndFactor2 in oFactors)
                     {
                         ndFactor = ndFactor2 as XmlElement;
@@ -429,12 +425,12 @@ namespace CYNOVIO.IMEX
                             ndMappedTos = ndFactor.SelectSingleNode("mapped-to") as XmlElement;
                             if(ndMappedTos != null)
                             {
-                                colAnswers = DataHelper.XmlToStringCollection(ndMappedTos);
-                                if (colAnswers != null && colAnswers.Count > 0)
+                                colMappedTo = DataHelper.XmlToStringCollection(ndMappedTos);
+                                if (colMappedTo != null && colMappedTo.Count > 0)
                                 {
                                     // MappedTo is only replaced when the file holds at least one
                                     // entry.
-                                    oFactor.MappedTo = colAnswers;
+                                    oFactor.MappedTo = colMappedTo;
                                 }
                             }
                             // A factor of undefined type is dropped together with all of its
@@ -473,25 +469,24 @@ namespace CYNOVIO.IMEX
                                                 // record.
                                                 if (oFactor.ExtensionForPeriod(oFX.ReferencePeriod, true) == null)
                                                 {
-                                                    ndAssessments = xndFE.SelectSingleNode("qqs-record") as XmlElement;
-                                                    if (ndAssessments != null)
+                                                    ndQQSRecord = xndFE.SelectSingleNode("qqs-record") as XmlElement;
+                                                    if (ndQQSRecord != null)
                                                     {
                                                         QQSRecord oQQSRecord = new QQSRecord(oFX);
-                                                        DataHelper.XmlToObject(ndAssessments, oQQSRecord);
+                                                        DataHelper.XmlToObject(ndQQSRecord, oQQSRecord);
                                                         oFX.QQS = oQQSRecord;
 
-                                                        ndAnswers = null;
-                                                        ndAnswers = ndAssessments.SelectSingleNode("ql-assessments") as XmlElement;
+                                                        ndAssessments = ndQQSRecord.SelectSingleNode("ql-assessments") as XmlElement;
                                                         // Each of the three lists becomes null when its
                                                         // element is missing or holds no assessment.
-                                                        oQQSRecord.QualityAssessments = _XmlToAssessments(ndAnswers);
+                                                        oQQSRecord.QualityAssessments = _XmlToAssessments(ndAssessments);
 
-                                                        ndAnswers = ndAssessments.SelectSingleNode("qn-assessments") as XmlElement;
-                                                        oQQSRecord.QuantityAssessments = _XmlToAssessments(ndAnswers);
+                                                        ndAssessments = ndQQSRecord.SelectSingleNode("qn-assessments") as XmlElement;
+                                                        oQQSRecord.QuantityAssessments = _XmlToAssessments(ndAssessments);
 
-                                                        ndAnswers = ndAssessments.SelectSingleNode("sy-assessments") as XmlElement;
-                                                        oQQSRecord.SystematicsAssessments = _XmlToAssessments(ndAnswers);
-                                                    }   // if (ndAssessments != null)
+                                                        ndAssessments = ndQQSRecord.SelectSingleNode("sy-assessments") as XmlElement;
+                                                        oQQSRecord.SystematicsAssessments = _XmlToAssessments(ndAssessments);
+                                                    }   // if (ndQQSRecord != null)
                                                     oFactor.AllExtensions.Add(oFX);
                                                 }
                                             }   // if (ndFE2 != null)
@@ -929,8 +924,7 @@ namespace CYNOVIO.IMEX
                         m_oDoc.Load(sImportSource);
                         // Only groups directly below the root are read. No groups, or a load
                         // error, gives null.
-                        string sx = "/wb-projects/groups/group";
-                        oGroupNodes = m_oDoc.SelectNodes(sx);
+                        oGroupNodes = m_oDoc.SelectNodes("/wb-projects/groups/group");
                         if (oGroupNodes == null || oGroupNodes.Count == 0)
                         {
                             bProceed = false;
