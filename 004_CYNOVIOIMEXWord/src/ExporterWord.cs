@@ -140,11 +140,11 @@ namespace CYNOVIO.IMEX.Word
               {
                 // A path starting with "." is resolved against the folder of the job file. Its
                 // first two characters are dropped, as for a "./" prefix.
-                if (_IsRelative($"{sWFile}"))
+                if (_IsRelative(sWFile))
                 {
                   _CompletePath(ref sWFile, Path.GetDirectoryName(sJobFileName));
                 }
-                if (_IsRelative($"{sOFile}"))
+                if (_IsRelative(sOFile))
                 {
                   _CompletePath(ref sOFile, Path.GetDirectoryName(sJobFileName));
                 }
@@ -395,11 +395,11 @@ namespace CYNOVIO.IMEX.Word
       {
         try
         {
-          FileStream oReader = File.OpenWrite(sOutputFileName);
-          if (oReader != null)
+          FileStream oWriter = File.OpenWrite(sOutputFileName);
+          if (oWriter != null)
           {
-            oReader.Close();
-            oReader.Dispose();
+            oWriter.Close();
+            oWriter.Dispose();
           }
           else bReturn = false;
         }
@@ -654,8 +654,7 @@ namespace CYNOVIO.IMEX.Word
       // current time
       else if (gb.Cmds.EqualsOneOf(sSuffix, id.Time))
       {
-        CultureInfo oCI = Thread.CurrentThread.CurrentCulture;
-        sReturn = DateTime.Now.ToString("t", oCI);
+        sReturn = DateTime.Now.ToString("t", Thread.CurrentThread.CurrentCulture);
       }
       else
       {
@@ -1032,8 +1031,7 @@ namespace CYNOVIO.IMEX.Word
         // Missing or non-positive counts default to one period. A null start period is passed on
         // to PeriodRange to choose.
         int iPeriodCount = oParams.PeriodCount > 0 ? oParams.PeriodCount : 1;
-        Period oStartingPeriod = oParams.Period != null ? oParams.Period : null;
-        PeriodList aPeriods = m_oPrj.PeriodRange(oStartingPeriod, iPeriodCount, true);
+        PeriodList aPeriods = m_oPrj.PeriodRange(oParams.Period, iPeriodCount, true);
         if ((aPeriods != null) && (aPeriods.Count > 0))
         {
           FactorValidator oValidator = new FactorValidator(oParams.FactorTypes, oParams.Factors, FactorType.UNKNOWN, null);
@@ -1118,8 +1116,7 @@ namespace CYNOVIO.IMEX.Word
       if ((aAllInds != null) && (aAllInds.Count > 0))
       {
         int iPeriodCount = oParams.PeriodCount > 0 ? oParams.PeriodCount : 1;
-        Period oStartingPeriod = oParams.Period != null ? oParams.Period : null;
-        PeriodList aPeriods = m_oPrj.PeriodRange(oStartingPeriod, iPeriodCount, true);
+        PeriodList aPeriods = m_oPrj.PeriodRange(oParams.Period, iPeriodCount, true);
         if ((aPeriods != null) && (aPeriods.Count > 0))
         {
           TableSpecialistIndicators oSp = new TableSpecialistIndicators();
@@ -1175,8 +1172,7 @@ namespace CYNOVIO.IMEX.Word
       if ((aAllActions != null) && (aAllActions.Count > 0))
       {
         int iPeriodCount = oParams.PeriodCount > 0 ? oParams.PeriodCount : 1;
-        Period oStartingPeriod = oParams.Period != null ? oParams.Period : null;
-        PeriodList aPeriods = m_oPrj.PeriodRange(oStartingPeriod, iPeriodCount, true);
+        PeriodList aPeriods = m_oPrj.PeriodRange(oParams.Period, iPeriodCount, true);
         if ((aPeriods != null) && (aPeriods.Count > 0))
         {
           TableSpecialistActions oSp = new TableSpecialistActions();
@@ -1219,7 +1215,7 @@ namespace CYNOVIO.IMEX.Word
     private List<TableRecord> _HandleTableInfluenceStrength(TableParameters oParams)
     {
       List<TableRecord> aReturn = null;
-      Period oPeriod = oParams.Period != null ? oParams.Period : null;
+      Period oPeriod = oParams.Period;
       // Without a period parameter the influence tables use the project's last period.
       if (oPeriod == null) oPeriod = m_oPrj.LastPeriod;
       InfluenceMatrix oMatrix = m_oPrj.InfluencesForPeriod(oPeriod);
@@ -1285,7 +1281,7 @@ namespace CYNOVIO.IMEX.Word
     private List<TableRecord> _HandleTableInfluenceDelay(TableParameters oParams)
     {
       List<TableRecord> aReturn = null;
-      Period oPeriod = oParams.Period != null ? oParams.Period : null;
+      Period oPeriod = oParams.Period;
       if (oPeriod == null) oPeriod = m_oPrj.LastPeriod;
       InfluenceMatrix oMatrix = m_oPrj.InfluencesForPeriod(oPeriod);
       FactorList aFactors = m_oPrj.ValidFactorsForPeriod(oPeriod, true);
@@ -1344,7 +1340,7 @@ namespace CYNOVIO.IMEX.Word
     {
       List<TableRecord> aReturn = null;
 
-      Period oPeriod = oParams.Period != null ? oParams.Period : null;
+      Period oPeriod = oParams.Period;
       // The process documentation table needs an explicitly given period. Without one it returns
       // null rather than falling back to the last period.
       if (oPeriod != null)
@@ -1779,8 +1775,7 @@ namespace CYNOVIO.IMEX.Word
     }
     private string _HandleParamFactor(string sValue)
     {
-      FactorList oL = _InterpretFactors(sValue);
-      return (_FactorList2IDString(oL));
+      return _FactorList2IDString(_InterpretFactors(sValue));
     }
     private string _HandleParamChartLabelMode(string sValue)
     {
@@ -2143,7 +2138,7 @@ namespace CYNOVIO.IMEX.Word
           if (iType != FactorType.UNKNOWN)
           {
             // Flags are OR-ed, so "HK+SK" combines both bits and repeated terms are harmless. An
-            // unknown term only logs a message and adds nothing. If no term is recognised, NO_TYPE
+            // unknown term only logs a message and adds nothing. If no term is recognised, UNKNOWN
             // is returned after one summary log entry.
             iReturn |= iType;
           }

@@ -163,10 +163,9 @@ namespace CYNOVIO.IMEX.Word
 		{
 			// The short date pattern of the current thread culture is used, so the same date
 			// prints differently per culture.
-			CultureInfo ci = Thread.CurrentThread.CurrentCulture;
 			if (dtValue != DH.INVALID_DATE)
 			{
-				return dtValue.ToString("d", (IFormatProvider) ci);
+				return dtValue.ToString("d", Thread.CurrentThread.CurrentCulture);
 			}
 			return "-";
 		}
@@ -198,7 +197,7 @@ namespace CYNOVIO.IMEX.Word
 
 				default:
 				{
-					// Any value not listed, including NEUTRAL, prints as "?".
+					// Any value not listed, including UNKNOWN, prints as "?".
 					sRet = "?";
 				} break;
 
@@ -242,7 +241,7 @@ namespace CYNOVIO.IMEX.Word
 		}
 
 		/// <summary>
-		/// Returns a WordML picture fragment for a rating icon, or an empty string for NEUTRAL. A
+		/// Returns a WordML picture fragment for a rating icon, or an empty string for UNKNOWN. A
 		/// value outside the switch still produces a picture with an empty source. Requires gb.Doc
 		/// to be a WordMLTemplate, or the cast yields null and the call throws.
 		/// </summary>
@@ -286,7 +285,7 @@ namespace CYNOVIO.IMEX.Word
 					"</v:shape>" +
 					"</w:pict>";
 
-				// Incremented only after a picture is built, so NEUTRAL consumes no id.
+				// Incremented only after a picture is built, so UNKNOWN consumes no id.
 				s_lPictureCounter++;
 			}
 

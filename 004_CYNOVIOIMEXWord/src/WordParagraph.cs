@@ -402,8 +402,7 @@ namespace CYNOVIO.IMEX.Word
                                 {
                                     // Each extra line becomes a new paragraph inserted after the
                                     // previous one, so the lines keep their order in the document.
-                                    XmlElement oNewPara = DuplicateParagraph(oActPara, aLines[iPara]);
-                                    oActPara = oNewPara;
+                                    oActPara = DuplicateParagraph(oActPara, aLines[iPara]);
                                 }
                             }
                         }
@@ -453,8 +452,7 @@ namespace CYNOVIO.IMEX.Word
                                 XmlElement oActPara = m_oParaElement;
                                 for (int iPara = 1; iPara < aLines.Length - 1; iPara++)
                                 {
-                                    XmlElement oNewPara = DuplicateParagraph(oActPara, aLines[iPara]);
-                                    oActPara = oNewPara;
+                                    oActPara = DuplicateParagraph(oActPara, aLines[iPara]);
                                 }
                             }
 
@@ -652,7 +650,7 @@ namespace CYNOVIO.IMEX.Word
         /// <returns></returns>
 		public static XmlElement RemoveAllRunElementsButLastPic(XmlElement oParaElement)
         {
-            XmlElement oTextElement = null, oLastTextRunElement = null;
+            XmlElement oPictElement = null, oLastPictRunElement = null;
 
             if (oParaElement != null)
             {
@@ -660,7 +658,7 @@ namespace CYNOVIO.IMEX.Word
                 if (aRunElements != null && aRunElements.Count > 0)
                 {
                     XmlElement oRunElement = null;
-                    XmlElement oActTextElement = null;
+                    XmlElement oActPictElement = null;
                     // The runs are searched from the end, so the last run holding a w:pict is the
                     // one kept.
                     for (int iRun = aRunElements.Count - 1; iRun >= 0; iRun--)
@@ -668,11 +666,11 @@ namespace CYNOVIO.IMEX.Word
                         oRunElement = aRunElements[iRun] as XmlElement;
                         if (oRunElement != null)
                         {
-                            oActTextElement = oRunElement.SelectSingleNode("w:pict", gb.NsMgr) as XmlElement;
-                            if (oActTextElement != null)
+                            oActPictElement = oRunElement.SelectSingleNode("w:pict", gb.NsMgr) as XmlElement;
+                            if (oActPictElement != null)
                             {
-                                oLastTextRunElement = oRunElement;
-                                oTextElement = oActTextElement;
+                                oLastPictRunElement = oRunElement;
+                                oPictElement = oActPictElement;
                                 break;
                             }
                         }
@@ -680,7 +678,7 @@ namespace CYNOVIO.IMEX.Word
 
                     foreach (XmlElement oActRunElement in aRunElements)
                     {
-                        if (oActRunElement != oLastTextRunElement)
+                        if (oActRunElement != oLastPictRunElement)
                         {
                             oParaElement.RemoveChild(oActRunElement);
                         }
@@ -691,14 +689,14 @@ namespace CYNOVIO.IMEX.Word
 
                 if (aRunElements == null || aRunElements.Count == 0)
                 {
-                    oLastTextRunElement = gb.Doc.CreateElement("w:r", gb.cs_ns_w);
-                    oTextElement = gb.Doc.CreateElement("w:pict", gb.cs_ns_w);
-                    oLastTextRunElement.AppendChild(oTextElement);
-                    oParaElement.AppendChild(oLastTextRunElement);
+                    oLastPictRunElement = gb.Doc.CreateElement("w:r", gb.cs_ns_w);
+                    oPictElement = gb.Doc.CreateElement("w:pict", gb.cs_ns_w);
+                    oLastPictRunElement.AppendChild(oPictElement);
+                    oParaElement.AppendChild(oLastPictRunElement);
                 }
             }
 
-            return oTextElement;
+            return oPictElement;
         }
 
         /// <summary>

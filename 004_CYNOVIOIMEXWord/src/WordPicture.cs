@@ -94,7 +94,6 @@ namespace CYNOVIO.IMEX.Word
                 XmlAttribute oStyleAttribute = m_oShapeElement.Attributes["style"];
                 if (oStyleAttribute != null)
                 {
-                    string sValue = oStyleAttribute.Value;
                     ParamListString oStyleList = new ParamListString(oStyleAttribute.Value, ';', ':');
                     string sWidth = oStyleList.Params["width"];
                     string sHeight = oStyleList.Params["height"];

@@ -32,7 +32,7 @@ namespace CYNOVIO.IMEX.Word
         internal XmlElement RowElement;
 
         /// <summary>
-        /// thge word multi-line tempate for callback functionality.
+        /// the WordML template for callback functionality.
         /// </summary>
         protected WordMLTemplate m_oTemplate;
 
