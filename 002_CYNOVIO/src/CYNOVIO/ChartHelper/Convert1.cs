@@ -23,7 +23,7 @@ namespace CYNOVIO.ChartHelper
 					// an exception that the catch below turns into a log entry.
 					if (typeof(T).BaseType == typeof(Enum))
 					{
-						result = (T)((object)Enum.Parse(typeof(T), sString, true));
+						result = (T)Enum.Parse(typeof(T), sString, true);
 					}
 					else
 					{
@@ -72,7 +72,7 @@ namespace CYNOVIO.ChartHelper
 			{
 				if (sString != null)
 				{
-					result = (T)((object)System.Convert.ChangeType(sString, typeof(T), CultureInfo.InvariantCulture));
+					result = (T)System.Convert.ChangeType(sString, typeof(T), CultureInfo.InvariantCulture);
 				}
 			}
 			catch (Exception ex)

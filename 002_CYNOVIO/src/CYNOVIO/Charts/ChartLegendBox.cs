@@ -159,14 +159,14 @@ namespace CYNOVIO.Charts
 
         public void CalculateOptimalHeight()
         {
-            int iTmp = 0;
+            int iFittedHeight = 0;
             int? iFirstGap = null;
             if (m_bLegendEntryAdded && m_oChart.ExtraLegendBoxes.Count > 0)
             {
                 // Loops until the rendered legend is narrower than the control, growing the height
                 // by 15 each pass; it also stops once the added height exceeds the legend height,
                 // since the legend can then no longer wrap into a narrower layout.
-                while (iTmp == 0)
+                while (iFittedHeight == 0)
                 {
                     // The bitmap is rendered only so the library lays out the legend box;
                     // GetRectangle is read after this render.
@@ -175,7 +175,7 @@ namespace CYNOVIO.Charts
                     if (oRect.Width < this.Width
                         || (iFirstGap.HasValue && this.Height - oRect.Height > iFirstGap.Value + oRect.Height))
                     {
-                        iTmp = oRect.Height;
+                        iFittedHeight = oRect.Height;
                         // Adds 10 pixels of margin below the measured legend height.
                         this.Height = oRect.Height + 10;
                         // Centres the box horizontally, e.g. a control width of 400 and a legend

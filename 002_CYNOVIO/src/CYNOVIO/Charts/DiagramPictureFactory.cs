@@ -87,7 +87,7 @@ namespace CYNOVIO.Charts
                         {
                             // The setting is parsed as the charting library's own format enum, not
                             // System.Drawing's, so names must match that enum.
-                            ImageFormat oImageFormat = (ImageFormat)Convert1.StringToEnum<ImageFormat>(aParams["ImageFormat"], ImageFormat.BMP);
+                            ImageFormat oImageFormat = Convert1.StringToEnum<ImageFormat>(aParams["ImageFormat"], ImageFormat.BMP);
                             oChart.ImageFormat = oImageFormat;
                             // The library writes into TempDirectory using FileManager.FileName, so
                             // the target path is split into a folder and a base name. The
@@ -264,8 +264,8 @@ namespace CYNOVIO.Charts
                         {
                             FactorType ft = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.HK);
                             // The bar chart filters on a single factor type. When several bits are
-                            // set, the first match in this order wins: hard, question, soft,
-                            // adjustment, extension. If no bit matches, the chart keeps its own
+                            // set, the first match in this order wins: HK, SK, BK, GP, GE. If no
+                            // bit matches, the chart keeps its own
                             // default filter.
                             if((ft & FactorType.HK) != 0)
                                 ((QQSBarChart)oBaseChart).FilterFactorType = FactorType.HK; 
@@ -389,7 +389,7 @@ namespace CYNOVIO.Charts
                                     case TimeLineFilter.FactorType:
                                         FactorType ft = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.ALL);
                                         // The same single-type priority applies as for the bar
-                                        // chart. AnyFactor, the default, resolves to whichever of
+                                        // chart. FactorType.ALL, the default, resolves to whichever of
                                         // its bits comes first in this order.
                                         if((ft & FactorType.HK) != 0)
                                             ((TimeLineChart)oBaseChart).FactorType = FactorType.HK; 
@@ -517,8 +517,8 @@ namespace CYNOVIO.Charts
                     // FactorType
                     FactorType eFactorType = Convert1.StringToEnum<FactorType>(aParams["FactorType"], FactorType.ALL);
                     // Each filter flag is one bit of the FactorType value. The default
-                    // FactorType.All sets every flag that All contains, and a combined value such
-                    // as HardFactor | SoftFactor switches on both matching filters.
+                    // FactorType.ALL sets every flag that ALL contains, and a combined value such
+                    // as HK | SK switches on both matching filters.
                     oBaseChart.FilterFactorTypeGE = ((int)eFactorType & (int)FactorType.GE) != 0;
                     oBaseChart.FilterFactorTypeGP = ((int)eFactorType & (int)FactorType.GP) != 0;
                     oBaseChart.FilterFactorTypeHK = ((int)eFactorType & (int)FactorType.HK) != 0;

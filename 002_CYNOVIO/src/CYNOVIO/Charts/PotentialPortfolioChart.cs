@@ -716,7 +716,7 @@ namespace CYNOVIO.Charts
         private Element GetAnnotationElement(double dXValue, double dYValue, string sChartAnnotation, Orientation eOrientation)
         {
             Element oElement = new Element();
-            Annotation oAnnotationBL = null;
+            Annotation oAnnotation = null;
 
             try
             {
@@ -724,13 +724,13 @@ namespace CYNOVIO.Charts
                 oElement.YValue = dYValue;
                 oElement.ShowValue = false;
 
-                oAnnotationBL = new Annotation(sChartAnnotation);
-                oAnnotationBL.Label.Font = new Font("Arial", 8 * ZoomFactor);
-                oAnnotationBL.Label.Color = Color.DarkBlue;
-                oAnnotationBL.ClearColors();
-                oAnnotationBL.DynamicSize = false;
-                oAnnotationBL.Orientation = eOrientation;
-                oElement.Annotation = oAnnotationBL;
+                oAnnotation = new Annotation(sChartAnnotation);
+                oAnnotation.Label.Font = new Font("Arial", 8 * ZoomFactor);
+                oAnnotation.Label.Color = Color.DarkBlue;
+                oAnnotation.ClearColors();
+                oAnnotation.DynamicSize = false;
+                oAnnotation.Orientation = eOrientation;
+                oElement.Annotation = oAnnotation;
             }
             catch (Exception ex)
             {

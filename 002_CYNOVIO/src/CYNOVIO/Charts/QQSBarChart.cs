@@ -37,7 +37,7 @@ namespace CYNOVIO.Charts
 		#region properties
 
 		/// <summary>
-		/// Position is the default both here and when the stored option is missing or unreadable.
+		/// HK is the default both here and when the stored option is missing or unreadable.
 		/// </summary>
 		private FactorType m_eFilterFactorType = FactorType.HK;
 		
@@ -174,7 +174,7 @@ namespace CYNOVIO.Charts
 		}
 
 		/// <summary>
-		/// Aufbau der dotnetCHARTS-SeriesCollection.
+		/// Aufbau der dotnetCHARTING-SeriesCollection.
 		/// </summary>
 		/// <param name="oProject">Das Projektobjekt.</param>
 		/// <param name="riNumberOfElements">Die Anzahl der im Chart abgebildeten Statistikpunkte.</param>
@@ -485,7 +485,7 @@ namespace CYNOVIO.Charts
 		/// </summary>
 		/// <param name="roSeries">Die Series (per Verweis).</param>
 		/// <param name="dValue">Der einzufügende Wert im Bereich [-1,123].</param>
-		/// <param name="oFactorProperty">Das korrespondierende ChartsHelper.FactorProperty-Objekt.</param>
+		/// <param name="oFactorProperty">Das korrespondierende ChartHelper.FactorProperty-Objekt.</param>
 		private void AddElementToSeries(ref Series roSeries,double dValue,FactorProperty oFactorProperty)
 		{
 			double dY=0.8;
@@ -654,8 +654,8 @@ namespace CYNOVIO.Charts
 				
 				sChartID=Convert1.EnumToString(ChartHelper.CYNOVIO_ChartType.QQSBarChart);
 
-				// A missing or unreadable stored value falls back to FactorType.Position.
-				FilterFactorType=(FactorType)Convert1.StringToEnum(nvc[sChartID+".FilterFactorType"],FactorType.HK);
+				// A missing or unreadable stored value falls back to FactorType.HK.
+				FilterFactorType=Convert1.StringToEnum(nvc[sChartID+".FilterFactorType"],FactorType.HK);
 			}
 			catch(Exception ex)
 			{

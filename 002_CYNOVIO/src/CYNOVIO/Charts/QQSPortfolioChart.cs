@@ -303,9 +303,7 @@ namespace CYNOVIO.Charts
                 // legend entry for missing dimensions
                 if (Config.Charts.PortfolioCorrectMissingDimensions)
                 {
-                    var template4 = cs10.S10145;
-                    var MissingDimensionsValue = Config.Charts.MissingDimensionsValue;
-                    oExtraEntry = new LegendEntry(string.Format(template4, MissingDimensionsValue.ToString("0")), "");
+                    oExtraEntry = new LegendEntry(string.Format(cs10.S10145, Config.Charts.MissingDimensionsValue.ToString("0")), "");
                     oExtraEntry.Marker.Type = ElementMarkerType.FivePointStar;
                     oExtraEntry.Marker.Size = (int)(6 * ZoomFactor);
                     oExtraEntry.SeriesType = SeriesType.Shape;
@@ -699,7 +697,7 @@ namespace CYNOVIO.Charts
                         if (oFL != null)
                         {
                             // Check if the factor type is shown by the filter
-                            foreach (Factor oFactor in (ArrayList)oFL)
+                            foreach (Factor oFactor in oFL)
                             {
                                 if (oFactor != null)
                                 {

@@ -88,7 +88,7 @@ using CYNOVIO.ChartHelper;
 		{
 			LegendBox oLegendBox = null;
 			bool bRet = true;
-			int iDummyElementCount = 0;
+			int iNumberOfElements = 0;
 			try
 			{
 				// The base call sets the title. The dimension name is appended afterwards, so this
@@ -105,8 +105,8 @@ using CYNOVIO.ChartHelper;
 				m_oChart.XAxis.ShowGrid = true;
 				m_oChart.YAxis.ShowGrid = true;
 				// Get Data
-				SeriesCollection scData = SetData(WorkingProject, ref iDummyElementCount);
-				NumberOfElements = iDummyElementCount; 
+				SeriesCollection scData = SetData(WorkingProject, ref iNumberOfElements);
+				NumberOfElements = iNumberOfElements; 
 				if (NumberOfElements > 0)
 				{
 					m_oChart.SeriesCollection.Add(scData);
@@ -659,12 +659,12 @@ using CYNOVIO.ChartHelper;
 		{
 			try
 			{
-				System.Collections.Specialized.NameValueCollection appSettings = oProject.Params.ChartDisplayOptions;
-				string TypeName = Convert1.EnumToString<CYNOVIO.ChartHelper.CYNOVIO_ChartType>(CYNOVIO.ChartHelper.CYNOVIO_ChartType.QQSProfileChart);
+				System.Collections.Specialized.NameValueCollection oDisplayOptions = oProject.Params.ChartDisplayOptions;
+				string sChartID = Convert1.EnumToString<CYNOVIO.ChartHelper.CYNOVIO_ChartType>(CYNOVIO.ChartHelper.CYNOVIO_ChartType.QQSProfileChart);
 				// If the setting is missing or unreadable, the dimension falls back to Quality.
 				// This differs from the field default of Systematics. The setter also updates the
 				// axis labels.
-				this.QQSDimension = Convert1.StringToEnum<CYNOVIO.ChartHelper.QQSDimension>(appSettings[TypeName + ".QQSDimension"], CYNOVIO.ChartHelper.QQSDimension.Quality);
+				this.QQSDimension = Convert1.StringToEnum<CYNOVIO.ChartHelper.QQSDimension>(oDisplayOptions[sChartID + ".QQSDimension"], CYNOVIO.ChartHelper.QQSDimension.Quality);
 			}
 			catch(Exception oEx)
 			{
@@ -676,11 +676,11 @@ using CYNOVIO.ChartHelper;
 		{
 			try
 			{
-				System.Collections.Specialized.NameValueCollection appSettings = oProject.Params.ChartDisplayOptions;
-				string TypeName = Convert1.EnumToString<CYNOVIO.ChartHelper.CYNOVIO_ChartType>(CYNOVIO.ChartHelper.CYNOVIO_ChartType.QQSProfileChart);
+				System.Collections.Specialized.NameValueCollection oDisplayOptions = oProject.Params.ChartDisplayOptions;
+				string sChartID = Convert1.EnumToString<CYNOVIO.ChartHelper.CYNOVIO_ChartType>(CYNOVIO.ChartHelper.CYNOVIO_ChartType.QQSProfileChart);
 				// The key is the chart type name plus ".QQSDimension" and must match the key read
 				// in ReadOwnDisplayOptions.
-				appSettings[TypeName + ".QQSDimension"] = Convert1.EnumToString<CYNOVIO.ChartHelper.QQSDimension>(this.QQSDimension);
+				oDisplayOptions[sChartID + ".QQSDimension"] = Convert1.EnumToString<CYNOVIO.ChartHelper.QQSDimension>(this.QQSDimension);
 			}
 			catch(Exception oEx)
 			{

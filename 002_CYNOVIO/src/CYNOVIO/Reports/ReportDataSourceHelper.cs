@@ -135,7 +135,6 @@ namespace CYNOVIO.Reports {
 			int iPeriodIndexStart = 0;
 			int iPeriodIndexEnd = 0;
 			string sValue = "-";
-			double dValue = 0;
 			string sPercent = "%";
 			try{
 				if(null != oProject){
@@ -312,8 +311,7 @@ namespace CYNOVIO.Reports {
 										sValue = "-";
 										if(null != oIndicatorExt){
 											if(oIndicatorExt.ValueToBe != DH.INVALID_DOUBLE){
-												dValue = oIndicatorExt.ValueToBe;
-												sValue = dValue.ToString();
+												sValue = oIndicatorExt.ValueToBe.ToString();
 											}
 											// The development goal image is set whenever an
 											// extension exists, even if its to-be value is missing

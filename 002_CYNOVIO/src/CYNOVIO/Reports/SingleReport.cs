@@ -323,14 +323,14 @@ namespace CYNOVIO.Reports
                                 }
                                 #endregion
                                 #region sk
-                                QQSProfileChartSubReport oQQSProfileChartSubReportSK = new QQSProfileChartSubReport();
-                                oQQSProfileChartSubReportSK.ShowAsContent();
+                                QQSProfileChartSubReport oQQSProfileChartSubReportSY = new QQSProfileChartSubReport();
+                                oQQSProfileChartSubReportSY.ShowAsContent();
                                 oQQSProfileChart.QQSDimension = ChartHelper.QQSDimension.Systematics;
-                                oQQSProfileChartSubReportSK.Interpretation = WorkingProject.CurrentPeriod.InterpretationProfileChartSy;
-                                if (oQQSProfileChartSubReportSK.CreateReport(oQQSProfileChart, WorkingProject, ref iNumberOfElements, ref rsErr))
+                                oQQSProfileChartSubReportSY.Interpretation = WorkingProject.CurrentPeriod.InterpretationProfileChartSy;
+                                if (oQQSProfileChartSubReportSY.CreateReport(oQQSProfileChart, WorkingProject, ref iNumberOfElements, ref rsErr))
                                 {
                                     bHasInterpretation = !string.IsNullOrEmpty((string)WorkingProject.CurrentPeriod.InterpretationProfileChartSy);
-                                    if ((AddNewSubReport(oQQSProfileChartSubReportSK, iNumberOfElements, bHasInterpretation)) == true)
+                                    if ((AddNewSubReport(oQQSProfileChartSubReportSY, iNumberOfElements, bHasInterpretation)) == true)
                                     {
                                         iCounter++;
                                     }
@@ -602,7 +602,7 @@ namespace CYNOVIO.Reports
                         if (oActionSubReport.CreateReport(this.WorkingProject, ref rsErr))
                         {
                             XtraReport oReport;
-                            ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oActionSubReport;
+                            this.AddEmptySubReport().ReportSource = oReport = oActionSubReport;
                             if (oReport != null)
                             {
                                 iCounter++;
@@ -621,7 +621,7 @@ namespace CYNOVIO.Reports
                     if (oIndicatorSubReport.CreateReport(this.WorkingProject, ref rsErr))
                     {
                         XtraReport oReport;
-                        ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oIndicatorSubReport;
+                        this.AddEmptySubReport().ReportSource = oReport = oIndicatorSubReport;
                         if (oReport != null)
                         {
                             iCounter++;
@@ -640,7 +640,7 @@ namespace CYNOVIO.Reports
                     if (oFactorSubReport.CreateReport(this.WorkingProject, ref rsErr))
                     {
                         XtraReport oReport;
-                        ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oFactorSubReport;
+                        this.AddEmptySubReport().ReportSource = oReport = oFactorSubReport;
                         if (oReport != null)
                         {
                             iCounter++;
@@ -666,7 +666,7 @@ namespace CYNOVIO.Reports
                     if (oMatrixSubReport.CreateReport(this.WorkingProject, ref rsErr))
                     {
                         XtraReport oReport;
-                        ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oMatrixSubReport;
+                        this.AddEmptySubReport().ReportSource = oReport = oMatrixSubReport;
                         if (oReport != null)
                         {
                             iCounter++;
@@ -685,7 +685,7 @@ namespace CYNOVIO.Reports
                     if (oQQSSubReport.CreateReport(this.WorkingProject, ref rsErr))
                     {
                         XtraReport oReport;
-                        ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oQQSSubReport;
+                        this.AddEmptySubReport().ReportSource = oReport = oQQSSubReport;
                         if (oReport != null)
                         {
                             iCounter++;
@@ -704,7 +704,7 @@ namespace CYNOVIO.Reports
                     if (oScopeSubReport.CreateReport(this.WorkingProject, ref rsErr))
                     {
                         XtraReport oReport;
-                        ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oScopeSubReport;
+                        this.AddEmptySubReport().ReportSource = oReport = oScopeSubReport;
                         if (oReport != null)
                         {
                             iCounter++;
@@ -745,7 +745,7 @@ namespace CYNOVIO.Reports
                     if (oTimeSeriesSubReport.CreateReport(this.WorkingProject, ref rsErr))
                     {
                         XtraReport oReport;
-                        ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oTimeSeriesSubReport;
+                        this.AddEmptySubReport().ReportSource = oReport = oTimeSeriesSubReport;
                         if (oReport != null)
                         {
                             iCounter++;
@@ -775,7 +775,7 @@ namespace CYNOVIO.Reports
                     if ((oQQSListSubReport.CreateReport(this.WorkingProject, arrFactorTypes, ref iNumberOfElements, ref rsErr)) && (iNumberOfElements > 0))
                     {
                         XtraReport oReport;
-                        ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oQQSListSubReport;
+                        this.AddEmptySubReport().ReportSource = oReport = oQQSListSubReport;
                         if (oReport != null)
                         {
                             iCounter++;
@@ -800,7 +800,7 @@ namespace CYNOVIO.Reports
                     if ((oImpactListSubReport.CreateReport(this.WorkingProject, arrFactorTypesImpact, ref iNumberOfElements, ref rsErr)) && (iNumberOfElements > 0))
                     {
                         XtraReport oReport;
-                        ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport = oImpactListSubReport;
+                        this.AddEmptySubReport().ReportSource = oReport = oImpactListSubReport;
                         if (oReport != null)
                         {
                             iCounter++;
@@ -849,7 +849,7 @@ namespace CYNOVIO.Reports
                 XtraReport oReport = oSubReport as XtraReport;
                 if ((oReport != null) && (ReportHelper.ReportIsToAdd(iNumberOfElements, bHasInterpretation)))
                 {
-                    ((DevExpress.XtraReports.UI.SubreportBase)(this.AddEmptySubReport())).ReportSource = oReport;
+                    this.AddEmptySubReport().ReportSource = oReport;
                     bOperationIsDone = true;
                 }
             }

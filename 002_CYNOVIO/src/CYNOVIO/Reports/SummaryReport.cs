@@ -317,7 +317,7 @@ namespace CYNOVIO.Reports
 						RaiseUpdateProgressDisplay(cs40.S40916, cs40.S40927 + ": " + cs40.S40922 + "...", -1);
 						
 						
-						// Customer, Cooperation and Competence each get their own intro band, and
+						// HK, SK and BK each get their own intro band, and
 						// hiding is done for all three together when the intro is not selected.
 						richTextFactorIntroHK.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.HK), 8).Formatted;
 						richTextFactorIntroSK.Rtf = CYNOVIO.Reports.ReportHelper.GetFormattedText(GetIntroText(WorkingProject, CYNOVIO.Data.FactorType.SK), 8).Formatted;
@@ -1003,13 +1003,13 @@ namespace CYNOVIO.Reports
 					// the chart is named in aHiddenElements so the user can see what was left out.
 					if (ReportHelper.ReportIsToAdd(riNumberOfElements, bToAdd) == true)
 					{
-						((XRSubreport)this.AddSubReportToBand(oDetailReport)).ReportSource = oQQSBarChartSubReport;
+						this.AddSubReportToBand(oDetailReport).ReportSource = oQQSBarChartSubReport;
 					}
 					else
 					{
 						oDetailReport.Visible = false;
 						// The entry names the factor type through its enum name. For
-						// FactorType.Customer it reads Strings.BarChart followed by " (Customer)",
+						// FactorType.HK it reads Strings.BarChart followed by " (HK)",
 						// so each factor type is listed separately.
 						aHiddenElements.Add(Strings.BarChart + " (" + eFactorType.ToString() + ")");
 					}
@@ -1076,7 +1076,7 @@ namespace CYNOVIO.Reports
 					// Strings.PortfolioChart.
 					if (ReportHelper.ReportIsToAdd(riNumberOfElements, bToAdd) == true)
 					{
-						((XRSubreport)this.AddSubReportToBand(oDetailReport)).ReportSource = oQQSPortfolioChartSubReport;
+						this.AddSubReportToBand(oDetailReport).ReportSource = oQQSPortfolioChartSubReport;
 					}
 					else
 					{
@@ -1146,7 +1146,7 @@ namespace CYNOVIO.Reports
 					#region Insert it in a SubReport
 					if (ReportHelper.ReportIsToAdd(riNumberOfElements, bToAdd) == true)
 					{
-						((XRSubreport)this.AddSubReportToBand(oDetailReport)).ReportSource = oQQSProfileChartSubReportSY;
+						this.AddSubReportToBand(oDetailReport).ReportSource = oQQSProfileChartSubReportSY;
 						bElementAdded = true;
 					}
 					else
@@ -1198,7 +1198,7 @@ namespace CYNOVIO.Reports
 					#region Insert it in a SubReport
 					if (ReportHelper.ReportIsToAdd(riNumberOfElements, bToAdd) == true)
 					{
-						((XRSubreport)this.AddSubReportToBand(oDetailReport)).ReportSource = oQQSProfileChartSubReportQL;
+						this.AddSubReportToBand(oDetailReport).ReportSource = oQQSProfileChartSubReportQL;
 						bElementAdded = true;
 					}
 					else
@@ -1248,7 +1248,7 @@ namespace CYNOVIO.Reports
 					#region Insert it in a SubReport
 					if (ReportHelper.ReportIsToAdd(riNumberOfElements, bToAdd) == true)
 					{
-						((XRSubreport)this.AddSubReportToBand(oDetailReport)).ReportSource = oQQSProfileChartSubReportQN;
+						this.AddSubReportToBand(oDetailReport).ReportSource = oQQSProfileChartSubReportQN;
 						bElementAdded = true;
 					}
 					else
