@@ -66,7 +66,7 @@ namespace CYNOVIO.Controls
                     PropertyInfo oInfo = oInput.GetType().GetProperty(
                         "Enabled", typeof(bool));
 
-                    if ((PropertyInfo)null != oInfo)
+                    if (null != oInfo)
                     {
                         bEnabled =
                             (bool)oInfo.GetValue(oInput, (object[])null);

@@ -132,11 +132,11 @@ namespace CYNOVIO.Views
 
             // Always true here, so CanFinish always reports OK and the error branch is never
             // reached.
-            bool bSave = true;
+            bool bCanFinish = true;
 
             try
             {
-                if (bSave)
+                if (bCanFinish)
                     eResult = WorkingStatusType.FINISHED;
                 else
                 {

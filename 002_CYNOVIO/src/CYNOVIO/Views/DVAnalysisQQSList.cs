@@ -313,7 +313,7 @@ namespace CYNOVIO.Views {
                         oPage1.Entries.SetCell(iLine, iCol++, oCell);
                     };
                     
-                    Action<string, HAlignType> AddCellWithNumberFormat = delegate(string sText, HAlignType eHAlign) {
+                    Action<string, HAlignType> AddAlignedCell = delegate(string sText, HAlignType eHAlign) {
                         oCell = oDoc.NewCell(sText);
                         oCell.Style.ForeColor = cText;
                         oCell.Style.BackColor = cBack;
@@ -379,7 +379,7 @@ namespace CYNOVIO.Views {
                     iLine++;
                     iCol = 0;
                     AddCellDefault(cs20.S20057);
-                    AddCellWithNumberFormat(cs20.S20058, HAlignType.Left);
+                    AddAlignedCell(cs20.S20058, HAlignType.Left);
                     AddCellDefault(cs20.S20339);
                     AddCellDefault(cs20.S20340);
                     AddCellDefault(cs20.S20341);
@@ -406,7 +406,7 @@ namespace CYNOVIO.Views {
                                 cBack = Config.Colors.ColorOfFactorType(eType.ToString());
 
                                 AddCellDefault(oFactor.LogicalID);
-                                AddCellWithNumberFormat(oFactor.Name, HAlignType.Left);
+                                AddAlignedCell(oFactor.Name, HAlignType.Left);
                                 AddCellNumberInt(oQQSAsIs.QuantityAsIs);
                                 AddCellNumberInt(oQQSAsIs.QualityAsIs);
                                 AddCellNumberInt(oQQSAsIs.SystematicsAsIs);

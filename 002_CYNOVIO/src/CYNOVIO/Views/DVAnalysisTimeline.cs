@@ -37,7 +37,7 @@ namespace CYNOVIO.Views
 
 		private IEnumerable<Factor> Factors()
 		{
-			return (IEnumerable<Factor>)WorkingProject.ValidFactorsForPeriod(WorkingProject.CurrentPeriod, false)?.Cast<Factor>() ?? new Factor[0];
+			return WorkingProject.ValidFactorsForPeriod(WorkingProject.CurrentPeriod, false)?.Cast<Factor>() ?? new Factor[0];
 		}
 
 		protected override string Title

@@ -150,8 +150,7 @@ namespace CYNOVIO.Views
         /// <param name="pbIgnoreVisibility">to be ignored ?</param>
         public static Control FindFirstRedControl(Control poForm, bool pbIgnoreVisibility)
         {
-            Control oControlToFocus = FindFirstControl(poForm, pbIgnoreVisibility, FieldValidateResultType.red);
-            return oControlToFocus;
+            return FindFirstControl(poForm, pbIgnoreVisibility, FieldValidateResultType.red);
         }//end of FindFirstRedControl
 
         /// <summary>
@@ -160,8 +159,7 @@ namespace CYNOVIO.Views
         /// <param name="poForm"></param>
         public static Control FindFirstRedControl(Control poForm)
         {
-            Control oControlToFocus = FindFirstControl(poForm, false, FieldValidateResultType.red);
-            return oControlToFocus;
+            return FindFirstControl(poForm, false, FieldValidateResultType.red);
         }//end of FindFirstRedControl
 
         /// <summary>

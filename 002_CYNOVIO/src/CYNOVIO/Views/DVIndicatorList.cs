@@ -190,7 +190,7 @@ namespace CYNOVIO.Views
 			m_oIndicatorCtrl.UpdateFilter();
 
 			// loadding column widthes from  configuration
-			int[] viColumnWidth = WELVAVEX.Configuration.Config.GetValueListI("grid-layout", "W8");
+			int[] viColumnWidth = WELVAVEX.Configuration.Config.GetValueListI("grid-layout", DVHelper.GCID_IndicatorList);
 			m_oIndicatorCtrl.SetColumnsWidth(viColumnWidth);
 			
 			UpdateUI();
@@ -203,7 +203,7 @@ namespace CYNOVIO.Views
 		{
 			// save column layout
 			int[] widths = m_oIndicatorCtrl.GetColumnsWidth(-1);
-			WELVAVEX.Configuration.Config.PutValueListI("grid-layout", "W8", widths);
+			WELVAVEX.Configuration.Config.PutValueListI("grid-layout", DVHelper.GCID_IndicatorList, widths);
 
 			return true;
 		}

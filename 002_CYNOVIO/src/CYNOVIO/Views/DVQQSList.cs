@@ -299,7 +299,7 @@ namespace CYNOVIO.Views
 
 			// Column widths are saved under key "W11" in the "grid-layout" section, read here and
 			// written back in CanProceed.
-			int[] aColumnWidth = Config.GetValueListI("grid-layout", "W11");
+			int[] aColumnWidth = Config.GetValueListI("grid-layout", DVHelper.GCID_QQSList);
 			m_oQQSListCtrl.SetColumnsWidth(aColumnWidth);
 
 			this.UpdateUI();
@@ -327,7 +327,7 @@ namespace CYNOVIO.Views
 			{
 				// Widths are saved only when leaving is allowed.
 				int[] aColumnWidth = m_oQQSListCtrl.GetColumnsWidth(-1);
-				Config.PutValueListI("grid-layout", "W11", aColumnWidth);
+				Config.PutValueListI("grid-layout", DVHelper.GCID_QQSList, aColumnWidth);
 			}
 			return bReturn;
 		}

@@ -163,8 +163,7 @@ namespace CYNOVIO.Views
 			{
                 BeginUpdate();
                 Columns.Clear();
-                ColumnLayoutType eType = m_eColumnLayout;
-				switch (eType)
+				switch (m_eColumnLayout)
 				{
 
                     // The All layout shows the type-editable virtual LID column; Basic shows the

@@ -58,13 +58,11 @@ namespace CYNOVIO.Views
         /// </returns>
         public string ConvertRtf2WordML(string sRtf)
         {
-            string sRetVal;
             // The rich edit server is created on first use and reused for all later conversions.
             if (m_oRtfServer == null)
                 m_oRtfServer = new RichEditDocumentServer();
             m_oRtfServer.RtfText = sRtf;
-            sRetVal = m_oRtfServer.WordMLText;
-            return sRetVal;
+            return m_oRtfServer.WordMLText;
         }
 
         /// <summary>

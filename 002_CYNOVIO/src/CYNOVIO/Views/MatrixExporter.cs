@@ -477,7 +477,7 @@ namespace CYNOVIO.Views
 
 					// Example at 96 dpi with 10 columns, a 150 px name column and border 1: 45 +
 					// 150 + 10*20 + 2 = 397 px. The active sum column adds 30.
-					oSource.Width = oSource.Width = (int)GetValue(cFactorIDColumnWidth + m_iFactorNameColumnWidth + m_aFactorsColumns.Count * cFactorColumnWidth + m_iBorderWidth * 2);
+					oSource.Width = (int)GetValue(cFactorIDColumnWidth + m_iFactorNameColumnWidth + m_aFactorsColumns.Count * cFactorColumnWidth + m_iBorderWidth * 2);
 
 					if (m_bShowActivSum)
 					{
@@ -486,7 +486,7 @@ namespace CYNOVIO.Views
 
 					// Example with 10 rows: 10*20 + 36 + 50 + 2 = 288 px. The passive sum part
 					// adds two rows, a blank separator row and the sum row.
-					oSource.Height = oSource.Height = (int)GetValue(m_aFactorsRows.Count * cRowHeight + cHeaderHeight + cRowHeaderHeight + m_iBorderWidth * 2);
+					oSource.Height = (int)GetValue(m_aFactorsRows.Count * cRowHeight + cHeaderHeight + cRowHeaderHeight + m_iBorderWidth * 2);
 
 					if (m_bShowPassiveSum)
 					{

@@ -455,9 +455,8 @@ namespace CYNOVIO.Views
             {
                 try
                 {
-                    Data.InfluenceMatrix oInfluenceMatrix = InfluenceMatrix;
                     // Any failure, including a null matrix, is swallowed and gives a total of 0.
-                    iResult = oInfluenceMatrix.ActiveSum(oRow.Factor);
+                    iResult = InfluenceMatrix.ActiveSum(oRow.Factor);
                 }
                 catch {}
             }
@@ -469,12 +468,10 @@ namespace CYNOVIO.Views
         {
             CYNOVIO.Data.Influence oResult = null;
 
-            VirtualRowObject    oVirtual = oVirtualRowObject;
-            VirtualColumnObject oColumn1 = oColumn;
-            if (oVirtual != null && oColumn1 != null)
+            if (oVirtualRowObject != null && oColumn != null)
             {
-	            CYNOVIO.Data.Factor oFactor1 = oVirtual.Factor;
-	            CYNOVIO.Data.Factor oFactor2 = oColumn1.Factor;
+	            CYNOVIO.Data.Factor oFactor1 = oVirtualRowObject.Factor;
+	            CYNOVIO.Data.Factor oFactor2 = oColumn.Factor;
 	            CYNOVIO.Data.InfluenceMatrix oInfluences = InfluenceMatrix;
 	            if (oInfluences != null && oFactor1 != null && oFactor2 != null)
 	            {
@@ -492,9 +489,8 @@ namespace CYNOVIO.Views
             {
                 try
                 {
-                    Data.InfluenceMatrix oInfluenceMatrix = InfluenceMatrix;
                     // Any failure, including a null matrix, is swallowed and gives a total of 0.
-                    iResult = oInfluenceMatrix.PassiveSum(oColumn.Factor);
+                    iResult = InfluenceMatrix.PassiveSum(oColumn.Factor);
                 }
                 catch {}
             }
@@ -532,8 +528,7 @@ namespace CYNOVIO.Views
 		            {
 			            if (VirtualRowObject.VRowType.Factor == oRow.Type)
 			            {
-				            int iTotal = TotalOfRow(e.RowHandle);
-				            e.CellValue = iTotal;
+				            e.CellValue = TotalOfRow(e.RowHandle);
 			            }
 			            else if (VirtualRowObject.VRowType.Head == oRow.Type)
 			            {
@@ -597,8 +592,7 @@ namespace CYNOVIO.Views
 				            }
 				            case VirtualRowObject.VRowType.Total:
 				            {
-					            int iTotal = TotalOfColumn(oColumn);
-					            e.CellValue = iTotal;
+					            e.CellValue = TotalOfColumn(oColumn);
 					            break;
 				            }
 				            }
@@ -1134,7 +1128,7 @@ namespace CYNOVIO.Views
             Boolean bSearchLegend = true;
             try
             {
-	            String csFileType = String.Empty;
+	            String sErrorMessage = String.Empty;
 	            String csFileTypeMatrix = "";
 	            switch (m_eMatrixType)
 	            {
@@ -1188,7 +1182,7 @@ namespace CYNOVIO.Views
 		            oExporter.LegendText = csSubject;
 		            if (!oExporter.ExportMatrix(oResult.FileName, Caption, 0, CYNOVIO.Controls.ImageExportHelper.ToIF(oResult.Format)))
 		            {
-			            csFileType = Resources.Resource.ErrorExportMatrix;
+			            sErrorMessage = Resources.Resource.ErrorExportMatrix;
 		            }
 		            // The progress display is closed before any message box is shown, so it never
 		            // stays open behind a dialog.
@@ -1196,9 +1190,9 @@ namespace CYNOVIO.Views
 		            {
 			            FinishProgressDisplay(null);
 		            }
-		            if (!String.IsNullOrEmpty(csFileType))
+		            if (!String.IsNullOrEmpty(sErrorMessage))
 		            {
-			            CYNOVIO.Controls.MBH.Error(ParentForm, csFileType);
+			            CYNOVIO.Controls.MBH.Error(ParentForm, sErrorMessage);
 		            }
 		            else
                     {

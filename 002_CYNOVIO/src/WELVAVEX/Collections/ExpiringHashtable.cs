@@ -105,7 +105,7 @@ namespace WELVAVEX.Collections
 					// get the timestamp of this value
 					DateTime dtmStamp = Convert.ToDateTime(m_oaTimestamps[oKey]);
 					// evaluate the difference in seconds
-					if (((TimeSpan)(DateTime.Now - dtmStamp)).TotalSeconds > m_iTimeout)
+					if ((DateTime.Now - dtmStamp).TotalSeconds > m_iTimeout)
 					{
 						// expired, add to list to be removed
 						oaExpired.Add(oKey);

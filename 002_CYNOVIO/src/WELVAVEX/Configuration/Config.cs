@@ -218,7 +218,7 @@ namespace WELVAVEX.Configuration
 		{
 			// sPath is an XPath relative to the container, for example "applic/auto-save" becomes
 			// "/config-container/applic/auto-save".
-			string sValue = csContainerPath + "/" + sPath;
+			string sXPath = csContainerPath + "/" + sPath;
 			XmlElement	node = null;
 		
 			lock (soMutex)
@@ -227,7 +227,7 @@ namespace WELVAVEX.Configuration
 				{
 					// A null document, a bad XPath, or a match that is not an element all throw.
 					// The catch turns each of these into "not found", so the default is returned.
-					node = (XmlElement) soXmlDoc.SelectSingleNode(sValue);
+					node = (XmlElement) soXmlDoc.SelectSingleNode(sXPath);
 				}
 				catch (Exception)
 				{
@@ -387,16 +387,7 @@ namespace WELVAVEX.Configuration
 				{
 					// try to store the value in the configuration doc
 					string sXPath = csContainerPath + "/" + sPath;
-                    XmlElement node = null;
-                    XmlNode n1 = soXmlDoc.SelectSingleNode(sXPath);
-                    if (n1 != null)
-                    {
-                        node = (XmlElement)n1;
-                    }
-                    else
-                    {
-                        node = null;
-                    }
+                    XmlElement node = (XmlElement)soXmlDoc.SelectSingleNode(sXPath);
 					if (node == null)
 					{
 						// if we haven't found the node, we try to create it
@@ -622,9 +613,9 @@ namespace WELVAVEX.Configuration
 			{
 				try
 				{
-					string sValue = csContainerPath + "/" + sCategory;
+					string sXPath = csContainerPath + "/" + sCategory;
 				
-					XmlNode node = soXmlDoc.SelectSingleNode(sValue);
+					XmlNode node = soXmlDoc.SelectSingleNode(sXPath);
 					if (node != null)
 					{
 						// Only direct children of the container can be removed. For a nested path
@@ -1241,7 +1232,7 @@ namespace WELVAVEX.Configuration
 				}
 				set
 				{
-					Config.PutValue("applic", "ui-language", value.ToString());
+					Config.PutValue("applic", "ui-language", value);
 				}
 			}
 

@@ -383,12 +383,11 @@ namespace WELVAVEX.Strings
 		public static byte[] ToBytes(string s)
 		{
 			byte[] bytes = null;
-			Encoding aSCII = Encoding.ASCII;
 			if (SH.NotEmpty(s))
 			{
 				try
 				{
-					bytes = aSCII.GetBytes(s);
+					bytes = Encoding.ASCII.GetBytes(s);
 				}
 				catch (Exception)
 				{
@@ -403,16 +402,15 @@ namespace WELVAVEX.Strings
 		/// </summary>
 		public static string ToString(byte[] ba)
 		{
-			string @string = null;
-			Encoding aSCII = Encoding.ASCII;
+			string sResult = null;
 			try
 			{
-				@string = aSCII.GetString(ba);
+				sResult = Encoding.ASCII.GetString(ba);
 			}
 			catch (Exception)
 			{
 			}
-			return @string;
+			return sResult;
 		}
 
 		
@@ -435,13 +433,12 @@ namespace WELVAVEX.Strings
 					ArrayList arrayList = new ArrayList();
 					int value = 0;
 					bool flag = false;
-					string[] array3 = array2;
-					foreach (string value2 in array3)
+					foreach (string sToken in array2)
 					{
 						flag = false;
 						try
 						{
-							value = System.Convert.ToInt32(value2);
+							value = System.Convert.ToInt32(sToken);
 						}
 						catch
 						{
