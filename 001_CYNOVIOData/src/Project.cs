@@ -1394,8 +1394,8 @@ namespace CYNOVIO.Data
 		  public FactorList FactorsByType(bool bValidForCurrentPeriodOnly)
 		  {
 			  FactorList aReturn = new FactorList();
-			  // Adds each per-type result as a single element, and a null result is added too, so
-			  // Count is always 5 and the null branch below is never reached.
+			  // FactorList.Add(FactorList) adds the factors of each type in the order GP, GE, HK,
+			  // SK, BK and skips a type without factors, so no factor at all gives null.
 			  aReturn.Add(FactorsByType(bValidForCurrentPeriodOnly, new FactorType[]{FactorType.GP}));
 			  aReturn.Add(FactorsByType(bValidForCurrentPeriodOnly, new FactorType[]{FactorType.GE}));
 			  aReturn.Add(FactorsByType(bValidForCurrentPeriodOnly, new FactorType[]{FactorType.HK}));

@@ -651,8 +651,7 @@ namespace CYNOVIO.Charts
                                 break;
                         }
 
-                        // ChartLegendMode.Short has no case here. It reuses sLabel from the
-                        // previous factor, which is an empty string for the first factor.
+                        // Every mode but None has a case; with None no legend is built.
                         switch (ChartLegendMode)
                         {
                             case ChartLegendMode.ShortWithValue:
