@@ -799,7 +799,6 @@ namespace CYNOVIO.Charts
                                                     if (oQQSRecord != null)
                                                     {
                                                         // Set the systematics
-                                                        iPreviousSystematicsValue = -1;
                                                         if (oQQSRecord.SystematicsUsed && oQQSRecord.SystematicsAsIs != DH.INVALID_INT)
                                                         {
                                                             iPreviousSystematicsValue = oQQSRecord.SystematicsAsIs;
@@ -813,7 +812,6 @@ namespace CYNOVIO.Charts
                                                             }
                                                         }
                                                         // Set the quality
-                                                        iPreviousQualityValue = -1;
                                                         if (oQQSRecord.QualityUsed && oQQSRecord.QualityAsIs != DH.INVALID_INT)
                                                         {
                                                             iPreviousQualityValue = oQQSRecord.QualityAsIs;
@@ -827,7 +825,6 @@ namespace CYNOVIO.Charts
                                                             }
                                                         }
                                                         // Set the quantity
-                                                        iPreviousQuantityValue = -1;
                                                         if (oQQSRecord.QuantityUsed && oQQSRecord.QuantityAsIs != DH.INVALID_INT)
                                                         {
                                                             iPreviousQuantityValue = oQQSRecord.QuantityAsIs;
