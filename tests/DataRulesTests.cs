@@ -28,12 +28,25 @@ namespace CYNOVIO.Tests
 		}
 
 		[Fact]
-		public void ASingleFactorIsListedByType()
+		public void ASingleFactorIsListedByTypeAndAnUntypedOneLast()
 		{
 			Project oPrj = new Project();
 			Factor oFactor = oPrj.AddNewFactor();
 			oFactor.Type = FactorType.GP;
 			Assert.Same(oFactor, Assert.Single(oPrj.Factors.Sorted2()));
+			Factor oUntyped = oPrj.AddNewFactor();
+			oPrj.Factors.Remove(oFactor);
+			oPrj.Factors.Add(oFactor);
+			Assert.Equal(new[] { oFactor, oUntyped }, oPrj.Factors.Sorted2());
+		}
+
+		[Fact]
+		public void PossibleImprovementLeavesOutTheSystematicsOnlyWhenAsked()
+		{
+			Project oPrj = SampleProject.Create();
+			QQSRecord oQQS = oPrj.Factors.FindByLogicalID("GP1").QQSForPeriod(oPrj.Periods.FindByIndex(0));
+			Assert.Equal(85.0, oQQS.PossibleImprovement());
+			Assert.Equal(82.5, oQQS.PossibleImprovement(true));
 		}
 
 		[Fact]

@@ -281,6 +281,13 @@ namespace CYNOVIO.Data
             yield return fctr;
           }
         }
+        foreach (Factor fctr in this)
+        {
+          if (fctr.Type != FactorType.GP && fctr.Type != FactorType.GE && fctr.Type != FactorType.HK && fctr.Type != FactorType.SK && fctr.Type != FactorType.BK)
+          {
+            yield return fctr;
+          }
+        }
       }
     }
 

@@ -363,7 +363,7 @@ namespace CYNOVIO.Data
     {
       double dRes = DH.INVALID_DOUBLE;
 
-      double dAvg = this.AverageAsIs(true);
+      double dAvg = this.AverageAsIs(bQnQlOnly);
       if (dAvg != DH.INVALID_DOUBLE)
       {
         dRes = 100 - dAvg;
