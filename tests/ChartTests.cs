@@ -52,9 +52,10 @@ namespace CYNOVIO.Tests
 		}
 
 		[Fact]
-		public void PortfolioChartDrawsWithoutSettings()
+		public void PortfolioAndPotentialChartsDrawWithoutSettings()
 		{
 			Assert.NotNull(new DiagramPictureFactory().GenerateDiagram(SampleProject.Create(), "QQSPortfolioChart", null));
+			Assert.NotNull(new DiagramPictureFactory().GenerateDiagram(SampleProject.Create(), "PotentialChart", null));
 		}
 
 		[Fact]

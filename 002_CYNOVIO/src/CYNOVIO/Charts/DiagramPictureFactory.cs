@@ -224,11 +224,11 @@ namespace CYNOVIO.Charts
                     case CYNOVIO_ChartType.PotentialChart:
                         oBaseChart = new PotentialChart();
 
-                        ((PotentialChart)oBaseChart).AxisRange = Convert1.StringToEnum<AxisRange>(aParams["AxisRange"], AxisRange.Automatic);
-                        ((PotentialChart)oBaseChart).XAxisMinValue = Convert1.StringToValue<double>(aParams["XAxisMinValue"], 0);
-                        ((PotentialChart)oBaseChart).XAxisMaxValue = Convert1.StringToValue<double>(aParams["XAxisMaxValue"], 120);
-                        ((PotentialChart)oBaseChart).YAxisMinValue = Convert1.StringToValue<double>(aParams["YAxisMinValue"], 0);
-                        ((PotentialChart)oBaseChart).YAxisMaxValue = Convert1.StringToValue<double>(aParams["YAxisMaxValue"], 100);
+                        ((PotentialChart)oBaseChart).AxisRange = Convert1.StringToEnum<AxisRange>(aParams?["AxisRange"], AxisRange.Automatic);
+                        ((PotentialChart)oBaseChart).XAxisMinValue = Convert1.StringToValue<double>(aParams?["XAxisMinValue"], 0);
+                        ((PotentialChart)oBaseChart).XAxisMaxValue = Convert1.StringToValue<double>(aParams?["XAxisMaxValue"], 120);
+                        ((PotentialChart)oBaseChart).YAxisMinValue = Convert1.StringToValue<double>(aParams?["YAxisMinValue"], 0);
+                        ((PotentialChart)oBaseChart).YAxisMaxValue = Convert1.StringToValue<double>(aParams?["YAxisMaxValue"], 100);
 
                         break;
                     case CYNOVIO_ChartType.PotentialPortfolioChart:
