@@ -99,6 +99,7 @@ namespace CYNOVIO.Tests
 		{
 			Project oPrj = Sample();
 			ProcessDocGridControl oGrid = new ProcessDocGridControl { WorkingProject = oPrj };
+			string sDate;
 			using (Show(oGrid))
 			{
 				oGrid.ColumnLayout = ProcessDocGridControl.ColumnLayoutType.Session;
@@ -110,6 +111,26 @@ namespace CYNOVIO.Tests
 				System.DateTime tDate = new System.DateTime(2024, 5, 6);
 				oView.SetRowCellValue(0, oGrid.Columns.ColumnByFieldName("Date"), tDate);
 				Assert.Equal(tDate, ((Session)oGrid.GetRow(0)).Date);
+				sDate = oView.GetRowCellDisplayText(0, oGrid.Columns.ColumnByFieldName("Date"));
+
+				// a date that can't be read leaves the date as it was, and the grid still shows a new session
+				oView.SetRowCellValue(0, oGrid.Columns.ColumnByFieldName("Date"), "no date");
+				Assert.Equal(tDate, ((Session)oGrid.GetRow(0)).Date);
+				oPrj.CurrentPeriod.Sessions.Add(new Session(oPrj.CurrentPeriod) { Topic = "Review" });
+				oGrid.UpdateFilter();
+				Assert.Equal(2, oView.GridControl.RowCount);
+			}
+
+			// the project of the view that holds the grid
+			oGrid = new ProcessDocGridControl();
+			ProjectView oParent = new ProjectView { WorkingProject = oPrj };
+			oParent.Controls.Add(oGrid);
+			using (Show(oParent))
+			{
+				oGrid.ColumnLayout = ProcessDocGridControl.ColumnLayoutType.Session;
+				oGrid.UpdateFilter();
+				Assert.Equal(2, View(oGrid).RowCount);
+				Assert.Equal(sDate, View(oGrid).GetRowCellDisplayText(0, oGrid.Columns.ColumnByFieldName("Date")));
 			}
 		}
 

@@ -73,14 +73,14 @@ namespace CYNOVIO.Views
 			}
 
 			/// <summary>
-			/// Sessions with an empty or null topic sort after those with a topic. Otherwise the
-			/// topics are compared with the culture-sensitive string.Compare.
+			/// Sessions with an empty or null topic sort after those with a topic, and two of them are
+			/// equal. Otherwise the topics are compared with the culture-sensitive string.Compare.
 			/// </summary>
 			private static int CompareTopics(Session oSession1, Session oSession2)
 			{
 				if (string.IsNullOrEmpty(oSession1.Topic))
 				{
-					return 1;
+					return string.IsNullOrEmpty(oSession2.Topic) ? 0 : 1;
 				}
 				if (string.IsNullOrEmpty(oSession2.Topic))
 				{
@@ -210,14 +210,12 @@ namespace CYNOVIO.Views
 		{
 			try
 			{
-				// This reads the field, not the WorkingProject property, so a project found only
-				// through the parent leaves the session grid empty.
 				switch (m_eColumnLayout)
 				{
 					case ColumnLayoutType.Session:
-						if (m_oWorkingProject != null)
+						if (WorkingProject != null)
 						{
-							Period oPeriod = m_oWorkingProject.CurrentPeriod;
+							Period oPeriod = WorkingProject.CurrentPeriod;
 							// Without a current period the previous DataSource stays bound.
 							if (oPeriod != null)
 							{
@@ -484,9 +482,8 @@ namespace CYNOVIO.Views
 		// ---------------------------------------------------------------------------
 		private void OnGetVirtualCellValue(CYNOVIO_GridControl sender, VirtualValueEventArg e)
 		{
-			// Without an explicitly set project, Handled stays false and the column gets no value
-			// from here.
-			if (e != null && m_oWorkingProject != null)
+			// Without a project, Handled stays false and the column gets no value from here.
+			if (e != null && WorkingProject != null)
 			{
 				Session oSession = e.RowValue as Session;
 				if (oSession != null)
@@ -517,7 +514,7 @@ namespace CYNOVIO.Views
 
 		private void OnSetVirtualCellValue(CYNOVIO_GridControl sender, VirtualValueEventArg e)
 		{
-			if (e != null && m_oWorkingProject != null)
+			if (e != null && WorkingProject != null)
 			{
 				try
 				{
@@ -529,18 +526,24 @@ namespace CYNOVIO.Views
 						// The update cycle around the write makes the grid repaint the changed
 						// row.
 						this.BeginUpdate();
+						try
+						{
 						if (m_eColumnLayout == ColumnLayoutType.Session)
 						{
 							if (e.Fieldname == "Date")
 							{
 								// Convert.ToDateTime gives DateTime.MinValue for null and throws
 								// FormatException for an empty or unparsable string. That
-								// exception is only logged and the date stays unchanged, but then
-								// EndUpdate is skipped.
+								// exception is only logged and the date stays unchanged; EndUpdate
+								// still runs.
 								oSession.Date = Convert.ToDateTime(e.CellValue);
 							}
 						}
-						this.EndUpdate();
+						}
+						finally
+						{
+							this.EndUpdate();
+						}
 					}
 				}
 				catch (Exception oEx)
